@@ -1,0 +1,44 @@
+using UnityEngine;
+using Constants;
+
+
+public class Obstacle : RoadObject
+{
+    public Constants.eObstacleType type = Constants.eObstacleType.Unknown;
+    public Constants.eRoadTheme theme;
+    public Particle obsParticle;
+
+    public override string getObjectTypeString() {
+        return Util.getObstacleResourceName(type, theme);
+    }
+
+    public override void activatedBySwitcher() {
+        this.gameObject.SetActive(false);
+    }
+
+    protected override void awaken() {
+        if (objectType == Constants.eRoadObjectType.SoccerGoal && !User.Instance.isTutorialCompleted(13)) {
+            setTutorialObject(true);
+        }
+    }
+
+    public override void activate()
+    {
+        base.activate();
+
+        if (objectType == Constants.eRoadObjectType._breakable_wall) {
+            MaterialAnimator ma = this.GetComponent<MaterialAnimator>();
+            if (ma != null) { ma.enabled = true; }
+        }
+    }
+
+    public override void deactivate()
+    {
+        base.deactivate();
+
+        if (objectType == Constants.eRoadObjectType._breakable_wall) {
+            MaterialAnimator ma = this.GetComponent<MaterialAnimator>();
+            if (ma != null) { ma.enabled = false; }
+        }
+    }
+}

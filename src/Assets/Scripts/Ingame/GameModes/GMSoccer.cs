@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GMSoccer : GameMode
+{
+  public GMSoccer():base()
+  {
+  }
+
+  protected override void startBoost()
+  {
+    if (soccerBall == null)
+    {
+      return;
+    }
+
+    playBoostSFX();
+    soccerBall.moveDir = new Vector3(moveDir[0], 0.0f, moveDir[1]);
+    soccerBall.kickToGoal(snake[0].transform);
+    soccerBall = null;
+    lastPressed = 0;
+    GUI2D.Hud.setKickButton(false);
+  }
+
+  protected override bool updateNormalSnakeMode()
+  {
+    bool breaking = base.updateNormalSnakeMode();
+    if (breaking && soccerBall != null)
+    {
+      soccerBall.rotateBall();
+    }
+    return breaking;
+  }
+
+  protected override bool canFeedTheSnake()
+  {
+    return false;
+  }
+
+  public override void goalScored(Vector3 goalPos)
+  {
+    SoundManager.Instance.Play2D(SoundManager.eSoundClip2D.fx_GoalOvation);
+
+    ++goalsScored;
+    GUI2D.Hud.setGoal(goalsScored);
+    GUI2D.Hud.updateSnakeGoodMeter("GOAL!!! +" + 10000);
+    addScore(10000.0f, false);
+
+    GUI2D.Hud.setIngameText(goalPos, "+" + 3 + "@");
+    
+    if (User.Instance.isTutorialCompleted((int)Constants.eTutorial.SOCCER) == false)
+    {
+      User.Instance.completeTutorial((int)Constants.eTutorial.SOCCER);
+      List<RoadObject> goals = RoadGenerator.Instance.getRoadObjects(eRoadObjectType.SoccerGoal);
+      for (int i = 0; i < goals.Count; ++i)
+      {
+        goals[i].setTutorialObject(false);
+      }
+    }
+    User.Instance.addCoin(3);
+    User.Instance.saveData();
+  }
+
+  protected override void createResults()
+  {
+    base.createResults();
+    rData.scoreVals[1] = goalsScored;
+  }
+}
