@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameResources;
 
 public struct GameModeData
 {
@@ -423,6 +422,11 @@ public static class GameBalance
 				return SNAKES[i];
 		
 		return SNAKES[0];
+	}
+	
+	public static SnakeInfo getSnakeInfo(eSnakeType snake)
+	{
+		return getSnakeInfo((int)snake);
 	}
 	
 	public static eRoadTheme getRoadThemeBySnake(int snake)

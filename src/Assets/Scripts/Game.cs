@@ -19,6 +19,11 @@ public class Game : MonoBehaviour
     private AudioSource menuMusic;
 
     public  const float eMenuCamOffsetX = 400;
+
+    public enum eMenuWorld
+    {
+        MainMenu = 0,
+    }
 	
     private	eGameState		actState	=		eGameState.Invalid;
 	private static eGameState   nextGMState     = eGameState.Invalid;

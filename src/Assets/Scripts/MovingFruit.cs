@@ -49,7 +49,7 @@ public class MovingFruit : RoadObject
 			if(isFrog())
 			{
 				Gamelogic.GM().playDelayedSFX(SoundManager.eSoundClip2D.fx_Frog2, 0.1f);
-				User.Instance.addStat((int)eStat.frogs, 1);
+				User.Instance.addStat((int)Constants.eUserStats.FroggEaten, 1);
 				Gamelogic.GM().addScore(GameBalance.getGameObjectScoreVal(objectType), true);
 				Gamelogic.GM().incPickups();
 				GameServicesManager.Instance.increaseAchievement("<ACHIEVEMENT_ID_FROG_1>", 1);

@@ -66,4 +66,301 @@ public class UserData
 
 	public int 			isUserWantToSeeAD = 0;
 	public int 			userEURegionStatus = 0;	// this is set to 1 if user is from EU-region - we need at least passive consent from him
+
+	public List<int>	gameModesPlayed		= new List<int>();	// eGameModes with at least one finished run
+}
+
+// The player's saved state: UserData as JSON in PlayerPrefs, loaded on the first use of Instance.
+// Timers are DateTime.UtcNow ticks.
+public class User
+{
+	public const string SAVE_KEY = "UserData";
+
+	private static User instance = null;
+	public static User Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = new User();
+				instance.loadData();
+			}
+			return instance;
+		}
+	}
+
+	private UserData data;
+	private bool soccerGiftShown = false;
+
+	// forgets the state in memory: the next use of Instance reads the saved one (as a new start of the game does)
+	public static void reload()
+	{
+		instance = null;
+	}
+
+	private static long now { get { return System.DateTime.UtcNow.Ticks; } }
+
+	private void loadData()
+	{
+		string json = PlayerPrefs.GetString(SAVE_KEY, string.Empty);
+		data = null;
+		if (!string.IsNullOrEmpty(json))
+		{
+			try { data = JsonUtility.FromJson<UserData>(json); }
+			catch (System.Exception e) { Debug.Log("User: saved data unreadable, new player (" + e.Message + ")"); }
+		}
+
+		if (data == null)
+		{
+			data = new UserData();
+			data.version			= Constants.VERSION_CODE_INT;
+			data.soundVol			= 1f;
+			data.musicVol			= 1f;
+			data.supportedLang		= (int)Constants.eSupportedLangs.ENG;
+			data.snakes.Add((int)eSnakeType.GreenSnake);
+			data.lastSelectedSnake	= (int)eSnakeType.GreenSnake;
+			data.bonusTimer			= now;	// the first free gift comes GIFT_TIME_LIMIT_IN_MIN after the first start
+		}
+	}
+
+	public void saveData()
+	{
+		PlayerPrefs.SetString(SAVE_KEY, JsonUtility.ToJson(data));
+	}
+
+	// ---------------------------------------------------------------- settings
+	public bool SoundEnabled	{ get { return data.soundVol > 0f; }	set { data.soundVol = value ? 1f : 0f; } }
+	public bool MusicEnabled	{ get { return data.musicVol > 0f; }	set { data.musicVol = value ? 1f : 0f; } }
+	public int ControlMethod	{ get { return data.controlMethod; }	set { data.controlMethod = value; } }
+	public int GraphicsQuality	{ get { return data.graphicsQuality; }	set { data.graphicsQuality = value; } }
+	public int AutoDetail		{ get { return data.autoDetail; }		set { data.autoDetail = value; } }
+	public bool BatterySaveMode	{ get { return data.batterySaveMode == 1; }	set { data.batterySaveMode = value ? 1 : 0; } }
+	public bool isLangSet		{ get { return data.langSetup == 1; }	set { data.langSetup = value ? 1 : 0; } }
+	public int UserWantToSeeAD	{ get { return data.isUserWantToSeeAD; }	set { data.isUserWantToSeeAD = value; } }	// 0 not asked, 1 accepted, 2 declined
+
+	public Constants.eSupportedLangs SupportedLang
+	{
+		get { return data.supportedLang < (int)Constants.eSupportedLangs.ENG ? Constants.eSupportedLangs.ENG : (Constants.eSupportedLangs)data.supportedLang; }
+		set { data.supportedLang = (int)value; }
+	}
+
+	// ---------------------------------------------------------------- coins
+	public int Coin { get { return data.coin; } }
+
+	public void addCoin(int amount)
+	{
+		data.coin = Mathf.Max(0, data.coin + amount);
+	}
+
+	public bool spendCoin(int amount)
+	{
+		if (data.coin < amount)
+			return false;
+		data.coin -= amount;
+		return true;
+	}
+
+	// ---------------------------------------------------------------- snakes
+	public List<int> Snakes { get { return data.snakes; } }
+	public int LastSelectedSnake { get { return data.lastSelectedSnake; } set { data.lastSelectedSnake = value; } }
+
+	public void addSnake(int snake)
+	{
+		if (!data.snakes.Contains(snake))
+			data.snakes.Add(snake);
+	}
+
+	public bool hasSnake(int snake)
+	{
+		return data.snakes.Contains(snake);
+	}
+
+	public int getCollectedSnakes()
+	{
+		return data.snakes.Count;
+	}
+
+	public int getSnakeByIdx(int idx)
+	{
+		return data.snakes[idx];
+	}
+
+	// (int)eRoadTheme of the selected snake
+	public int getRoadTheme()
+	{
+		return (int)GameBalance.getRoadThemeBySnake(data.lastSelectedSnake);
+	}
+
+	// ---------------------------------------------------------------- game modes, scores, stats
+	public int getGameMode()
+	{
+		return data.lastSelectGameMode;
+	}
+
+	public void setGameMode(eGameModes gm)
+	{
+		data.lastSelectGameMode = (int)gm;
+	}
+
+	public int getHiScore(int gm)
+	{
+		return (gm >= 0 && gm < data.hiScores.Count) ? data.hiScores[gm] : 0;
+	}
+
+	// a run in gm ended with score: true when it beats the hi score
+	public bool setHiScore(int gm, int score)
+	{
+		if (!data.gameModesPlayed.Contains(gm))
+			data.gameModesPlayed.Add(gm);
+		while (data.hiScores.Count <= gm)
+			data.hiScores.Add(0);
+		if (score <= data.hiScores[gm])
+			return false;
+		data.hiScores[gm] = score;
+		return true;
+	}
+
+	// a mode selectable in the menu was not played yet
+	public bool needGameModeJiggle()
+	{
+		for (int i = 0; i < GameBalance.GAMEMODES.Length; i++)
+			if (needGameModeJiggle(GameBalance.GAMEMODES[i].id))
+				return true;
+		return false;
+	}
+
+	public bool needGameModeJiggle(eGameModes gm)
+	{
+		return !data.gameModesPlayed.Contains((int)gm);
+	}
+
+	public float DistanceTaken { get { return data.distanceTaken; } }
+
+	public void addDistance(float dist)
+	{
+		data.distanceTaken += dist;
+	}
+
+	public int getStat(int id)
+	{
+		for (int i = 0; i < data.stats.Count; i++)
+			if (data.stats[i].sID == id)
+				return data.stats[i].val;
+		return 0;
+	}
+
+	public void addStat(int id, int val)
+	{
+		for (int i = 0; i < data.stats.Count; i++)
+			if (data.stats[i].sID == id)
+			{
+				data.stats[i].val += val;
+				return;
+			}
+		UserStat s = new UserStat();
+		s.sID = id;
+		s.val = val;
+		data.stats.Add(s);
+	}
+
+	public int Sessions { get { return getStat((int)Constants.eUserStats.SessionStarted); } }
+
+	public void incSessions()
+	{
+		addStat((int)Constants.eUserStats.SessionStarted, 1);
+	}
+
+	// one of the showable stats the player has, as a line (STAT_1 + stat, {0} = value); null when there is none
+	public string getStatAsString()
+	{
+		List<int> have = new List<int>();
+		for (int i = 0; i < (int)Constants.eUserStats.MAX_SHOWABLE; i++)
+			if (getStat(i) > 0)
+				have.Add(i);
+		if (have.Count == 0)
+			return null;
+		int st = have[Random.Range(0, have.Count)];
+		return string.Format(Localization.Instance.getText(Constants.eLocStrings.STAT_1 + st), getStat(st));
+	}
+
+	// ---------------------------------------------------------------- tutorials
+	public bool isTutorialCompleted(int tut)
+	{
+		return data.tutorialsCompleted.Contains(tut);
+	}
+
+	public void completeTutorial(int tut)
+	{
+		if (!data.tutorialsCompleted.Contains(tut))
+			data.tutorialsCompleted.Add(tut);
+	}
+
+	// the in-run tutorial is done (DirectControlOff completes it)
+	public bool isInterativeTutorialCompleted()
+	{
+		return isTutorialCompleted((int)Constants.eTutorial.POWERUPS);
+	}
+
+	// true once the player has played enough sessions for soccer and the soccer team was not given yet
+	public bool NeedToShowSoccerModeTutorial
+	{
+		get
+		{
+			return !soccerGiftShown && Sessions >= GameBalance.MIN_SESSION_TO_SOCCER_MODE
+				&& !isTutorialCompleted((int)Constants.eTutorial.SOCCER_GIFT);
+		}
+		set { soccerGiftShown = !value; }
+	}
+
+	// ---------------------------------------------------------------- free gift
+	public long BonusTimer { get { return data.bonusTimer; } set { data.bonusTimer = value; } }	// when the gift timer started
+	public bool IsBonusTaken { get { return data.bonusTaken == 1; } }	// the gift is ready to be taken
+
+	public void setBonusTaken()
+	{
+		data.bonusTaken = 1;
+	}
+
+	// the gift was given: the next one is ready GIFT_TIME_LIMIT_IN_MIN from now
+	public void setNextBonus()
+	{
+		data.bonusTaken = 0;
+		data.bonusTimer = now;
+	}
+
+	// ---------------------------------------------------------------- butterfly
+	public long LastButterFlyTimer { get { return data.lastButterFlyTimer; } set { data.lastButterFlyTimer = value; } }
+
+	public bool canSeeButterFly()
+	{
+		return now - data.lastButterFlyTimer >= GameBalance.NEXT_BUTTER_FLY_TIME_IN_SEC * System.TimeSpan.TicksPerSecond;
+	}
+
+	public void resetLastButterFlyTimer()
+	{
+		data.lastButterFlyTimer = now;
+	}
+
+	// ---------------------------------------------------------------- rating
+	public int RatingState		{ get { return data.ratingState; }	set { data.ratingState = value; } }
+	public long RatingTimer		{ get { return data.ratingTimer; }	set { data.ratingTimer = value; } }
+
+	// ---------------------------------------------------------------- gambling, offers
+	public int GamblingRound			{ get { return data.sGamblingRound; }				set { data.sGamblingRound = value; } }
+	public int NextFixedRewardRound		{ get { return data.sNextFixedSnakeRewardRound; }	set { data.sNextFixedSnakeRewardRound = value; } }
+	public int LastUniqueSnakeRewarded	{ get { return data.sLastUniqueSnakeRewarded; }		set { data.sLastUniqueSnakeRewarded = value; } }
+	public int FailedRounds				{ get { return data.sFailedRounds; }				set { data.sFailedRounds = value; } }
+
+	public bool PremiumUser { get { return data.premiumUser == 1; } set { data.premiumUser = value ? 1 : 0; } }
+
+	public bool isSpecialOfferActivated()
+	{
+		return data.specialOffer == 1;
+	}
+
+	public void specialOfferActivated()
+	{
+		data.specialOffer = 1;
+	}
 }

@@ -345,6 +345,24 @@ public class Constants
 
 	public const int TUTORIALS = 14;
 
+	public enum eTutorial
+	{
+		WELCOME = 0,
+		FRUIT = 1,
+		GOLD_IS_SEXY = 2,
+		MULTIPLIERS = 3,
+		ENEMY = 4,
+		SNAKE_SELECTION = 5,
+		FRUIT_CHAIN = 6,
+		CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL = 7,
+		COMMON = 8,
+		POWERUPS = 9,
+		SOCCER_GIFT = 10,
+		GAME_MODES = 11,
+		CRAZY_MODE = 12,
+		SOCCER = 13,
+	}
+
 	public enum eUserStats
 	{
 		FruitEaten = 0,

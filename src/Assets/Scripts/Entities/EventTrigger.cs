@@ -25,7 +25,7 @@ public class EventTrigger : MonoBehaviour
                                 for (int i = 0; i < c; ++i) {
                                     if (RoadObject.isFruit(rp.roadObjects[i].objectType) || 
                                         rp.roadObjects[i].isFrog() ||
-                                        rp.roadObjects[i].objectType == Constants.eRoadObjectType.Coin) {
+                                        rp.roadObjects[i].objectType == eRoadObjectType.Coin) {
                                         GameObject g = (GameObject)Instantiate(Storage.Instance.tutorialArrows[1]);
                                         g.transform.parent = rp.roadObjects[i].transform;
                                         g.transform.position = rp.roadObjects[i].transform.position;
@@ -65,11 +65,11 @@ public class EventTrigger : MonoBehaviour
                         if (rp != null && arrow) {
                             int c = rp.roadObjects.Count;
                             for (int i = 0; i < c; ++i) {
-                                if (rp.roadObjects[i].objectType == Constants.eRoadObjectType.GateSwitch) {
+                                if (rp.roadObjects[i].objectType == eRoadObjectType.GateSwitch) {
                                     GameObject g = (GameObject)Instantiate(Storage.Instance.tutorialArrows[1]);
                                     if (rp.roadObjects[i].transform) { rp.roadObjects[i].attachObject(g); }
                                 }
-                                else if (rp.roadObjects[i].objectType == Constants.eRoadObjectType.SpikeTrap || 
+                                else if (rp.roadObjects[i].objectType == eRoadObjectType.SpikeTrap || 
                                     rp.roadObjects[i].isBreakAble ||
                                     rp.roadObjects[i].isGate()) {
                                         GameObject g = (GameObject)Instantiate(Storage.Instance.tutorialArrows[0]);
@@ -89,7 +89,7 @@ public class EventTrigger : MonoBehaviour
                             if (rp != null) {
                                 int c = rp.roadObjects.Count;
                                 for (int i = 0; i < c; ++i) {
-                                    if (rp.roadObjects[i].objectType == Constants.eRoadObjectType.EggInvincible) {
+                                    if (rp.roadObjects[i].objectType == eRoadObjectType.EggInvincible) {
                                         GameObject g = (GameObject)Instantiate(Storage.Instance.tutorialArrows[2]);
                                         g.transform.parent = rp.roadObjects[i].transform;
                                         g.transform.position = rp.roadObjects[i].transform.position;

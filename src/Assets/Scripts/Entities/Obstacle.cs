@@ -1,11 +1,10 @@
 using UnityEngine;
-using Constants;
 
 
 public class Obstacle : RoadObject
 {
-    public Constants.eObstacleType type = Constants.eObstacleType.Unknown;
-    public Constants.eRoadTheme theme;
+    public eObstacleType type = eObstacleType.Unknown;
+    public eRoadTheme theme;
     public Particle obsParticle;
 
     public override string getObjectTypeString() {
@@ -17,7 +16,7 @@ public class Obstacle : RoadObject
     }
 
     protected override void awaken() {
-        if (objectType == Constants.eRoadObjectType.SoccerGoal && !User.Instance.isTutorialCompleted(13)) {
+        if (objectType == eRoadObjectType.SoccerGoal && !User.Instance.isTutorialCompleted(13)) {
             setTutorialObject(true);
         }
     }
@@ -26,7 +25,7 @@ public class Obstacle : RoadObject
     {
         base.activate();
 
-        if (objectType == Constants.eRoadObjectType._breakable_wall) {
+        if (objectType == eRoadObjectType._breakable_wall) {
             MaterialAnimator ma = this.GetComponent<MaterialAnimator>();
             if (ma != null) { ma.enabled = true; }
         }
@@ -36,7 +35,7 @@ public class Obstacle : RoadObject
     {
         base.deactivate();
 
-        if (objectType == Constants.eRoadObjectType._breakable_wall) {
+        if (objectType == eRoadObjectType._breakable_wall) {
             MaterialAnimator ma = this.GetComponent<MaterialAnimator>();
             if (ma != null) { ma.enabled = false; }
         }

@@ -73,7 +73,7 @@ public class SnakeSelectionGUI : WindowGUI{
       if ((int)snakeInfos[i].sType == User.Instance.LastSelectedSnake)
       {
         snakeNameLbl.text = snakeInfos[i].name;
-        categorySnakeLbl.text = Constants.SNAKE_COLOR_CODES[(int)snakeInfos[i].sCategory] + Localization.Instance.getText(Constants.eLocStrings.COMMON + (int)snakeInfos[i].sCategory) + "</color>";
+        categorySnakeLbl.text = Constants.SNAKE_COLOR_CODES[(int)snakeInfos[i].sCategory] + Localization.Instance.getText(Constants.eLocStrings.SNAKE_COMMON + (int)snakeInfos[i].sCategory) + "</color>";
 
         lastSelectedSnakeIdx = i;
         snakeSelectionParent.transform.localPosition += new Vector3((-1) * i * 50, 0.0f, 0.0f);
@@ -198,7 +198,7 @@ public class SnakeSelectionGUI : WindowGUI{
   void changeNextSnake(bool first = false)
   {
     snakeNameLbl.text = snakeInfos[lastSelectedSnakeIdx].name;
-    categorySnakeLbl.text = Constants.SNAKE_COLOR_CODES[(int)snakeInfos[lastSelectedSnakeIdx].sCategory] + Localization.Instance.getText(Constants.eLocStrings.COMMON + (int)snakeInfos[lastSelectedSnakeIdx].sCategory) + "</color>";
+    categorySnakeLbl.text = Constants.SNAKE_COLOR_CODES[(int)snakeInfos[lastSelectedSnakeIdx].sCategory] + Localization.Instance.getText(Constants.eLocStrings.SNAKE_COMMON + (int)snakeInfos[lastSelectedSnakeIdx].sCategory) + "</color>";
 
     StartCoroutine(moveCamera(first));
     if (mapBadge != null)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Constants;
 
 public class RoadGenerator : MonoBehaviour
 {
@@ -255,8 +254,8 @@ public class RoadGenerator : MonoBehaviour
         roadPool[roadType].Add(r);
     }
 
-    public static Constants.eRoadType getRoadTheme(int theme) {
-        switch ((Constants.eRoadTheme)theme) {
+    public static eRoadType getRoadTheme(int theme) {
+        switch ((eRoadTheme)theme) {
             case eRoadTheme.Forest: { return eRoadType.Forest_1; } 
             case eRoadTheme.Desert: { return eRoadType.Desert_1; }
             case eRoadTheme.Asia: { return eRoadType.Asia_1; }
@@ -267,10 +266,10 @@ public class RoadGenerator : MonoBehaviour
         }
     }
 
-    private static readonly Constants.eRoadObjectType[] poolableObjects = {
-        Constants.eRoadObjectType._1x1_wall,
-        Constants.eRoadObjectType._1x1_wall_bush,
-        Constants.eRoadObjectType._breakable_wall
+    private static readonly eRoadObjectType[] poolableObjects = {
+        eRoadObjectType._1x1_wall,
+        eRoadObjectType._1x1_wall_bush,
+        eRoadObjectType._breakable_wall
     };
 
     public Road getNextRoadType(int theme) {

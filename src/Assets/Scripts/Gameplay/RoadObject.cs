@@ -53,7 +53,7 @@ public class RoadObject : MonoBehaviour
 
     public static bool isFruit(eRoadObjectType rot)
     {
-        return rot >= eRoadObjectType.FruitOrange && rot <= eRoadObjectType.FruitPear;
+        return rot >= eRoadObjectType.Fruit_Orange && rot <= eRoadObjectType.Fruit_Pear;
     }
 
     readonly static eRoadObjectType[] frogs =

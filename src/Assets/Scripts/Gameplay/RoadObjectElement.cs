@@ -76,7 +76,7 @@ public class RoadObjectElement : MonoBehaviour
                         }
                         else
                         {
-                            go = Storage.Instance.getFixGameObject((eRoadObjectType)((int)eRoadObjectType.FruitOrange + UnityEngine.Random.Range(0, 3)));
+                            go = Storage.Instance.getFixGameObject((eRoadObjectType)((int)eRoadObjectType.Fruit_Orange + UnityEngine.Random.Range(0, 3)));
                         }
                     }
                     break;
@@ -97,7 +97,7 @@ public class RoadObjectElement : MonoBehaviour
                     }
                     else // if no powerup found -> just spawn an random fruit
                     {
-                        go = Storage.Instance.getFixGameObject((eRoadObjectType)((int)eRoadObjectType.FruitOrange + UnityEngine.Random.Range(0, 3)));
+                        go = Storage.Instance.getFixGameObject((eRoadObjectType)((int)eRoadObjectType.Fruit_Orange + UnityEngine.Random.Range(0, 3)));
                     }
                     break;
 

@@ -19,6 +19,7 @@ public class Enemy : RoadObject
   // Update is called once per frame
   void Update()
   {
+    if (!Gamelogic.isIngameState()) return;
     switch (aiState)
     {
     case eAiState.Idle:

@@ -11,7 +11,7 @@ public class Fruit : RoadObject
     int layer = other.gameObject.layer;
     switch (layer)
     {
-    case (int)Constants.eLayer.Snake:
+    case (int)Constants.eLayers.SnakeHead:
       RoadObject gObj = base.gameObject.GetComponent<RoadObject>();
       if (gObj.isEgg() == true)
       {
@@ -30,7 +30,7 @@ public class Fruit : RoadObject
 
         Gamelogic.GM().addScore(GameBalance.getGameObjectScoreVal(gObj.objectType));
         Gamelogic.GM().incPickups();
-        User.Instance.addStat((int)Constants.eStatType.POWERUPS_COLLECTED, 1);
+        User.Instance.addStat((int)Constants.eUserStats.PowerupTaken, 1);
       }
       else if (gObj.objectType == eRoadObjectType.SoccerBall)
       {
@@ -67,7 +67,7 @@ public class Fruit : RoadObject
         Gamelogic.GM().incPickups();
 
         Gamelogic.GM().addScore(GameBalance.getGameObjectScoreVal(gObj.objectType));
-        User.Instance.addStat((int)Constants.eStatType.FRUITS_EATEN, 1);
+        User.Instance.addStat((int)Constants.eUserStats.FruitEaten, 1);
         GameServicesManager.Instance.increaseAchievement("ACHIEVEMENT_ID_PLACEHOLDER_1", 1);
         GameServicesManager.Instance.increaseAchievement("ACHIEVEMENT_ID_PLACEHOLDER_2", 1);
         GameServicesManager.Instance.increaseAchievement("ACHIEVEMENT_ID_PLACEHOLDER_3", 1);

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+// Turns a player's typed lines into what the host would give the game: button clicks, keys and time.
+public static class Host
+{
+	// Starts the game as the device would: scene 0 with the save kept in savePath.
+	public static void Start(string savePath)
+	{
+		EngineHost.Reset();
+		EngineHost.PlayerPrefsPath = savePath;
+		Scenes.Register();
+		UnityEngine.SceneManagement.SceneManager.LoadScene((int)GameScenes.Splash);
+		EngineHost.Run(2.5f);
+	}
+
+	// One typed line; returns false on quit.
+	public static bool Execute(string line)
+	{
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+
+		switch (words[0])
+		{
+			case "click":
+				if (words.Length < 3)
+					throw new ArgumentException("click <Component> <handler> [argument]");
+				Click(words[1], words[2], words.Skip(3).ToArray());
+				EngineHost.Frame();
+				break;
+			case "key":
+				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+				EngineHost.Frame();
+				EngineHost.Frame();
+				break;
+			case "wait":
+				EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				EngineHost.Print(Show());
+				break;
+			case "quit":
+				Application.Quit();
+				break;
+			default:
+				throw new ArgumentException("unknown command: " + words[0] + " (click, key, wait, show, quit)");
+		}
+		return !EngineHost.QuitRequested;
+	}
+
+	// Calls the handler on the live component, as a button's onClick does.
+	public static void Click(string component, string handler, params string[] args)
+	{
+		MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().LastOrDefault(m => m.GetType().Name == component);
+		if (target == null)
+			throw new ArgumentException("no open " + component);
+
+		MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.FirstOrDefault(m => m.Name == handler && m.GetParameters().Length == args.Length);
+		if (method == null)
+			throw new ArgumentException(component + " has no handler " + handler + " with " + args.Length + " argument(s)");
+
+		ParameterInfo[] ps = method.GetParameters();
+		object[] values = new object[ps.Length];
+		for (int i = 0; i < ps.Length; i++)
+			values[i] = argument(target, ps[i].ParameterType, args[i]);
+		method.Invoke(target, values);
+	}
+
+	static object argument(MonoBehaviour target, Type type, string text)
+	{
+		if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
+		{
+			// a button passing itself: the child of the window named so
+			Transform t = target.GetComponentsInChildren<Transform>(true).FirstOrDefault(c => c.name.StartsWith(text));
+			if (t == null)
+				throw new ArgumentException(target.GetType().Name + " has no " + text);
+			return type == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(type);
+		}
+		if (type.IsEnum)
+			return Enum.Parse(type, text, true);
+		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	}
+
+	// The screen as text: the open windows with their labels, and in a run the snake and the road ahead.
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		if (GUI2D.Instance != null)
+		{
+			foreach (Transform window in GUI2D.Instance.getRootCanvas().transform)
+			{
+				if (!window.gameObject.activeInHierarchy)
+					continue;
+				IEnumerable<string> labels = window.GetComponentsInChildren<UnityEngine.UI.Text>()
+					.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t));
+				sb.AppendLine("[" + window.name.Replace("(Clone)", "") + "] " + string.Join(" | ", labels));
+			}
+		}
+
+		GameMode gm = Gamelogic.GM();
+		if (gm != null && gm.snake != null && gm.snake.Count > 0 && gm.snake[0] != null)
+		{
+			Vector3 head = gm.snake[0].transform.position;
+			sb.AppendLine("snake: head cell (" + Mathf.FloorToInt(head.x) + "," + Mathf.FloorToInt(head.z) + ") length " + gm.snake.Count
+				+ " score " + gm.Score + (gm.isIngame() ? "" : gm.isEndgame() ? " (dead)" : " (waiting)"));
+			IEnumerable<string> ahead = UnityEngine.Object.FindObjectsOfType<RoadObject>()
+				.Where(o => o.transform.position.z >= head.z - 0.5f && o.transform.position.z < head.z + 12f)
+				.OrderBy(o => o.transform.position.z).ThenBy(o => o.transform.position.x)
+				.Select(o => o.objectType + "(" + Mathf.FloorToInt(o.transform.position.x) + "," + Mathf.FloorToInt(o.transform.position.z) + ")");
+			sb.AppendLine("ahead: " + string.Join(" ", ahead));
+		}
+		return sb.ToString().TrimEnd();
+	}
+}

@@ -1,0 +1,6 @@
+// What one round of SnakeGambling.gamblingSnake gives.
+public struct SnakeGamblingReward
+{
+	public eSnakeType	sType;
+	public bool			wasNewSnake;
+}
