@@ -14,6 +14,9 @@ public static class Host
 	{
 		EngineHost.Reset();
 		EngineHost.PlayerPrefsPath = savePath;
+		// a new process: the game's state is read anew from the save
+		User.reload();
+		Localization.Instance.loadLangFile(User.Instance.isLangSet ? User.Instance.SupportedLang : Constants.eSupportedLangs.ENG);
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene((int)GameScenes.Splash);
 		EngineHost.Run(2.5f);

@@ -66,6 +66,8 @@ public static class Scenes
 		GUI2D gui = go.AddComponent<GUI2D>();
 		gui.p_PopupBgrGUI = ((GameObject)Resources.Load("GUI/PopupBgr")).GetComponent<PopupBgrGUI>();
 		gui.ingameText = ((GameObject)Resources.Load("GUI/IngameText")).GetComponent<RectTransform>();
+		gui.controlMethods = new Sprite[] { new Sprite("DPAD"), new Sprite("Pro") };
+		gui.dpadIcons = new Sprite[] { new Sprite("dpad"), new Sprite("dpadPressed") };
 		EngineHost.FillPlaceholders(go);
 	}
 }

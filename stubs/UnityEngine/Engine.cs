@@ -23,12 +23,11 @@ namespace UnityEngine
 		internal static double time, unscaledTime;
 		internal static int frameCount;
 		internal static float timeScale = 1f, deltaTime, unscaledDeltaTime;
-		internal static bool inFrame;
 
 		// ---- registration and life cycle
 		internal static void Register(GameObject g) { if (!g.isAsset) objects.Add(g); }
 
-		internal static bool NeedsRect(Type t) => typeof(UI.Graphic).IsAssignableFrom(t) || typeof(UI.Selectable).IsAssignableFrom(t) || typeof(Canvas).IsAssignableFrom(t);
+		internal static bool NeedsRect(Type t) => typeof(UI.Graphic).IsAssignableFrom(t) || typeof(UI.Selectable).IsAssignableFrom(t) || t == typeof(Canvas);
 
 		internal static void ComponentAdded(Component c)
 		{
@@ -45,7 +44,6 @@ namespace UnityEngine
 			if (mb.awoken) return;
 			mb.awoken = true;
 			Send(mb, "Awake");
-			if (!mb.destroyed && mb.m_Enabled && mb.go.activeInHierarchy) Send(mb, "OnEnable");
 		}
 
 		internal static void AwakeAll(List<MonoBehaviour> list)
@@ -61,6 +59,7 @@ namespace UnityEngine
 			foreach (Transform t in g.tr.children) if (t.go.active) Walk(t.go, r);
 		}
 
+		/// Activated: Awake for those that never had it. Deactivated: their coroutines stop.
 		internal static void ActivationChanged(GameObject g, bool nowActive)
 		{
 			if (g.isAsset) return;
@@ -69,16 +68,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in list)
 			{
 				if (mb.destroyed) continue;
-				if (nowActive)
-				{
-					if (!mb.awoken) { if (deferred == null) Awaken(mb); else if (!deferred.Contains(mb)) deferred.Add(mb); }
-					else if (mb.m_Enabled) Send(mb, "OnEnable");
-				}
-				else
-				{
-					if (mb.awoken && mb.m_Enabled) Send(mb, "OnDisable");
-					StopWhere(c => c.owner == mb && !c.isInvoke);
-				}
+				if (!nowActive) StopWhere(c => c.owner == mb);
+				else if (!mb.awoken) { if (deferred == null) Awaken(mb); else if (!deferred.Contains(mb)) deferred.Add(mb); }
 			}
 		}
 
@@ -104,14 +95,9 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
-				if (r is IEnumerator e && !mb.destroyed && mb.go.activeInHierarchy) StartCoroutine(mb, e, false);
+				if (r is IEnumerator e && !mb.destroyed && mb.go.activeInHierarchy) StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException ex) { LogException(ex.InnerException); }
-		}
-
-		internal static void SendMessage(GameObject g, string name, object arg)
-		{
-			foreach (Component c in g.comps.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) Send(mb, name, arg);
 		}
 
 		internal static void LogException(Exception e) => EngineHost.Print("[exception] " + e);
@@ -130,9 +116,9 @@ namespace UnityEngine
 		static bool Runnable(MonoBehaviour mb) => !mb.destroyed && mb.m_Enabled && mb.awoken && mb.go.activeInHierarchy;
 
 		// ---- coroutines
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, bool isInvoke)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var c = new Coroutine { owner = owner, routine = routine, isInvoke = isInvoke, waiters = new List<Coroutine>() };
+			var c = new Coroutine { owner = owner, routine = routine, waiters = new List<Coroutine>() };
 			coroutines.Add(c);
 			Step(c);
 			return c;
@@ -153,7 +139,7 @@ namespace UnityEngine
 				case WaitForSeconds w: c.mode = 1; c.until = time + w.seconds; break;
 				case WaitForEndOfFrame _: c.mode = 2; break;
 				case Coroutine child: Wait(c, child); break;
-				case IEnumerator nested: Wait(c, StartCoroutine(c.owner, nested, c.isInvoke)); break;
+				case IEnumerator nested: Wait(c, StartCoroutine(c.owner, nested)); break;
 				case AsyncOperation op: if (!op.done) { c.mode = 4; c.op = op; } break;
 			}
 		}
@@ -170,7 +156,6 @@ namespace UnityEngine
 		}
 		internal static void Stop(Coroutine c) => c.done = true;
 		internal static void StopWhere(Predicate<Coroutine> p) { foreach (Coroutine c in coroutines) if (!c.done && p(c)) c.done = true; }
-		internal static bool Any(Predicate<Coroutine> p) { foreach (Coroutine c in coroutines) if (!c.done && p(c)) return true; return false; }
 
 		static void RunCoroutines(bool endOfFrame)
 		{
@@ -217,7 +202,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<(Object, Object)> pairs)
 		{
-			var g = new GameObject(src.name) { layer = src.layer, tag = src.tag, active = src.active };
+			var g = new GameObject(src.name) { layer = src.layer, active = src.active };
 			if (src.tr is RectTransform) g.tr = RectTransform.Replace(g.tr);
 			if (parent != null) { g.tr.parentT = parent; parent.children.Add(g.tr); g.sceneIndex = parent.go.sceneIndex; }
 			map[src] = g; map[src.tr] = g.tr; pairs.Add((src.tr, g.tr));
@@ -297,7 +282,7 @@ namespace UnityEngine
 			toDestroy.Add((o, time + t));
 		}
 
-		internal static void DestroyNow(Object o, bool immediate)
+		internal static void DestroyNow(Object o)
 		{
 			if (Object.IsNull(o)) return;
 			if (IsAsset(o)) { EngineHost.Print("Destroying assets is not permitted to avoid data loss."); return; }
@@ -305,7 +290,6 @@ namespace UnityEngine
 			{
 				case GameObject g:
 				{
-					if (g.activeInHierarchy) { var on = new List<MonoBehaviour>(); Walk(g, on); foreach (MonoBehaviour b in on) if (b.awoken && b.m_Enabled && !b.destroyed) Send(b, "OnDisable"); }
 					var all = new List<GameObject>();
 					Subtree(g, all);
 					foreach (GameObject x in all)
@@ -322,7 +306,6 @@ namespace UnityEngine
 				case Component c:
 					if (c is MonoBehaviour m)
 					{
-						if (m.awoken && m.m_Enabled && m.go.activeInHierarchy) Send(m, "OnDisable");
 						StopWhere(k => k.owner == m);
 						if (m.awoken) Send(m, "OnDestroy");
 					}
@@ -343,7 +326,7 @@ namespace UnityEngine
 				var due = toDestroy.FindAll(x => x.time <= time + 1e-6);
 				if (due.Count == 0) break;
 				toDestroy.RemoveAll(x => x.time <= time + 1e-6);
-				foreach (var (o, _) in due) DestroyNow(o, false);
+				foreach (var (o, _) in due) DestroyNow(o);
 			}
 		}
 
@@ -366,20 +349,12 @@ namespace UnityEngine
 			}
 			return r;
 		}
-		internal static GameObject FindGameObject(string name, string tag = null)
-		{
-			foreach (GameObject g in objects)
-				if (!g.destroyed && g.activeInHierarchy && (name == null || g.name == name) && (tag == null || g.tag == tag)) return g;
-			return null;
-		}
 
 		// ---- scenes
 		internal static readonly Dictionary<int, (string name, Action build)> sceneDefs = new Dictionary<int, (string, Action)>();
 		internal static readonly HashSet<int> loaded = new HashSet<int>();
 		static readonly List<(int index, LoadSceneMode mode, AsyncOperation unload)> sceneOps = new List<(int, LoadSceneMode, AsyncOperation)>();
-		internal static event Action<Scene, LoadSceneMode> sceneLoaded;
-		internal static void AddSceneLoaded(Action<Scene, LoadSceneMode> a) => sceneLoaded += a;
-		internal static void RemoveSceneLoaded(Action<Scene, LoadSceneMode> a) => sceneLoaded -= a;
+		internal static Action<Scene, LoadSceneMode> sceneLoaded;
 
 		internal static void QueueLoad(int index, LoadSceneMode mode) => sceneOps.Add((index, mode, null));
 		internal static AsyncOperation QueueUnload(int index)
@@ -402,7 +377,7 @@ namespace UnityEngine
 					DestroyRoots(g => g.sceneIndex == index);
 					loaded.Remove(index);
 					if (activeScene == index) { activeScene = -1; foreach (int i in loaded) { activeScene = i; break; } }
-					unload.Complete();
+					unload.done = true;
 					continue;
 				}
 				if (!sceneDefs.TryGetValue(index, out var def)) { EngineHost.Print("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings."); continue; }
@@ -429,13 +404,7 @@ namespace UnityEngine
 		static void DestroyRoots(Predicate<GameObject> which)
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.tr.parentT == null && which(g)) DestroyNow(g, true);
-		}
-		internal static List<GameObject> Roots(int scene)
-		{
-			var r = new List<GameObject>();
-			foreach (GameObject g in objects) if (!g.destroyed && g.tr.parentT == null && g.sceneIndex == scene) r.Add(g);
-			return r;
+				if (!g.destroyed && g.tr.parentT == null && which(g)) DestroyNow(g);
 		}
 
 		// ---- triggers
@@ -521,35 +490,30 @@ namespace UnityEngine
 			unscaledTime += unscaledDeltaTime;
 			time += deltaTime;
 			Input.Advance();
-			inFrame = true;
-			try
+			ProcessSceneOps();
+			for (int round = 0; round < 10; round++)
 			{
-				ProcessSceneOps();
-				for (int round = 0; round < 10; round++)
-				{
-					bool any = false;
-					foreach (MonoBehaviour mb in behaviours.ToArray())
-						if (!mb.started && Runnable(mb)) { any = true; mb.started = true; Send(mb, "Start"); }
-					if (!any) break;
-				}
+				bool any = false;
 				foreach (MonoBehaviour mb in behaviours.ToArray())
-				{
-					if (!mb.started || !Runnable(mb)) continue;
-					if (!mb.hooked) Hook(mb);
-					if (mb.update != null) try { mb.update(); } catch (Exception e) { LogException(e); }
-				}
-				RunCoroutines(false);
-				foreach (MonoBehaviour mb in behaviours.ToArray())
-				{
-					if (!mb.started || !Runnable(mb)) continue;
-					if (!mb.hooked) Hook(mb);
-					if (mb.lateUpdate != null) try { mb.lateUpdate(); } catch (Exception e) { LogException(e); }
-				}
-				Triggers();
-				RunCoroutines(true);
-				ProcessDestroys();
+					if (!mb.started && Runnable(mb)) { any = true; mb.started = true; Send(mb, "Start"); }
+				if (!any) break;
 			}
-			finally { inFrame = false; }
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+			{
+				if (!mb.started || !Runnable(mb)) continue;
+				if (!mb.hooked) Hook(mb);
+				if (mb.update != null) try { mb.update(); } catch (Exception e) { LogException(e); }
+			}
+			RunCoroutines(false);
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+			{
+				if (!mb.started || !Runnable(mb)) continue;
+				if (!mb.hooked) Hook(mb);
+				if (mb.lateUpdate != null) try { mb.lateUpdate(); } catch (Exception e) { LogException(e); }
+			}
+			Triggers();
+			RunCoroutines(true);
+			ProcessDestroys();
 			coroutines.RemoveAll(c => c.done);
 			behaviours.RemoveAll(b => b.destroyed);
 			colliders.RemoveAll(c => c.destroyed);

@@ -7,15 +7,6 @@ namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type[] types;
-		public RequireComponent(params Type[] types) { this.types = types; }
-	}
 
 	public class Object
 	{
@@ -36,26 +27,14 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !IsNull(o);
 
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, false);
+		/// Under parent with the original's local placement.
 		public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate(original, parent, false);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Engine.Instantiate(original, parent, instantiateInWorldSpace);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, position, rotation, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			Object o = Engine.Instantiate(original, parent, false);
-			Transform t = o is GameObject g ? g.transform : o is Component c ? c.transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return o;
-		}
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
 		/// At the end of the frame (or after t seconds of game time).
 		public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj, true);
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj, true);
+		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 		public static T FindObjectOfType<T>() where T : Object { T[] a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -64,8 +43,6 @@ namespace UnityEngine
 			foreach (Object o in Engine.FindObjects(typeof(T))) r.Add((T)o);
 			return r.ToArray();
 		}
-		public static Object FindObjectOfType(Type t) { var a = Engine.FindObjects(t); return a.Count > 0 ? a[0] : null; }
-		public static Object[] FindObjectsOfType(Type t) => Engine.FindObjects(t).ToArray();
 	}
 
 	public sealed class GameObject : Object
@@ -76,10 +53,9 @@ namespace UnityEngine
 		[NonSerialized] internal bool isAsset;
 		[NonSerialized] internal int sceneIndex;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			m_name = name;
 			isAsset = Engine.buildingAsset;
@@ -88,15 +64,12 @@ namespace UnityEngine
 			tr.go = this;
 			comps.Add(tr);
 			Engine.Register(this);
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform => tr;
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => !destroyed && active && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
-		public SceneManagement.Scene scene => new SceneManagement.Scene(sceneIndex);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -112,9 +85,7 @@ namespace UnityEngine
 			if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) throw new ArgumentException("AddComponent: " + t + " is not a component type that can be added");
 			if (t == typeof(Transform)) return tr;
 			if (t == typeof(RectTransform)) return tr is RectTransform ? tr : tr = RectTransform.Replace(tr);
-			if (Engine.NeedsRect(t) && !(tr is RectTransform)) tr = RectTransform.Replace(tr);
-			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in rc.types) if (need != null && GetComponent(need) == null) AddComponent(need);
+			if (Engine.NeedsRect(t) && !(tr is RectTransform)) tr = RectTransform.Replace(tr);   // UI components require one
 			return AddRaw(t);
 		}
 		internal Component AddRaw(Type t)
@@ -129,24 +100,14 @@ namespace UnityEngine
 		public T GetComponent<T>() { foreach (Component c in comps) if (c is T t && !c.destroyed) return t; return default; }
 		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T[] GetComponents<T>() { var r = new List<T>(); foreach (Component c in comps) if (c is T t && !c.destroyed) r.Add(t); return r.ToArray(); }
-		public Component[] GetComponents(Type t) { var r = new List<Component>(); foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) r.Add(c); return r.ToArray(); }
 		bool Searchable(bool inactive) => inactive || isAsset || tr.parentT == null || tr.parentT.go.activeInHierarchy;
 		public T GetComponentInChildren<T>(bool includeInactive = false) { var r = new List<T>(); if (Searchable(includeInactive)) Collect(this, includeInactive, r, true); return r.Count > 0 ? r[0] : default; }
-		public Component GetComponentInChildren(Type t, bool includeInactive = false) { var r = new List<Component>(); if (Searchable(includeInactive)) CollectT(this, t, includeInactive, r); return r.Count > 0 ? r[0] : null; }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var r = new List<T>(); if (Searchable(includeInactive)) Collect(this, includeInactive, r, false); return r.ToArray(); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); if (Searchable(includeInactive)) Collect(this, includeInactive, result, false); }
 		public T GetComponentInParent<T>(bool includeInactive = false)
 		{
 			for (Transform t = tr; t != null; t = t.parentT)
 				if (includeInactive || t.go.activeInHierarchy || isAsset) { T c = t.go.GetComponent<T>(); if (c != null) return c; }
 			return default;
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var r = new List<T>();
-			for (Transform t = tr; t != null; t = t.parentT)
-				if (includeInactive || t.go.activeInHierarchy || isAsset) r.AddRange(t.go.GetComponents<T>());
-			return r.ToArray();
 		}
 		// depth first, the object itself first; inactive objects only when asked (prefab assets count as active)
 		static bool Collect<T>(GameObject g, bool inactive, List<T> r, bool first)
@@ -156,17 +117,6 @@ namespace UnityEngine
 			foreach (Transform ch in g.tr.children) if (Collect(ch.go, inactive, r, first) && first) return true;
 			return false;
 		}
-		static void CollectT(GameObject g, Type ty, bool inactive, List<Component> r)
-		{
-			if (!inactive && !g.active) return;
-			foreach (Component c in g.comps) if (ty.IsInstanceOfType(c) && !c.destroyed) r.Add(c);
-			foreach (Transform ch in g.tr.children) CollectT(ch.go, ty, inactive, r);
-		}
-
-		public static GameObject Find(string name) => Engine.FindGameObject(name);
-		public static GameObject FindWithTag(string tag) => Engine.FindGameObject(null, tag);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.FindGameObject(null, tag);
-		public void SendMessage(string methodName, object value = null) => Engine.SendMessage(this, methodName, value);
 	}
 
 	public class Component : Object
@@ -175,35 +125,19 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go?.tr;
 		public override string name { get => go != null ? go.name : m_name; set { if (go != null) go.name = value; else m_name = value; } }
-		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type t) => go.GetComponent(t);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-		public Component GetComponentInChildren(Type t, bool includeInactive = false) => go.GetComponentInChildren(t, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => go.GetComponentsInChildren(includeInactive, result);
 		public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
 	{
 		internal bool m_Enabled = true;
-		public bool enabled
-		{
-			get => m_Enabled;
-			set
-			{
-				if (value == m_Enabled) return;
-				m_Enabled = value;
-				if (this is MonoBehaviour mb && mb.awoken && go != null && go.activeInHierarchy && !destroyed)
-					Engine.Send(mb, value ? "OnEnable" : "OnDisable");
-			}
-		}
-		public bool isActiveAndEnabled => m_Enabled && go != null && go.activeInHierarchy;
+		/// A disabled behaviour gets no Start/Update/LateUpdate (its coroutines go on, as in Unity).
+		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -221,34 +155,11 @@ namespace UnityEngine
 				EngineHost.Print("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
-			return Engine.StartCoroutine(this, routine, false);
+			return Engine.StartCoroutine(this, routine);
 		}
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
 		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
 		public void StopCoroutine(IEnumerator routine) => Engine.StopWhere(c => c.owner == this && c.routine == routine);
-		public void StopAllCoroutines() => Engine.StopWhere(c => c.owner == this && !c.isInvoke);
-
-		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			var m = Engine.FindMethod(GetType(), methodName);
-			if (m == null) { EngineHost.Print("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called."); return; }
-			Engine.StartCoroutine(this, Invoker(methodName, time, repeatRate), true).tag = methodName;
-		}
-		IEnumerator Invoker(string methodName, float time, float repeatRate)
-		{
-			yield return new WaitForSeconds(time);
-			while (true)
-			{
-				if (isActiveAndEnabled || repeatRate < 0) Engine.Call(this, Engine.FindMethod(GetType(), methodName), null);
-				if (repeatRate < 0) yield break;
-				yield return new WaitForSeconds(repeatRate);
-			}
-		}
-		public void CancelInvoke() => Engine.StopWhere(c => c.owner == this && c.isInvoke);
-		public void CancelInvoke(string methodName) => Engine.StopWhere(c => c.owner == this && c.isInvoke && c.tag == methodName);
-		public bool IsInvoking(string methodName) => Engine.Any(c => c.owner == this && c.isInvoke && c.tag == methodName);
-		public static void print(object message) => Debug.Log(message);
+		public void StopAllCoroutines() => Engine.StopWhere(c => c.owner == this);
 	}
 
 	public class YieldInstruction { }
@@ -266,8 +177,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal bool done, isInvoke;
-		internal string tag;
+		internal bool done;
 		internal int mode, frame;   // mode: 0 next frame, 1 seconds, 2 end of frame, 3 nested coroutine, 4 async operation
 		internal double until;
 		internal AsyncOperation op;
@@ -279,9 +189,5 @@ namespace UnityEngine
 	{
 		internal bool done;
 		public bool isDone => done;
-		public float progress => done ? 1f : 0f;
-		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed;
-		internal void Complete() { done = true; completed?.Invoke(this); }
 	}
 }

@@ -15,22 +15,16 @@ namespace UnityEngine
 		public static float deltaTime => Engine.deltaTime;
 		public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
 		public static float time => (float)Engine.time;
-		public static float unscaledTime => (float)Engine.unscaledTime;
 		public static float realtimeSinceStartup => (float)Engine.unscaledTime;
-		public static float timeSinceLevelLoad => (float)Engine.time;
 		public static int frameCount => Engine.frameCount;
 		public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = Math.Max(0f, value); }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 
 	public enum KeyCode
 	{
 		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306,
-		Mouse0 = 323, Mouse1, Mouse2,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
 	}
 
 	/// Keys come from EngineHost.PressKey: down (and held) in the next frame, up in the frame after.
@@ -48,8 +42,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKey(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-		public static bool anyKeyDown => down.Count > 0;
-		public static bool anyKey => down.Count > 0;
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -90,23 +82,14 @@ namespace UnityEngine
 	{
 		static string Text(object m) => m == null ? "Null" : m.ToString();
 		public static void Log(object message) => EngineHost.Print(Text(message));
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => EngineHost.Print(Text(message));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => EngineHost.Print(Text(message));
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-		public static void LogException(Exception e) => Engine.LogException(e);
 	}
 
 	public static class SystemInfo
 	{
+		/// MB
 		public static int systemMemorySize => 4096;
-		public static string deviceModel => "Stand-in device";
-		public static string deviceUniqueIdentifier => "0000-stand-in";
-		public static string operatingSystem => "Android OS (stand-in)";
 	}
 
 	public static class SleepTimeout
@@ -126,13 +109,11 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		static int level = 2;
-		public static string[] names => new[] { "Low", "Medium", "High" };
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Math.Max(0, Math.Min(index, names.Length - 1));
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = index;
 		public static int GetQualityLevel() => level;
 		public static float shadowDistance { get; set; } = 40f;
 		public static int vSyncCount { get; set; } = 1;
-		public static int antiAliasing { get; set; }
-		internal static void Reset() { level = 2; shadowDistance = 40f; vSyncCount = 1; antiAliasing = 0; }
+		internal static void Reset() { level = 2; shadowDistance = 40f; vSyncCount = 1; }
 	}
 
 	/// Kept in a JSON file at EngineHost.PlayerPrefsPath (memory only when null), written through on every change.
@@ -173,7 +154,7 @@ namespace UnityEngine
 				}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(EngineHost.PlayerPrefsPath));
 			Directory.CreateDirectory(dir);
-			File.WriteAllText(EngineHost.PlayerPrefsPath, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+			File.WriteAllText(EngineHost.PlayerPrefsPath, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 		static void Set(string key, object v) { V[key] = v; Write(); }
 
@@ -197,6 +178,7 @@ namespace UnityEngine
 			IncludeFields = true,
 			WriteIndented = pretty,
 			IndentSize = 4,
+			Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
 			NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } },
 		};

@@ -24,7 +24,7 @@ public static class Util
 		return first != null ? first.Name : e.ToString();
 	}
 
-	// road object names start with '_' where they begin with a digit (_1x1_wall): the file is 1x1_wall
+	// road object and obstacle enum names start with '_' (_1x1_wall, _breakable_wall): the file name is without it
 	public static string getRoadObjectName(string n)
 	{
 		return n.StartsWith("_") ? n.Substring(1) : n;

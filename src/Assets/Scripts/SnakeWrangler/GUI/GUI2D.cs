@@ -22,8 +22,8 @@ public class GUI2D : MonoBehaviour
     //-------------------------------------------------------------------------
 
     public Sprite[] powerupIcons;
-	public Sprite[] controlMethods = new Sprite[2];
-	public Sprite[] dpadIcons = new Sprite[2];
+	public Sprite[] controlMethods;
+	public Sprite[] dpadIcons;
 	public Sprite[] flags;
 
     public RectTransform ingameText;

@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+public class MainMenuTests : GameTest
+{
+	[Fact]
+	public void ModeSwitchFollowsWithLabelAndHiScore()
+	{
+		startInMenu();
+		user.setHiScore((int)eGameModes.Soccer, 12345);
+		Assert.Contains("SNAKE RUN", screen);
+
+		play("click MainMenu onNextGM");
+		Assert.Contains("SOCCER", screen);
+		Assert.Contains("12.345", screen);
+		Assert.Equal((int)eGameModes.Soccer, user.getGameMode());
+
+		play("click MainMenu onNextGM", "click MainMenu onNextGM");
+		Assert.Contains("SNAKE RUN", screen);
+		Assert.Contains("N/A", screen);
+
+		play("click MainMenu onPrevGM");
+		Assert.Contains("CRAZY SNAKE", screen);
+	}
+
+	[Fact]
+	public void CoinBadgeShowsHowManyGamblesTheCoinsPay()
+	{
+		startInMenu();
+		Assert.False(open<MainMenu>().badgeParent.gameObject.activeSelf);
+
+		user.addCoin(250);
+		play("wait 0.1");
+		Assert.True(open<MainMenu>().badgeParent.gameObject.activeSelf);
+		Assert.Equal("2", open<MainMenu>().badgeLbl.text);
+	}
+
+	[Fact]
+	public void EscapeAsksToExitAndQuitsOnYes()
+	{
+		startInMenu();
+		play("key Escape");
+		Assert.Contains("[ConfirmPopup]", screen);
+
+		play("click ConfirmPopUp onDecline");
+		Assert.DoesNotContain("ConfirmPopup", screen);
+		Assert.False(EngineHost.QuitRequested);
+
+		play("key Escape", "click ConfirmPopUp onAccept");
+		Assert.True(EngineHost.QuitRequested);
+	}
+}

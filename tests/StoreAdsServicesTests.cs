@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+public class StoreAdsServicesTests : GameTest
+{
+	[Fact]
+	public void FreeGiftOnceItsTimerRanOutThroughTheVideoPopup()
+	{
+		startInMenu();
+		play("click MainMenu onGift");
+		Assert.DoesNotContain("EditorVideoAdPopup", screen);
+
+		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
+		play("wait 0.1", "click MainMenu onGift");
+		Assert.Contains("[EditorVideoAdPopup]", screen);
+
+		play("click EditorVideoAdPopup onVideoFinished");
+		Assert.Equal(GameBalance.FREE_GIFT_REWARDS[0], user.Coin);
+		Assert.False(user.IsBonusTaken);
+		Assert.Contains("[ConfirmPopup]", screen);
+	}
+
+	[Fact]
+	public void SkippedVideoPaysNothing()
+	{
+		startInMenu();
+		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
+		play("wait 0.1", "click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
+		Assert.Equal(0, user.Coin);
+		Assert.True(user.IsBonusTaken);
+	}
+
+	[Fact]
+	public void ButterflyRewardTakenOrDoubledByVideo()
+	{
+		startInMenu();
+		GUI2D.Instance.CreateButterflyRewardPopup();
+		play("click ButterflyRewardPopup onTake");
+		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
+
+		GUI2D.Instance.CreateButterflyRewardPopup();
+		play("click ButterflyRewardPopup onDouble", "click EditorVideoAdPopup onVideoFinished");
+		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
+	}
+
+	[Fact]
+	public void SpecialOfferIsRefusedByTheStoreAndPaysWhenPaid()
+	{
+		startInMenu();
+		play("click MainMenu onSpecialOffer", "click SpecialOffer onOk", "wait 0.5");
+		Assert.True(printed("purchase refused"));
+		Assert.DoesNotContain("SpecialOffer", screen);
+		Assert.False(user.isSpecialOfferActivated());
+		Assert.Equal(0, user.Coin);
+
+		IAPManager.Instance.completePaidPurchase(Constants.IAP_SPECIAL_OFFER_1);
+		Assert.True(user.isSpecialOfferActivated());
+		Assert.Equal(GameBalance.SPECIAL_OFFER_COIN_REWARD, user.Coin);
+	}
+
+	[Fact]
+	public void PaidSnakePurchaseAddsTheSnake()
+	{
+		startInMenu();
+		play("click MainMenu onSnakeSelection", "wait 2", "click SnakeSelectionGUI onNextSnake", "wait 1", "click SnakeSelectionGUI onBuy");
+		IAPManager.Instance.completePaidPurchase(Constants.IAP_SNAKE_BLUE_RACER);
+		play("wait 0.1");
+		Assert.True(user.hasSnake((int)eSnakeType.BlueRacer));
+		Assert.DoesNotContain("SnakePurchaseGUI", screen);
+		Assert.False(open<SnakeSelectionGUI>().snakeLockedImg.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void GameServicesButtonsAndTheNoInternetWarning()
+	{
+		startInMenu();
+		play("click MainMenu onGameServices", "click GameServicesGUI onAchievemnts", "click GameServicesGUI onLeaderboards");
+		Assert.True(printed("would show the achievements"));
+		Assert.True(printed("would show the leaderboards"));
+
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		play("click GameServicesGUI onAchievemnts");
+		Assert.Contains("NO INTERNET", screen);
+	}
+}
