@@ -31,6 +31,31 @@ public abstract class GameTest : IDisposable
 		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
 	}
 
+	// a run of that mode from the main menu, every tutorial done; with a pattern, every road after the start one is it
+	protected void startRun(eGameModes mode = eGameModes.Normal, eRoadPatternType pattern = eRoadPatternType.Invalid)
+	{
+		startInMenu();
+		for (int i = 0; i < Constants.TUTORIALS; i++)
+			user.completeTutorial(i);
+		user.setGameMode(mode);
+		play("click MainMenu onPlay", "wait 5");
+		if (pattern != eRoadPatternType.Invalid)
+		{
+			THPManager.Instance.DEBUG_PATTERN = pattern;
+			gm.restart(false, -1);
+		}
+		Assert.True(gm.isIngame());
+	}
+
+	protected static void waitUntil(Func<bool> done, float seconds = 20f)
+	{
+		for (float t = 0f; t < seconds && !done(); t += EngineHost.FrameTime)
+			EngineHost.Frame();
+		Assert.True(done());
+	}
+
+	protected static Vector3 head => gm.snake[0].transform.position;
+
 	protected void play(params string[] lines)
 	{
 		foreach (string line in lines)

@@ -1,0 +1,94 @@
+using UnityEngine;
+using Xunit;
+
+public class RunTests : GameTest
+{
+	[Fact]
+	public void SnakeRunCountsDownEatsGrowsScoresDiesAndSavesTheHiScore()
+	{
+		startInMenu();
+		for (int i = 0; i < Constants.TUTORIALS; i++)
+			user.completeTutorial(i);
+		play("click MainMenu onPlay", "wait 1.5");
+		Assert.Contains("[HUD] 3 |", screen);
+		Assert.False(gm.isIngame());
+
+		play("wait 3.5");
+		Assert.True(gm.isIngame());
+		Assert.Equal(4, gm.snake.Count);
+
+		// the start road's apple stands four cells ahead of the head's first cell... and eight from the start
+		waitUntil(() => head.z > 13f);
+		Assert.Equal(5, gm.snake.Count);
+		Assert.True(gm.Score >= GameBalance.getGameObjectScoreVal(eRoadObjectType.Fruit_Apple));
+
+		play("click HUD onRightPressed");
+		waitUntil(() => gm.isEndgame(), 8f);
+		Assert.True(head.x > 9f);
+		play("wait 3");
+		Assert.Contains("[Results]", screen);
+		Assert.Contains("NEW HIGH SCORE", screen);
+		Assert.Equal(gm.Score, user.getHiScore((int)eGameModes.Normal));
+		Assert.True(gm.Score > 0);
+	}
+
+	[Fact]
+	public void CrazySnakeRunsTwiceAsFastAndSteersByDPad()
+	{
+		startRun(eGameModes.Crazy);
+		user.ControlMethod = (int)Constants.eControl.DPAD;
+		float z = head.z;
+		play("wait 2");
+		Assert.Equal(2f / (GameBalance.eBasicMoveTimeStamp / 2f), head.z - z, 0);
+
+		play("click HUD onDPAD_LeftPressed", "wait 0.5");
+		float x = head.x;
+		Assert.True(x < 4f);
+		play("click HUD onDPAD_RightPressed", "wait 0.25");
+		Assert.True(head.x < x);		// never straight back into the body
+		play("click HUD onDPAD_UpPressed", "wait 0.5", "click HUD onDPAD_RightPressed", "wait 0.75");
+		Assert.True(head.x > x);
+		Assert.True(gm.isIngame());
+	}
+
+	[Fact]
+	public void PauseResumeWithCountdownAndExits()
+	{
+		startRun();
+		play("click HUD onPause");
+		Vector3 paused = head;
+		play("wait 2");
+		Assert.Equal(paused, head);
+		Assert.True(open<HUD>().pausePanel.gameObject.activeSelf);
+
+		play("click HUD onResume", "wait 1");
+		Assert.Equal(paused, head);
+		play("wait 3");
+		Assert.True(gm.isIngame());
+		Assert.NotEqual(paused, head);
+
+		play("click HUD onPause", "click HUD onExit", "wait 2");
+		Assert.Contains("[MainMenu]", screen);
+		Assert.DoesNotContain("[HUD]", screen);
+
+		play("click MainMenu onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeSelection", "wait 2");
+		Assert.Contains("[SnakeSelectionGUI]", screen);
+
+		play("click SnakeSelectionGUI onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeGambling", "wait 2");
+		Assert.Contains("[SnakeGamblingGUI]", screen);
+	}
+
+	[Fact]
+	public void ResultsLeadToAnotherRunOrTheMenus()
+	{
+		startRun();
+		play("click HUD onLeftPressed", "wait 5");
+		Assert.Contains("[Results]", screen);
+		play("click Results onPlayAgain", "wait 5");
+		Assert.True(gm.isIngame());
+		Assert.DoesNotContain("[Results]", screen);
+
+		play("click HUD onLeftPressed", "wait 5", "click Results onSnakeGambling", "wait 2");
+		Assert.Contains("[SnakeGamblingGUI]", screen);
+	}
+}
