@@ -9,15 +9,26 @@ using Xunit;
 // Each test plays the game through the example's host, as typed lines would, with a save of its own.
 public abstract class GameTest : IDisposable
 {
-	readonly string save = Path.Combine(Path.GetTempPath(), "snake-test-" + Guid.NewGuid() + ".json");
+	string save;
 
 	public void Dispose()
 	{
 		File.Delete(save);
 	}
 
+	// a new player
+	protected void newSave()
+	{
+		if (save != null)
+			File.Delete(save);
+		save = Path.Combine(Path.GetTempPath(), "snake-test-" + Guid.NewGuid() + ".json");
+	}
+
+	// a start of the game: a later start finds the save of the one before
 	protected void start()
 	{
+		if (save == null)
+			newSave();
 		UnityEngine.Random.InitState(7);
 		EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		EngineHost.Output = line => { };
@@ -27,6 +38,7 @@ public abstract class GameTest : IDisposable
 	// a new player who chose English and accepted the ads, in the main menu with the welcome tutorial read
 	protected void startInMenu()
 	{
+		newSave();
 		start();
 		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
 	}

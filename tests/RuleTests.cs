@@ -1,0 +1,87 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The rules a run rests on, on road patterns chosen through THPManager.DEBUG_PATTERN.
+public class RuleTests : GameTest
+{
+	// Tutorial_2: a wall line across the second road's row 12 (z 32), a breakable wall in it at x 4, the snake's lane
+	const float eWallLineZ = 32f;
+
+	[Fact]
+	public void AWallEndsTheRunAndDashingBreaksABreakableWall()
+	{
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
+		waitUntil(() => gm.isEndgame());
+		Assert.InRange(head.z, eWallLineZ - 1.5f, eWallLineZ);
+
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
+		waitUntil(() => head.z > eWallLineZ - 3f);
+		play("click HUD OnNitroPressed");
+		waitUntil(() => head.z > eWallLineZ + 2f);
+		Assert.True(gm.isIngame());
+		Assert.True(printed("[sound] fx_WallCrush"));
+	}
+
+	[Fact]
+	public void ShieldAndExtraLifeSaveFromAWallUntilTheyAreUsed()
+	{
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
+		gm.activatePowerup(ePowerup.ExtraLife);
+		waitUntil(() => head.z > eWallLineZ + 2f);
+		Assert.True(gm.isIngame());
+		// used up: the next wall line ends the run
+		waitUntil(() => gm.isEndgame());
+		Assert.InRange(head.z, eWallLineZ + 20f - 1.5f, eWallLineZ + 20f);
+
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
+		gm.activatePowerup(ePowerup.Invulnerablity);
+		HUD hud = GUI2D.Hud;
+		Assert.True(hud.powerupComps[0].gameObject.activeSelf);
+		Assert.True(gm.snake[0].isShieldFlagOn());
+		waitUntil(() => !hud.powerupComps[0].gameObject.activeSelf, GameBalance.Powerups[0].lifeTime + 0.1f);
+		Assert.True(head.z < eWallLineZ);
+		Assert.False(gm.snake[0].isShieldFlagOn());
+	}
+
+	[Fact]
+	public void SwitchOpensItsGateAndTakesItsTrapAway()
+	{
+		// Tutorial_3: the switch at x 4 row 6 opens the gate at x 4 in the wall line of row 13 and removes the trap at row 10
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_3);
+		Gate gate = RoadGenerator.Instance.getRoadObjects(eRoadObjectType.Gate).OrderBy(g => g.transform.position.z).First() as Gate;
+		Assert.True(gate.GetComponent<BoxCollider>().enabled);
+
+		waitUntil(() => head.z > 27f);
+		Assert.False(gate.GetComponent<BoxCollider>().enabled);
+		waitUntil(() => head.z > 35f);
+		Assert.True(gm.isIngame());
+	}
+
+	[Fact]
+	public void BitingItsOwnBodyEndsTheRun()
+	{
+		startRun(eGameModes.Soccer);
+		Assert.Equal(GameBalance.getSnakeStartLenByGM(eGameModes.Soccer), gm.snake.Count);
+		play("click HUD onLeftPressed", "wait 0.3", "click HUD onLeftPressed", "wait 0.3", "click HUD onLeftPressed");
+		waitUntil(() => gm.isEndgame(), 3f);
+		Assert.InRange(head.x, 2f, 5f);
+	}
+
+	[Fact]
+	public void SoccerBallTakenAndKickedIntoTheGoalCountsAndPays()
+	{
+		// Soccer_Goal: the ball at x 4 row 6 (z 26), the goal area at x 4-5 rows 14-15 (z 34-35)
+		startRun(eGameModes.Soccer, eRoadPatternType.Soccer_Goal);
+		int coins = user.Coin;
+		waitUntil(() => gm.isBallTaken());
+		play("click HUD OnNitroPressed", "wait 1");
+		Assert.False(gm.isBallTaken());
+		Assert.Equal("1", open<HUD>().goalsLbl.text);
+		Assert.Equal(coins + GameBalance.GOAL_COIN_VAL, user.Coin);
+
+		play("click HUD onLeftPressed");
+		waitUntil(() => open<Results>() != null, 10f);
+		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.RESULTS_GOALS) + " 1", screen);
+	}
+}
