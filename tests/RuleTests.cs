@@ -45,6 +45,19 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void AnEggGivesItsPowerupAndACoinGoesToThePlayer()
+	{
+		// Tutorial_4: an invincibility egg at x 4 row 7 (z 27), a coin at x 4 row 16 (z 36)
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_4);
+		int coins = user.Coin;
+		waitUntil(() => head.z > 28f);
+		Assert.True(GUI2D.Hud.powerupComps[0].gameObject.activeSelf);
+		Assert.True(gm.snake[0].isShieldFlagOn());
+		waitUntil(() => head.z > 37f);
+		Assert.Equal(coins + 1, user.Coin);
+	}
+
+	[Fact]
 	public void SwitchOpensItsGateAndTakesItsTrapAway()
 	{
 		// Tutorial_3: the switch at x 4 row 6 opens the gate at x 4 in the wall line of row 13 and removes the trap at row 10

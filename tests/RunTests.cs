@@ -91,4 +91,21 @@ public class RunTests : GameTest
 		play("click HUD onLeftPressed", "wait 5", "click Results onSnakeGambling", "wait 2");
 		Assert.Contains("[SnakeGamblingGUI]", screen);
 	}
+
+	[Fact]
+	public void ACaughtButterflyAndAReadyGiftComeWithTheResults()
+	{
+		startRun();
+		gm.butterFlyTaken();
+		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
+		play("click HUD onLeftPressed", "wait 5");
+		Assert.Contains("[Results]", screen);
+		Assert.Contains("[FreeGiftPopup]", screen);
+		Assert.Contains("[ButterflyRewardPopup]", screen);
+
+		int coins = user.Coin;
+		play("click FreeGiftPopup onTake", "click ButterflyRewardPopup onTake");
+		Assert.Equal(coins + GameBalance.FREE_GIFT_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
+		Assert.False(user.IsBonusTaken);
+	}
 }

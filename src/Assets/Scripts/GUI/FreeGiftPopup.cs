@@ -29,17 +29,7 @@ public class FreeGiftPopup : Popup
 
 	public void onDouble()
 	{
-		GUI2D.playTapSound();
-		if(GalnoDex.AdManager.Instance.canShowRewardedVideoAd())
-		{
-			GalnoDex.AdManager.Instance.resetVideoAdReward();
-			PlayerPrefs.SetInt("BLSRwrdType", (int)Constants.eVideoRewards.FreeCoinDoubled);
-			GalnoDex.AdManager.Instance.showRewardedVideoAd();
-		}
-		else
-		{
-			GUI2D.Instance.CreateInfoPopup(Localization.Instance.getText(Constants.eLocStrings.WARNING), Localization.Instance.getText(Constants.eLocStrings.VIDEOAD_IS_NOT_AVAILABLE));
-		}
+		showRewardedVideo(Constants.eVideoRewards.FreeCoinDoubled);
 	}
 
 	// the video was watched to the end

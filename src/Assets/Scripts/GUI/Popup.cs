@@ -21,6 +21,22 @@ public abstract class Popup : WindowGUI
 
 	public abstract void onClosePopup();
 
+	// a video for a bigger reward: the ad stand-in pays it through the handler the reward type names
+	protected void showRewardedVideo(Constants.eVideoRewards reward)
+	{
+		GUI2D.playTapSound();
+		if(GalnoDex.AdManager.Instance.canShowRewardedVideoAd())
+		{
+			GalnoDex.AdManager.Instance.resetVideoAdReward();
+			PlayerPrefs.SetInt("BLSRwrdType", (int)reward);
+			GalnoDex.AdManager.Instance.showRewardedVideoAd();
+		}
+		else
+		{
+			GUI2D.Instance.CreateInfoPopup(Localization.Instance.getText(Constants.eLocStrings.WARNING), Localization.Instance.getText(Constants.eLocStrings.VIDEOAD_IS_NOT_AVAILABLE));
+		}
+	}
+
 	// the background was tapped
 	public void onBgrTap()
 	{
