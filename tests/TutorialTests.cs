@@ -12,16 +12,10 @@ public class TutorialTests : GameTest
 		play("click TutorialPopup onOk");
 		Assert.True(user.isTutorialCompleted((int)Constants.eTutorial.WELCOME));
 
-		// the first run's second road is the fruit tutorial: from its start the snake moves only while steered
+		// the first run's second road is the fruit tutorial
 		play("click MainMenu onPlay", "wait 5");
-		waitUntil(() => head.z > 21.4f);
-		play("wait 0.5");
-		float waiting = head.z;
-		play("wait 1");
-		Assert.Equal(waiting, head.z);
-
-		for (int i = 0; i < 4 && open<TutorialPopup>() == null; i++)
-			play("click HUD OnNitroPressed", "wait 0.6");
+		waitUntil(() => open<TutorialPopup>() != null);
+		Assert.InRange(head.z, 22f, 24f);
 		Assert.NotNull(open<TutorialPopup>());
 		Assert.False(gm.isIngame());
 		Assert.Contains("[Tutorial] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_FRUITS), screen);

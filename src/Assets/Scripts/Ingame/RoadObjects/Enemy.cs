@@ -19,7 +19,6 @@ public class Enemy : RoadObject
   // Update is called once per frame
   void Update()
   {
-    if (!Gamelogic.isIngameState()) return;
     switch (aiState)
     {
     case eAiState.Idle:
