@@ -48,11 +48,14 @@ public static class Host
 			case "show":
 				EngineHost.Print(Show());
 				break;
+			case "network":
+				EngineHost.Reachability = words.Length > 1 && words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+				break;
 			case "quit":
 				Application.Quit();
 				break;
 			default:
-				throw new ArgumentException("unknown command: " + words[0] + " (click, key, wait, show, quit)");
+				throw new ArgumentException("unknown command: " + words[0] + " (click, key, wait, show, network on|off, quit)");
 		}
 		return !EngineHost.QuitRequested;
 	}
@@ -63,6 +66,15 @@ public static class Host
 		MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().LastOrDefault(m => m.GetType().Name == component);
 		if (target == null)
 			throw new ArgumentException("no open " + component);
+		// a popup's background takes the taps meant for the windows under it
+		Transform window = windowOf(target.transform);
+		if (window != null)
+		{
+			Transform popup = window.parent.Cast<Transform>().Skip(window.GetSiblingIndex() + 1)
+				.LastOrDefault(w => w.gameObject.activeInHierarchy && w.GetComponent<Popup>() != null);
+			if (popup != null)
+				throw new ArgumentException(component + " is behind " + title(popup));
+		}
 
 		MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.FirstOrDefault(m => m.Name == handler && m.GetParameters().Length == args.Length);
@@ -91,6 +103,22 @@ public static class Host
 		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
+	// the window (a child of the canvas) that holds t
+	static Transform windowOf(Transform t)
+	{
+		Transform canvas = GUI2D.Instance != null ? GUI2D.Instance.getRootCanvas().transform : null;
+		while (t != null && t.parent != canvas)
+			t = t.parent;
+		return canvas != null ? t : null;
+	}
+
+	// a window is named by its script, the name `click` takes
+	static string title(Transform window)
+	{
+		MonoBehaviour script = window.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().Assembly != typeof(MonoBehaviour).Assembly);
+		return script != null ? script.GetType().Name : window.name.Replace("(Clone)", "");
+	}
+
 	// The screen as text: the open windows with their labels, and in a run the snake and the road ahead.
 	public static string Show()
 	{
@@ -103,7 +131,7 @@ public static class Host
 					continue;
 				IEnumerable<string> labels = window.GetComponentsInChildren<UnityEngine.UI.Text>()
 					.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t));
-				sb.AppendLine("[" + window.name.Replace("(Clone)", "") + "] " + string.Join(" | ", labels));
+				sb.AppendLine("[" + title(window) + "] " + string.Join(" | ", labels));
 			}
 		}
 

@@ -34,7 +34,7 @@ public class GamblingTests : GameTest
 		int owned = user.getCollectedSnakes();
 
 		play("click SnakeGamblingGUI onGamble");
-		Assert.Contains("[ConfirmPopup]", screen);
+		Assert.Contains("[ConfirmPopUp]", screen);
 		Assert.Equal(GameBalance.GAMBLING_PRICE - 1, user.Coin);
 		Assert.Equal(owned, user.getCollectedSnakes());
 		Assert.Equal(0, user.GamblingRound);

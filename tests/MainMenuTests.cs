@@ -40,10 +40,10 @@ public class MainMenuTests : GameTest
 	{
 		startInMenu();
 		play("key Escape");
-		Assert.Contains("[ConfirmPopup]", screen);
+		Assert.Contains("[ConfirmPopUp]", screen);
 
 		play("click ConfirmPopUp onDecline");
-		Assert.DoesNotContain("ConfirmPopup", screen);
+		Assert.DoesNotContain("ConfirmPopUp", screen);
 		Assert.False(EngineHost.QuitRequested);
 
 		play("key Escape", "click ConfirmPopUp onAccept");

@@ -104,7 +104,7 @@ public class RunTests : GameTest
 		Assert.Contains("[ButterflyRewardPopup]", screen);
 
 		int coins = user.Coin;
-		play("click FreeGiftPopup onTake", "click ButterflyRewardPopup onTake");
+		play("click ButterflyRewardPopup onTake", "click FreeGiftPopup onTake");
 		Assert.Equal(coins + GameBalance.FREE_GIFT_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
 		Assert.False(user.IsBonusTaken);
 	}

@@ -19,7 +19,7 @@ public class SettingsTests : GameTest
 		play("click SettingsGUI onCredits");
 		Assert.Contains("[CreditsPopup]", screen);
 		play("click CreditsPopup onClose", "click SettingsGUI onRestore");
-		Assert.Contains("[ConfirmPopup]", screen);
+		Assert.Contains("[ConfirmPopUp]", screen);
 		play("click ConfirmPopUp onAccept", "click SettingsGUI onConsent");
 		Assert.Contains("[UserConsentPopup]", screen);
 		play("click UserConsentPopup onDeclineUserConsent", "click ConfirmPopUp onAccept");

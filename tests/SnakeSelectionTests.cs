@@ -38,7 +38,8 @@ public class SnakeSelectionTests : GameTest
 		Assert.False(user.hasSnake((int)eSnakeType.BlueRacer));
 
 		// choosing a locked snake keeps the last owned one
-		play("click SnakeSelectionGUI onBack", "wait 2");
+		Assert.Contains("[ConfirmPopUp] " , screen);
+		play("click ConfirmPopUp onAccept", "click SnakeSelectionGUI onBack", "wait 2");
 		Assert.Equal((int)eSnakeType.GreenSnake, user.LastSelectedSnake);
 		Assert.Contains("[MainMenu]", screen);
 	}

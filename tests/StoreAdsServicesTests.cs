@@ -17,7 +17,7 @@ public class StoreAdsServicesTests : GameTest
 		play("click EditorVideoAdPopup onVideoFinished");
 		Assert.Equal(GameBalance.FREE_GIFT_REWARDS[0], user.Coin);
 		Assert.False(user.IsBonusTaken);
-		Assert.Contains("[ConfirmPopup]", screen);
+		Assert.Contains("[ConfirmPopUp]", screen);
 	}
 
 	[Fact]

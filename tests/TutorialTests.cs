@@ -8,7 +8,7 @@ public class TutorialTests : GameTest
 		newSave();
 		start();
 		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4");
-		Assert.Contains("[Tutorial] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_WELCOME), screen);
+		Assert.Contains("[TutorialPopup] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_WELCOME), screen);
 		play("click TutorialPopup onOk");
 		Assert.True(user.isTutorialCompleted((int)Constants.eTutorial.WELCOME));
 
@@ -18,10 +18,10 @@ public class TutorialTests : GameTest
 		Assert.InRange(head.z, 22f, 24f);
 		Assert.NotNull(open<TutorialPopup>());
 		Assert.False(gm.isIngame());
-		Assert.Contains("[Tutorial] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_FRUITS), screen);
+		Assert.Contains("[TutorialPopup] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_FRUITS), screen);
 
 		play("click TutorialPopup onOk", "wait 1");
-		Assert.DoesNotContain("[Tutorial]", screen);
+		Assert.DoesNotContain("[TutorialPopup]", screen);
 		Assert.False(gm.isIngame());
 		play("wait 3");
 		Assert.True(gm.isIngame());
