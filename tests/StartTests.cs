@@ -22,11 +22,20 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void ConsentAskedOnceLanguageIsSetOnly()
+	public void ConsentIsAskedAgainUntilAnsweredThenNeverAgain()
 	{
+		newSave();
 		start();
-		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onDeclineUserConsent", "wait 4");
+		play("click LocalizationGUI OnConfirmLang");
+		Assert.StartsWith("[UserConsentPopup]", screen);
+
+		start();
+		Assert.StartsWith("[UserConsentPopup]", screen);
+		play("click UserConsentPopup onDeclineUserConsent", "wait 4");
 		Assert.Equal(2, user.UserWantToSeeAD);
+		Assert.Contains("[MainMenu]", screen);
+
+		start();
 		Assert.Contains("[MainMenu]", screen);
 		Assert.DoesNotContain("UserConsentPopup", screen);
 	}

@@ -1,7 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// In the start scene (0), kept over scene loads: first run asks the language, then the consent, then loads the game.
+// In the start scene (0), kept over scene loads: first run asks the language, then the consent (until it is given),
+// then loads the game.
 public class THPManager : MonoBehaviour
 {
 	public static THPManager Instance = null;
@@ -33,7 +34,7 @@ public class THPManager : MonoBehaviour
 		}
 		else
 		{
-			changeToMenu();
+			enterMainMenu();
 		}
 	}
 

@@ -201,6 +201,7 @@ public class User
 	public void setGameMode(eGameModes gm)
 	{
 		data.lastSelectGameMode = (int)gm;
+		saveData();
 	}
 
 	public int getHiScore(int gm)

@@ -28,7 +28,8 @@ public class SettingsGUI : WindowGUI
 	void Update()
 	{
 		// android back button, unless a window over the settings has it
-		if(Input.GetKeyUp(KeyCode.Escape) && GUI2D.Instance.LocalizationGUI == null && GUI2D.Instance.CreditsPopup == null && GUI2D.Instance.ConfirmPopUp == null)
+		if(Input.GetKeyUp(KeyCode.Escape) && GUI2D.Instance.LocalizationGUI == null && GUI2D.Instance.CreditsPopup == null && GUI2D.Instance.ConfirmPopUp == null
+			&& FindObjectOfType<UserConsentPopup>() == null)
 		{
 			onBack();
 		}
