@@ -47,13 +47,13 @@ public class RuleTests : GameTest
 	[Fact]
 	public void AnEggGivesItsPowerupAndACoinGoesToThePlayer()
 	{
-		// Tutorial_4: an invincibility egg at x 4 row 7 (z 27), a coin at x 4 row 16 (z 36); from row 1 the snake
+		// Tutorial_4: an invincibility egg at x 4 row 7 (z 27), a coin at x 4 row 16 (z 36); from row 4 the snake
 		// moves only while steered (a dash press is a step)
 		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_4);
 		int coins = user.Coin;
-		waitUntil(() => head.z > 21.4f);
+		waitUntil(() => head.z > 24.4f);
 		play("wait 1");
-		Assert.InRange(head.z, 21.4f, 21.6f);
+		Assert.InRange(head.z, 24.4f, 24.6f);
 		for (int i = 0; i < 20 && head.z < 28f; i++)
 			play("click HUD OnNitroPressed", "wait 0.2");
 		Assert.True(GUI2D.Hud.powerupComps[0].gameObject.activeSelf);
@@ -61,6 +61,9 @@ public class RuleTests : GameTest
 		for (int i = 0; i < 20 && head.z < 37f; i++)
 			play("click HUD OnNitroPressed", "wait 0.2");
 		Assert.Equal(coins + 1, user.Coin);
+		// the coin's pick-up animation ends by taking it off the road
+		play("wait 1");
+		Assert.DoesNotContain(RoadGenerator.Instance.getRoadObjects(eRoadObjectType.Coin), c => c != null && Mathf.Abs(c.transform.position.z - 36.5f) < 0.1f);
 	}
 
 	[Fact]

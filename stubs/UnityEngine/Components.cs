@@ -1,5 +1,6 @@
 // A plain stand-in for the Unity engine: audio, animator, camera, canvas, renderers, materials, sprites, colliders, rigidbody.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -44,8 +45,39 @@ namespace UnityEngine
 	/// Animates nothing.
 	public sealed class Animator : Behaviour
 	{
-		/// Back to the default state: nothing to reset without animations.
-		public void Rebind() { }
+		/// No animation is played; what the game hears of one is its clip's end event: switched on, the animator
+		/// calls endEvent on the scripts of its GameObject after length seconds (Unity keeps both in the clip).
+		public string endEvent;
+		public float length = 1f;
+		double endsAt = -1;
+		static readonly List<Animator> playing = new List<Animator>();
+
+		public new bool enabled
+		{
+			get => m_Enabled;
+			set
+			{
+				if (value && !m_Enabled && !string.IsNullOrEmpty(endEvent)) { endsAt = Engine.time + length; playing.Add(this); }
+				m_Enabled = value;
+			}
+		}
+
+		/// Back to the default state: the clip starts again.
+		public void Rebind() { if (endsAt >= 0) endsAt = Engine.time + length; }
+
+		internal static void Tick()
+		{
+			foreach (Animator a in playing.ToArray())
+			{
+				if (a.destroyed || !a.m_Enabled) { playing.Remove(a); a.endsAt = -1; continue; }
+				if (Engine.time < a.endsAt || !a.gameObject.activeInHierarchy) continue;
+				playing.Remove(a);
+				a.endsAt = -1;
+				foreach (MonoBehaviour mb in a.gameObject.GetComponents<MonoBehaviour>()) Engine.Send(mb, a.endEvent);
+			}
+		}
+
+		internal static void Forget() => playing.Clear();
 	}
 
 	public sealed class Camera : Behaviour

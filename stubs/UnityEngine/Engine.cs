@@ -505,6 +505,7 @@ namespace UnityEngine
 				if (mb.update != null) try { mb.update(); } catch (Exception e) { LogException(e); }
 			}
 			RunCoroutines(false);
+			Animator.Tick();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
 				if (!mb.started || !Runnable(mb)) continue;
@@ -526,6 +527,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); toDestroy.Clear(); touching.Clear();
 			sceneOps.Clear(); loaded.Clear(); sceneLoaded = null;
 			activeScene = -1; buildingScene = null; deferred = null; buildingAsset = false;
+			Animator.Forget();
 			time = unscaledTime = 0; frameCount = 0; timeScale = 1; deltaTime = unscaledDeltaTime = 0;
 		}
 	}

@@ -324,7 +324,8 @@ public class GameMode {
     #endregion
 
     #region CONTROLS
-        // Pro: 0 left, 1 right of the heading; DPAD: 0 left, 1 right, 2 up (+z), 3 down (-z); 4 dash. Turns at the next cell.
+        // Pro: 0 left, 1 right of the heading; DPAD: 0 left, 1 right, 2 up (+z), 3 down (-z), the heading's own button
+        // dashes; 4 dash. Turns at the next cell.
         public void setButton(int idx, bool pressed) {
             if (!pressed || runState != eState.Ingame) {
                 return;
@@ -339,6 +340,10 @@ public class GameMode {
                 d = (idx == 0) ? new int[] { -moveDir[1], moveDir[0] } : new int[] { moveDir[1], -moveDir[0] };
             } else if (idx >= 0 && idx < 4) {
                 d = eDPadDirs[idx];
+                if (d[0] == moveDir[0] && d[1] == moveDir[1]) {
+                    startBoost();                           // the DPAD's dash (or kick): the way it already goes
+                    return;
+                }
             } else {
                 return;
             }
