@@ -15,9 +15,11 @@ public class RuleTests : GameTest
 		waitUntil(() => gm.isEndgame());
 		Assert.InRange(head.z, eWallLineZ - 1.5f, eWallLineZ);
 
+		// with the DPAD, the heading's own button dashes
 		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
+		user.ControlMethod = (int)Constants.eControl.DPAD;
 		waitUntil(() => head.z > eWallLineZ - 3f);
-		play("click HUD OnNitroPressed");
+		play("click HUD onDPAD_UpPressed");
 		waitUntil(() => head.z > eWallLineZ + 2f);
 		Assert.True(gm.isIngame());
 		Assert.True(printed("[sound] fx_WallCrush"));
