@@ -27,6 +27,22 @@ public class GamblingTests : GameTest
 	}
 
 	[Fact]
+	public void AfterThreeFailedRoundsTheNextOneGivesANewSnake()
+	{
+		openGambling();
+		user.addCoin(GameBalance.GAMBLING_PRICE);
+		user.GamblingRound = 5;
+		user.NextFixedRewardRound = 8;
+		user.FailedRounds = 3;
+		int owned = user.getCollectedSnakes();
+
+		UnityEngine.Random.InitState(2);		// a draw that loses by chance
+		play("click SnakeGamblingGUI onGamble");
+		Assert.Equal(owned + 1, user.getCollectedSnakes());
+		Assert.Equal(0, user.FailedRounds);
+	}
+
+	[Fact]
 	public void WithoutTheCoinsNothingIsGambled()
 	{
 		openGambling();
