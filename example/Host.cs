@@ -16,7 +16,7 @@ public static class Host
 		EngineHost.PlayerPrefsPath = savePath;
 		// a new process: the game's state is read anew from the save
 		User.reload();
-		Localization.Instance.loadLangFile(User.Instance.isLangSet ? User.Instance.SupportedLang : Constants.eSupportedLangs.ENG);
+		Localization.Instance.loadLangFile(User.Instance.SupportedLang);
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene((int)GameScenes.Splash);
 		EngineHost.Run(2.5f);

@@ -8,11 +8,11 @@ public static class Scenes
 {
 	public static void Register()
 	{
-		EngineHost.RegisterScene((int)GameScenes.Splash, "Splash", buildStart);
-		EngineHost.RegisterScene((int)GameScenes.Game, "Game", buildGame);
-		EngineHost.RegisterScene((int)GameScenes.Default, "Default", () => new GameObject("Lights"));
-		EngineHost.RegisterScene((int)GameScenes.Desert, "Desert", () => new GameObject("Lights"));
-		EngineHost.RegisterScene((int)GameScenes.Forest, "Forest", () => new GameObject("Lights"));
+		EngineHost.RegisterScene((int)GameScenes.Splash, buildStart);
+		EngineHost.RegisterScene((int)GameScenes.Game, buildGame);
+		EngineHost.RegisterScene((int)GameScenes.Default, () => new GameObject("Lights"));
+		EngineHost.RegisterScene((int)GameScenes.Desert, () => new GameObject("Lights"));
+		EngineHost.RegisterScene((int)GameScenes.Forest, () => new GameObject("Lights"));
 	}
 
 	static void buildStart()
@@ -68,6 +68,5 @@ public static class Scenes
 		gui.ingameText = ((GameObject)Resources.Load("GUI/IngameText")).GetComponent<RectTransform>();
 		gui.controlMethods = new Sprite[] { new Sprite("DPAD"), new Sprite("Pro") };
 		gui.dpadIcons = new Sprite[] { new Sprite("dpad"), new Sprite("dpadPressed") };
-		EngineHost.FillPlaceholders(go);
 	}
 }

@@ -36,11 +36,6 @@ namespace SimpleJSON
 		{
 			get { return element.ValueKind == JsonValueKind.String ? element.GetString() : element.GetRawText(); }
 		}
-
-		public override string ToString()
-		{
-			return element.GetRawText();
-		}
 	}
 
 	public static class JSON

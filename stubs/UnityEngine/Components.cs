@@ -4,35 +4,31 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// A blank clip: a name and a length.
+	/// A blank clip: a name.
 	public sealed class AudioClip : Object
 	{
-		public float length = 1f;
-		internal AudioClip() { }
 		public AudioClip(string name) { m_name = name; }
 	}
 
 	/// Plays nothing; Play/PlayOneShot print "[sound] <clip>", Stop prints "[sound stop] <clip>".
-	/// A clip sounds for its length (pitch-scaled, unscaled time), or until Stop when looping.
+	/// A clip sounds for a second, or until Stop when looping.
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute;
+		public bool loop;
 		[NonSerialized] AudioClip main, shot;
 		[NonSerialized] double mainUntil, shotUntil;    // < 0: until stopped
 
 		bool Audible => m_Enabled && go != null && go.activeInHierarchy;
-		bool Sounding(AudioClip c, double until) => c != null && (until < 0 || Engine.unscaledTime < until);
+		bool Sounding(AudioClip c, double until) => c != null && (until < 0 || Engine.time < until);
 		public bool isPlaying => Audible && (Sounding(main, mainUntil) || Sounding(shot, shotUntil));
 
 		double Begin(AudioClip c, bool looping)
 		{
-			if (!mute) EngineHost.Print("[sound] " + c.name);
-			return looping ? -1 : Engine.unscaledTime + c.length / Math.Max(0.01f, Math.Abs(pitch));
+			EngineHost.Print("[sound] " + c.name);
+			return looping ? -1 : Engine.time + 1;
 		}
 		public void Play() { if (clip != null && Audible) { main = clip; mainUntil = Begin(clip, loop); } }
-		public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null && Audible) { shot = c; shotUntil = Begin(c, false); } }
 		public void Stop()
 		{
@@ -49,7 +45,7 @@ namespace UnityEngine
 		/// calls endEvent on the scripts of its GameObject after length seconds (Unity keeps both in the clip).
 		public string endEvent;
 		public float length = 1f;
-		double endsAt = -1;
+		[NonSerialized] double endsAt = -1;
 		static readonly List<Animator> playing = new List<Animator>();
 
 		public new bool enabled
@@ -82,14 +78,14 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
-		/// A plain perspective from the camera's position along its forward (+z when unrotated) over fieldOfView
-		/// (vertical) and the screen's aspect; z = the depth in front of the camera.
+		const float FieldOfView = 60f;
+		/// A plain perspective from the camera's position along its forward (+z when unrotated) over a 60 degree
+		/// (vertical) field of view and the screen's aspect; z = the depth in front of the camera.
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			Transform t = transform;
 			Vector3 d = Quaternion.Inverse(t.rotation) * (p - t.position);
-			float halfH = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * d.z;
+			float halfH = (float)Math.Tan(FieldOfView * Mathf.Deg2Rad / 2) * d.z;
 			if (Math.Abs(halfH) < 1e-6f) return new Vector3(0.5f, 0.5f, d.z);
 			float aspect = (float)Screen.width / Screen.height;
 			return new Vector3(0.5f + d.x / (2 * halfH * aspect), 0.5f + d.y / (2 * halfH), d.z);
@@ -103,7 +99,6 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		internal Sprite() { }
 		public Sprite(string name) { m_name = name; }
 	}
 
@@ -115,34 +110,20 @@ namespace UnityEngine
 		public Material(Material source) { m_name = source.name; color = source.color; }
 	}
 
-	/// material gives this renderer its own copy on first use (as Unity); sharedMaterial is the shared one.
+	/// material gives this renderer its own copy of its shared one on first use (as Unity).
 	public class Renderer : Component
 	{
-		internal Material[] m_Materials = new Material[0];
-		internal bool m_Enabled = true;
+		internal Material m_Material;
 		[NonSerialized] bool instanced;
-		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public Material sharedMaterial
-		{
-			get => m_Materials.Length > 0 ? m_Materials[0] : null;
-			set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
-		}
 		public Material material
 		{
-			get { if (m_Materials.Length == 0) m_Materials = new[] { new Material("Default-Material") }; Instance(); return m_Materials[0]; }
-			set { sharedMaterial = value; instanced = true; }
-		}
-		public Material[] materials
-		{
-			get { Instance(); return (Material[])m_Materials.Clone(); }
-			set { m_Materials = (Material[])value.Clone(); instanced = true; }
-		}
-		void Instance()
-		{
-			if (instanced) return;
-			instanced = true;
-			for (int i = 0; i < m_Materials.Length; i++)
-				if (m_Materials[i] != null) m_Materials[i] = new Material(m_Materials[i]) { name = m_Materials[i].name + " (Instance)" };
+			get
+			{
+				if (!instanced) m_Material = m_Material == null ? new Material("Default-Material (Instance)") : new Material(m_Material) { name = m_Material.name + " (Instance)" };
+				instanced = true;
+				return m_Material;
+			}
+			set { m_Material = value; instanced = true; }
 		}
 	}
 	public sealed class MeshRenderer : Renderer { }
@@ -150,7 +131,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		internal bool m_Enabled = true;
-		public bool isTrigger;
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		/// The nearest Rigidbody on this object or a parent.
 		public Rigidbody attachedRigidbody
@@ -169,8 +149,5 @@ namespace UnityEngine
 		public float radius = 0.5f;
 	}
 
-	public sealed class Rigidbody : Component
-	{
-		public bool isKinematic;
-	}
+	public sealed class Rigidbody : Component { }
 }

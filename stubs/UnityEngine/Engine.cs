@@ -19,10 +19,9 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Collider> colliders = new List<Collider>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(Object obj, double time)> toDestroy = new List<(Object, double)>();
-		internal static double time, unscaledTime;
+		static readonly List<Object> toDestroy = new List<Object>();
+		internal static double time;
 		internal static int frameCount;
-		internal static float timeScale = 1f, deltaTime, unscaledDeltaTime;
 
 		// ---- registration and life cycle
 		internal static void Register(GameObject g) { if (!g.isAsset) objects.Add(g); }
@@ -52,11 +51,13 @@ namespace UnityEngine
 				if (!mb.destroyed && !mb.awoken && mb.go.activeInHierarchy) Awaken(mb);
 		}
 
-		// the behaviours of g and of its descendants whose own active flags are set
-		static void Walk(GameObject g, List<MonoBehaviour> r)
+		/// g and its descendants, depth first; activeOnly leaves out children whose own active flag is off, and what is under them.
+		internal static List<GameObject> Tree(GameObject g, bool activeOnly, List<GameObject> r = null)
 		{
-			foreach (Component c in g.comps) if (c is MonoBehaviour mb && !mb.destroyed) r.Add(mb);
-			foreach (Transform t in g.tr.children) if (t.go.active) Walk(t.go, r);
+			r = r ?? new List<GameObject>();
+			r.Add(g);
+			foreach (Transform t in g.tr.children) if (!activeOnly || t.go.active) Tree(t.go, activeOnly, r);
+			return r;
 		}
 
 		/// Activated: Awake for those that never had it. Deactivated: their coroutines stop.
@@ -64,7 +65,7 @@ namespace UnityEngine
 		{
 			if (g.isAsset) return;
 			var list = new List<MonoBehaviour>();
-			Walk(g, list);
+			foreach (GameObject x in Tree(g, true)) foreach (Component c in x.comps) if (c is MonoBehaviour mb) list.Add(mb);
 			foreach (MonoBehaviour mb in list)
 			{
 				if (mb.destroyed) continue;
@@ -102,17 +103,6 @@ namespace UnityEngine
 
 		internal static void LogException(Exception e) => EngineHost.Print("[exception] " + e);
 
-		static void Hook(MonoBehaviour mb)
-		{
-			mb.hooked = true;
-			mb.update = Bind(mb, "Update");
-			mb.lateUpdate = Bind(mb, "LateUpdate");
-		}
-		static Action Bind(MonoBehaviour mb, string name)
-		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
-			return m != null && m.GetParameters().Length == 0 && m.ReturnType == typeof(void) ? (Action)m.CreateDelegate(typeof(Action), mb) : null;
-		}
 		static bool Runnable(MonoBehaviour mb) => !mb.destroyed && mb.m_Enabled && mb.awoken && mb.go.activeInHierarchy;
 
 		// ---- coroutines
@@ -139,7 +129,6 @@ namespace UnityEngine
 				case WaitForSeconds w: c.mode = 1; c.until = time + w.seconds; break;
 				case WaitForEndOfFrame _: c.mode = 2; break;
 				case Coroutine child: Wait(c, child); break;
-				case IEnumerator nested: Wait(c, StartCoroutine(c.owner, nested)); break;
 				case AsyncOperation op: if (!op.done) { c.mode = 4; c.op = op; } break;
 			}
 		}
@@ -154,7 +143,6 @@ namespace UnityEngine
 			c.done = true;
 			foreach (Coroutine w in c.waiters) if (!w.done && w.mode == 3) Step(w);
 		}
-		internal static void Stop(Coroutine c) => c.done = true;
 		internal static void StopWhere(Predicate<Coroutine> p) { foreach (Coroutine c in coroutines) if (!c.done && p(c)) c.done = true; }
 
 		static void RunCoroutines(bool endOfFrame)
@@ -170,18 +158,12 @@ namespace UnityEngine
 		}
 
 		// ---- cloning
-		internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
+		/// A GameObject or a component (with its GameObject).
+		internal static Object Instantiate(Object original)
 		{
 			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-			GameObject src = original as GameObject ?? (original as Component)?.go;
-			if (src == null)
-			{
-				Object copy = (Object)CreateInstance(original.GetType());
-				CopyFields(original, copy, map);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject src = original as GameObject ?? (original as Component)?.go ?? throw new ArgumentException("Instantiate: only GameObjects and components are cloned here");
 			var pairs = new List<(Object, Object)>();
 			List<MonoBehaviour> outer = deferred, list = outer ?? new List<MonoBehaviour>();
 			bool wasAsset = buildingAsset;
@@ -193,7 +175,6 @@ namespace UnityEngine
 				clone = CloneTree(src, null, map, pairs);
 				clone.name = src.name + "(Clone)";
 				foreach (var (a, b) in pairs) CopyFields(a, b, map);
-				if (parent != null) clone.tr.SetParent(parent, worldSpace);
 			}
 			finally { deferred = outer; buildingAsset = wasAsset; }
 			if (outer == null) AwakeAll(list);
@@ -223,7 +204,7 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
-		/// The fields Unity serializes: public or [SerializeField], not static/readonly/[NonSerialized], of a serializable type
+		/// The fields Unity serializes: public, not static/readonly/[NonSerialized], of a serializable type
 		/// (the stand-in's own components keep all their state fields).
 		internal static FieldInfo[] SerializedFields(Type type)
 		{
@@ -234,7 +215,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
 					bool engine = f.DeclaringType.Assembly == typeof(Engine).Assembly;
-					if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+					if (!engine && !f.IsPublic) continue;
 					if (Serializable(f.FieldType)) l.Add(f);
 				}
 			return fieldCache[type] = l.ToArray();
@@ -275,40 +256,26 @@ namespace UnityEngine
 		// ---- destroying
 		static bool IsAsset(Object o) => (o as GameObject ?? (o as Component)?.go)?.isAsset == true;
 
-		internal static void Destroy(Object o, float t)
+		/// now: at once (DestroyImmediate); else at the end of the frame.
+		internal static void Destroy(Object o, bool now)
 		{
 			if (Object.IsNull(o)) return;
 			if (IsAsset(o)) { EngineHost.Print("Destroying assets is not permitted to avoid data loss."); return; }
-			toDestroy.Add((o, time + t));
-		}
-
-		internal static void DestroyNow(Object o)
-		{
-			if (Object.IsNull(o)) return;
-			if (IsAsset(o)) { EngineHost.Print("Destroying assets is not permitted to avoid data loss."); return; }
+			if (!now) { toDestroy.Add(o); return; }
 			switch (o)
 			{
 				case GameObject g:
-				{
-					var all = new List<GameObject>();
-					Subtree(g, all);
-					foreach (GameObject x in all)
-						foreach (Component c in x.comps.ToArray())
-							if (c is MonoBehaviour b && !b.destroyed) { StopWhere(k => k.owner == b); if (b.awoken) Send(b, "OnDestroy"); }
+					List<GameObject> all = Tree(g, false);
+					foreach (GameObject x in all) foreach (Component c in x.comps.ToArray()) if (c is MonoBehaviour b) Goodbye(b);
 					g.tr.parentT?.children.Remove(g.tr);
 					g.tr.parentT = null;
-					foreach (GameObject x in all) { x.destroyed = true; foreach (Component c in x.comps) c.destroyed = true; }
+					foreach (GameObject x in all) Mark(x);
 					break;
-				}
 				case Transform _:
 					EngineHost.Print("Destroying the transform component is not permitted. Destroy the GameObject instead.");
 					break;
 				case Component c:
-					if (c is MonoBehaviour m)
-					{
-						StopWhere(k => k.owner == m);
-						if (m.awoken) Send(m, "OnDestroy");
-					}
+					if (c is MonoBehaviour m) Goodbye(m);
 					c.go.comps.Remove(c);
 					c.destroyed = true;
 					break;
@@ -317,17 +284,19 @@ namespace UnityEngine
 					break;
 			}
 		}
-		static void Subtree(GameObject g, List<GameObject> r) { r.Add(g); foreach (Transform t in g.tr.children) Subtree(t.go, r); }
+		static void Goodbye(MonoBehaviour b)
+		{
+			if (b.destroyed) return;
+			StopWhere(k => k.owner == b);
+			if (b.awoken) Send(b, "OnDestroy");
+		}
+		static void Mark(GameObject g) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
 
+		// what OnDestroy destroys goes too
 		static void ProcessDestroys()
 		{
-			for (int round = 0; round < 10 && toDestroy.Count > 0; round++)
-			{
-				var due = toDestroy.FindAll(x => x.time <= time + 1e-6);
-				if (due.Count == 0) break;
-				toDestroy.RemoveAll(x => x.time <= time + 1e-6);
-				foreach (var (o, _) in due) DestroyNow(o);
-			}
+			for (int i = 0; i < toDestroy.Count; i++) Destroy(toDestroy[i], true);
+			toDestroy.Clear();
 		}
 
 		internal static void DontDestroyOnLoad(Object target)
@@ -351,7 +320,7 @@ namespace UnityEngine
 		}
 
 		// ---- scenes
-		internal static readonly Dictionary<int, (string name, Action build)> sceneDefs = new Dictionary<int, (string, Action)>();
+		internal static readonly Dictionary<int, Action> sceneDefs = new Dictionary<int, Action>();
 		internal static readonly HashSet<int> loaded = new HashSet<int>();
 		static readonly List<(int index, LoadSceneMode mode, AsyncOperation unload)> sceneOps = new List<(int, LoadSceneMode, AsyncOperation)>();
 		internal static Action<Scene, LoadSceneMode> sceneLoaded;
@@ -380,7 +349,7 @@ namespace UnityEngine
 					unload.done = true;
 					continue;
 				}
-				if (!sceneDefs.TryGetValue(index, out var def)) { EngineHost.Print("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings."); continue; }
+				if (!sceneDefs.TryGetValue(index, out Action build)) { EngineHost.Print("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings."); continue; }
 				if (mode == LoadSceneMode.Single)
 				{
 					DestroyRoots(g => g.sceneIndex != DontDestroyScene);
@@ -392,7 +361,7 @@ namespace UnityEngine
 				int? outerScene = buildingScene;
 				deferred = list;
 				buildingScene = index;
-				try { def.build?.Invoke(); }
+				try { build?.Invoke(); }
 				catch (Exception e) { LogException(e); }
 				finally { deferred = outer; buildingScene = outerScene; }
 				loaded.Add(index);
@@ -404,7 +373,7 @@ namespace UnityEngine
 		static void DestroyRoots(Predicate<GameObject> which)
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.tr.parentT == null && which(g)) DestroyNow(g);
+				if (!g.destroyed && g.tr.parentT == null && which(g)) Destroy(g, true);
 		}
 
 		// ---- triggers
@@ -462,12 +431,12 @@ namespace UnityEngine
 				{
 					Shape a = shapes[i], b = shapes[j];
 					if ((a.rb == null && b.rb == null) || a.rb == b.rb || !Overlap(a, b)) continue;
-					var key = a.c.GetInstanceID() < b.c.GetInstanceID() ? (a.c, b.c) : (b.c, a.c);
+					var key = a.c.id < b.c.id ? (a.c, b.c) : (b.c, a.c);
 					now.Add(key);
 					if (!touching.Contains(key)) enter.Add(key);
 				}
 			touching = now;
-			enter.Sort((x, y) => x.Item1.GetInstanceID() != y.Item1.GetInstanceID() ? x.Item1.GetInstanceID().CompareTo(y.Item1.GetInstanceID()) : x.Item2.GetInstanceID().CompareTo(y.Item2.GetInstanceID()));
+			enter.Sort((x, y) => x.Item1.id != y.Item1.id ? x.Item1.id.CompareTo(y.Item1.id) : x.Item2.id.CompareTo(y.Item2.id));
 			foreach (var (a, b) in enter) { TriggerEnter(a, b); TriggerEnter(b, a); }
 		}
 		// to the collider's object and, when elsewhere, its rigidbody's object (disabled scripts get it too, as in Unity)
@@ -485,10 +454,7 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			frameCount++;
-			unscaledDeltaTime = EngineHost.FrameTime;
-			deltaTime = unscaledDeltaTime * timeScale;
-			unscaledTime += unscaledDeltaTime;
-			time += deltaTime;
+			time += EngineHost.FrameTime;
 			Input.Advance();
 			ProcessSceneOps();
 			for (int round = 0; round < 10; round++)
@@ -498,23 +464,13 @@ namespace UnityEngine
 					if (!mb.started && Runnable(mb)) { any = true; mb.started = true; Send(mb, "Start"); }
 				if (!any) break;
 			}
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				if (!mb.started || !Runnable(mb)) continue;
-				if (!mb.hooked) Hook(mb);
-				if (mb.update != null) try { mb.update(); } catch (Exception e) { LogException(e); }
-			}
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && Runnable(mb)) Send(mb, "Update");
 			RunCoroutines(false);
 			Animator.Tick();
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				if (!mb.started || !Runnable(mb)) continue;
-				if (!mb.hooked) Hook(mb);
-				if (mb.lateUpdate != null) try { mb.lateUpdate(); } catch (Exception e) { LogException(e); }
-			}
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && Runnable(mb)) Send(mb, "LateUpdate");
 			Triggers();
-			RunCoroutines(true);
 			ProcessDestroys();
+			RunCoroutines(true);
 			coroutines.RemoveAll(c => c.done);
 			behaviours.RemoveAll(b => b.destroyed);
 			colliders.RemoveAll(c => c.destroyed);
@@ -523,39 +479,36 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
+			foreach (GameObject g in objects) Mark(g);
 			objects.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); toDestroy.Clear(); touching.Clear();
 			sceneOps.Clear(); loaded.Clear(); sceneLoaded = null;
 			activeScene = -1; buildingScene = null; deferred = null; buildingAsset = false;
 			Animator.Forget();
-			time = unscaledTime = 0; frameCount = 0; timeScale = 1; deltaTime = unscaledDeltaTime = 0;
+			time = 0; frameCount = 0;
 		}
 	}
 
 	/// The host's side of the stand-in: scenes, frames, keys, output. Used by the example and the tests only.
 	public static class EngineHost
 	{
-		public static string ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string PlayerPrefsPath = null;
 		public static float FrameTime = 0.02f;
 		public static bool QuitRequested { get; internal set; }
 		public static Action<string> Output = Console.WriteLine;
 		public static List<string> Printed { get; } = new List<string>();
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static SystemLanguage Language = SystemLanguage.English;
 
 		public static void Print(string line) { Printed.Add(line); Output?.Invoke(line); }
 		/// build() creates the scene's objects; they get Awake after it returns.
-		public static void RegisterScene(int buildIndex, string name, Action build) => Engine.sceneDefs[buildIndex] = (name, build);
+		public static void RegisterScene(int buildIndex, Action build) => Engine.sceneDefs[buildIndex] = build;
 		public static void Frame() => Engine.Frame();
-		/// Frames for that much unscaled time; stops early once quit was requested.
+		/// Frames for that much time; stops early once quit was requested.
 		public static void Run(float seconds)
 		{
 			for (double t = 0; t < seconds - 1e-6 && !QuitRequested; t += FrameTime) Engine.Frame();
 		}
-		/// Down in the next frame, up in the frame after.
+		/// Released (GetKeyUp) in the next frame.
 		public static void PressKey(KeyCode k) => Input.Press(k);
-		public static void FillPlaceholders(GameObject go) => Prefabs.FillPlaceholders(go, null);
 		/// Destroys everything; forgets scenes' state, time, input, quit flag, PlayerPrefs cache and loaded resources.
 		public static void Reset()
 		{

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
 	public class Object
@@ -13,10 +12,9 @@ namespace UnityEngine
 		static int nextId;
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal string m_name = "";
-		[NonSerialized] readonly int id = ++nextId;
+		[NonSerialized] internal readonly int id = ++nextId;
 
 		public virtual string name { get => m_name; set => m_name = value; }
-		public int GetInstanceID() => id;
 		public override int GetHashCode() => id;
 		public override bool Equals(object o) => o is Object other ? this == other : (o == null && destroyed);
 		public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -26,15 +24,12 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !IsNull(o);
 
-		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, false);
-		/// Under parent with the original's local placement.
-		public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate(original, parent, false);
+		public static Object Instantiate(Object original) => Engine.Instantiate(original);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 
-		/// At the end of the frame (or after t seconds of game time).
-		public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+		/// At the end of the frame.
+		public static void Destroy(Object obj) => Engine.Destroy(obj, false);
+		public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
 		public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 		public static T FindObjectOfType<T>() where T : Object { T[] a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -54,7 +49,6 @@ namespace UnityEngine
 		[NonSerialized] internal int sceneIndex;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			m_name = name;
@@ -100,22 +94,21 @@ namespace UnityEngine
 		public T GetComponent<T>() { foreach (Component c in comps) if (c is T t && !c.destroyed) return t; return default; }
 		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T[] GetComponents<T>() { var r = new List<T>(); foreach (Component c in comps) if (c is T t && !c.destroyed) r.Add(t); return r.ToArray(); }
-		bool Searchable(bool inactive) => inactive || isAsset || tr.parentT == null || tr.parentT.go.activeInHierarchy;
-		public T GetComponentInChildren<T>(bool includeInactive = false) { var r = new List<T>(); if (Searchable(includeInactive)) Collect(this, includeInactive, r, true); return r.Count > 0 ? r[0] : default; }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var r = new List<T>(); if (Searchable(includeInactive)) Collect(this, includeInactive, r, false); return r.ToArray(); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
+		/// Depth first, the object itself first; inactive objects only when asked (a prefab asset counts as active).
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			var r = new List<T>();
+			if (includeInactive || (isAsset ? active : activeInHierarchy))
+				foreach (GameObject g in Engine.Tree(this, !includeInactive))
+					foreach (Component c in g.comps) if (c is T t && !c.destroyed) r.Add(t);
+			return r.ToArray();
+		}
 		public T GetComponentInParent<T>(bool includeInactive = false)
 		{
 			for (Transform t = tr; t != null; t = t.parentT)
 				if (includeInactive || t.go.activeInHierarchy || isAsset) { T c = t.go.GetComponent<T>(); if (c != null) return c; }
 			return default;
-		}
-		// depth first, the object itself first; inactive objects only when asked (prefab assets count as active)
-		static bool Collect<T>(GameObject g, bool inactive, List<T> r, bool first)
-		{
-			if (!inactive && !g.active) return false;
-			foreach (Component c in g.comps) if (c is T t && !c.destroyed) { r.Add(t); if (first) return true; }
-			foreach (Transform ch in g.tr.children) if (Collect(ch.go, inactive, r, first) && first) return true;
-			return false;
 		}
 	}
 
@@ -143,8 +136,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool awoken, started;
-		[NonSerialized] internal Action update, lateUpdate;
-		[NonSerialized] internal bool hooked;
 
 		/// Runs the routine to its first yield now.
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -157,8 +148,6 @@ namespace UnityEngine
 			}
 			return Engine.StartCoroutine(this, routine);
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
-		public void StopCoroutine(IEnumerator routine) => Engine.StopWhere(c => c.owner == this && c.routine == routine);
 		public void StopAllCoroutines() => Engine.StopWhere(c => c.owner == this);
 	}
 
@@ -188,6 +177,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
-		public bool isDone => done;
 	}
 }

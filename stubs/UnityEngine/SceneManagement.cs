@@ -10,9 +10,7 @@ namespace UnityEngine.SceneManagement
 		readonly int index;
 		internal Scene(int buildIndex) { index = buildIndex; }
 		public int buildIndex => index;
-		public string name => Engine.sceneDefs.TryGetValue(index, out var d) ? d.name : "";
 		public bool isLoaded => Engine.loaded.Contains(index);
-		public override string ToString() => name;
 	}
 
 	public static class SceneManager

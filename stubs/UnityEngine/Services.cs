@@ -10,49 +10,32 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
+	/// Every frame is EngineHost.FrameTime long.
 	public static class Time
 	{
-		public static float deltaTime => Engine.deltaTime;
-		public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
+		public static float deltaTime => EngineHost.FrameTime;
 		public static float time => (float)Engine.time;
-		public static float realtimeSinceStartup => (float)Engine.unscaledTime;
-		public static int frameCount => Engine.frameCount;
-		public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = Math.Max(0f, value); }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-	}
+	public enum KeyCode { Escape = 27 }
 
-	/// Keys come from EngineHost.PressKey: down (and held) in the next frame, up in the frame after.
+	/// Keys come from EngineHost.PressKey: released (GetKeyUp) in the next frame.
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static void Press(KeyCode k) => queued.Add(k);
+		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		internal static void Press(KeyCode k) => pressed.Add(k);
 		internal static void Advance()
 		{
-			up.Clear(); up.UnionWith(down);
-			down.Clear(); down.UnionWith(queued);
-			queued.Clear();
+			up.Clear(); up.UnionWith(pressed);
+			pressed.Clear();
 		}
-		internal static void Reset() { queued.Clear(); down.Clear(); up.Clear(); }
-		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-		public static bool GetKey(KeyCode k) => down.Contains(k);
+		internal static void Reset() { pressed.Clear(); up.Clear(); }
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
-	}
+	public enum SystemLanguage { English, French, German, Hungarian, Italian, Polish, Portuguese, Spanish }
 
 	public static class Application
 	{
@@ -60,13 +43,9 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
 		public static NetworkReachability internetReachability => EngineHost.Reachability;
-		public static SystemLanguage systemLanguage => EngineHost.Language;
-		internal static void ResetSettings()
-		{
-			runInBackground = false; targetFrameRate = -1;
-			QualitySettings.Reset();
-			Screen.sleepTimeout = SleepTimeout.SystemSetting;
-		}
+		/// The device's language: English.
+		public static SystemLanguage systemLanguage => SystemLanguage.English;
+		internal static void ResetSettings() => targetFrameRate = -1;
 		/// OnApplicationQuit goes to every live behaviour, then the host's loop ends (EngineHost.QuitRequested).
 		public static void Quit()
 		{
@@ -80,10 +59,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		static string Text(object m) => m == null ? "Null" : m.ToString();
-		public static void Log(object message) => EngineHost.Print(Text(message));
-		public static void LogWarning(object message) => EngineHost.Print(Text(message));
-		public static void LogError(object message) => EngineHost.Print(Text(message));
+		public static void Log(object message) => EngineHost.Print(message == null ? "Null" : message.ToString());
 	}
 
 	public static class SystemInfo
@@ -92,28 +68,19 @@ namespace UnityEngine
 		public static int systemMemorySize => 4096;
 	}
 
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
 	public static class Screen
 	{
 		public static int width => 1080;
 		public static int height => 1920;
 		public static float dpi => 420f;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
+	/// Nothing is drawn: the settings are taken and have no effect.
 	public static class QualitySettings
 	{
-		static int level = 2;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = index;
-		public static int GetQualityLevel() => level;
-		public static float shadowDistance { get; set; } = 40f;
-		public static int vSyncCount { get; set; } = 1;
-		internal static void Reset() { level = 2; shadowDistance = 40f; vSyncCount = 1; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
+		public static float shadowDistance { get; set; }
+		public static int vSyncCount { get; set; }
 	}
 
 	/// Kept in a JSON file at EngineHost.PlayerPrefsPath (memory only when null), written through on every change.
@@ -133,10 +100,10 @@ namespace UnityEngine
 				if (loadedFrom != null && File.Exists(loadedFrom))
 				{
 					JsonNode root = JsonNode.Parse(File.ReadAllText(loadedFrom));
-					foreach (var kind in new[] { "int", "float", "string" })
+					foreach (var kind in new[] { "int", "string" })
 						if (root?[kind] is JsonObject o)
 							foreach (var kv in o)
-								values[kv.Key] = kind == "int" ? kv.Value.GetValue<int>() : kind == "float" ? kv.Value.GetValue<float>() : (object)kv.Value.GetValue<string>();
+								values[kv.Key] = kind == "int" ? kv.Value.GetValue<int>() : (object)kv.Value.GetValue<string>();
 				}
 				return values;
 			}
@@ -144,14 +111,10 @@ namespace UnityEngine
 		static void Write()
 		{
 			if (EngineHost.PlayerPrefsPath == null) return;
-			var root = new JsonObject { ["int"] = new JsonObject(), ["float"] = new JsonObject(), ["string"] = new JsonObject() };
+			var root = new JsonObject { ["int"] = new JsonObject(), ["string"] = new JsonObject() };
 			foreach (var kv in V)
-				switch (kv.Value)
-				{
-					case int i: root["int"][kv.Key] = i; break;
-					case float f: root["float"][kv.Key] = f; break;
-					default: root["string"][kv.Key] = (string)kv.Value; break;
-				}
+				if (kv.Value is int i) root["int"][kv.Key] = i;
+				else root["string"][kv.Key] = (string)kv.Value;
 			string dir = Path.GetDirectoryName(Path.GetFullPath(EngineHost.PlayerPrefsPath));
 			Directory.CreateDirectory(dir);
 			File.WriteAllText(EngineHost.PlayerPrefsPath, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
@@ -159,30 +122,20 @@ namespace UnityEngine
 		static void Set(string key, object v) { V[key] = v; Write(); }
 
 		public static int GetInt(string key, int defaultValue = 0) => V.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => V.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => V.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) => V.ContainsKey(key);
-		public static void DeleteKey(string key) { if (V.Remove(key)) Write(); }
-		public static void DeleteAll() { V.Clear(); Write(); }
-		public static void Save() => Write();
 	}
 
-	/// Fields as Unity's serializer sees them (public or [SerializeField], no properties), over System.Text.Json.
+	/// Fields as Unity's serializer sees them (public, no properties), over System.Text.Json.
 	public static class JsonUtility
 	{
-		static JsonSerializerOptions Options(bool pretty) => new JsonSerializerOptions
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions
 		{
-			IncludeFields = true,
-			WriteIndented = pretty,
-			IndentSize = 4,
 			Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
 			NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } },
 		};
-		static readonly JsonSerializerOptions compact = Options(false), pretty = Options(true);
 
 		static void FieldsOnly(JsonTypeInfo ti)
 		{
@@ -205,24 +158,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static string ToJson(object obj) => ToJson(obj, false);
-		public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
-		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-		public static object FromJson(string json, Type type)
-		{
-			if (string.IsNullOrEmpty(json)) return null;
-			return JsonSerializer.Deserialize(json, type, compact);
-		}
-		/// Sets only the fields the JSON names.
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-			using JsonDocument doc = JsonDocument.Parse(json);
-			var byName = new Dictionary<string, FieldInfo>();
-			foreach (FieldInfo f in Fields(objectToOverwrite.GetType())) byName[f.Name] = f;
-			foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-				if (byName.TryGetValue(p.Name, out FieldInfo f))
-					f.SetValue(objectToOverwrite, p.Value.Deserialize(f.FieldType, compact));
-		}
+		public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), options);
+		public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, options);
 	}
 }

@@ -16,32 +16,28 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
-		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.normalized; }
+		internal Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.normalized; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-		public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
 		public Vector3 position
 		{
 			get => parentT == null ? m_LocalPosition : parentT.TransformPoint(m_LocalPosition);
 			set => m_LocalPosition = parentT == null ? value : parentT.InverseTransformPoint(value);
 		}
-		public Quaternion rotation
+		internal Quaternion rotation
 		{
 			get => parentT == null ? m_LocalRotation : parentT.rotation * m_LocalRotation;
 			set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 lossyScale => parentT == null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale);
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
+		internal Vector3 lossyScale => parentT == null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale);
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
 			return parentT == null ? v : parentT.TransformPoint(v);
 		}
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = parentT == null ? p : parentT.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(m_LocalRotation) * (v - m_LocalPosition), m_LocalScale);
@@ -49,25 +45,20 @@ namespace UnityEngine
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
 		/// In local space.
-		public void Rotate(Vector3 eulers) => localRotation = m_LocalRotation * Quaternion.Euler(eulers);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void Rotate(float x, float y, float z) => localRotation = m_LocalRotation * Quaternion.Euler(x, y, z);
+		/// Forward (+z) toward the point, up as near the world's up as it can.
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
+			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 
 		// ---- hierarchy
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 		internal bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 		/// A child by name, or a path of names ("Panel/Label").
-		public Transform Find(string path)
+		internal Transform Find(string path)
 		{
 			Transform t = this;
 			foreach (string part in path.Split('/'))
@@ -80,7 +71,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, parentT)) return;
@@ -117,7 +107,7 @@ namespace UnityEngine
 	/// A UI transform: the rect comes from the parent's rect, the anchors and sizeDelta (a root canvas is the screen).
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis { Horizontal, Vertical }
+		public enum Axis { Horizontal }
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100, 100);
@@ -150,24 +140,6 @@ namespace UnityEngine
 				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
 			}
 		}
-		// where the anchors put the pivot, in the parent's local space
-		Vector2 AnchorRef()
-		{
-			if (!(parentT is RectTransform p)) return Vector2.zero;
-			Rect pr = p.rect;
-			return new Vector2(pr.x + pr.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x), pr.y + pr.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
-		}
-		public Vector2 anchoredPosition
-		{
-			get { Vector2 a = AnchorRef(); return new Vector2(m_LocalPosition.x - a.x, m_LocalPosition.y - a.y); }
-			set { Vector2 a = AnchorRef(); m_LocalPosition = new Vector3(value.x + a.x, value.y + a.y, m_LocalPosition.z); }
-		}
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			int i = (int)axis;
-			Vector2 s = sizeDelta;
-			s[i] = size - ParentSize()[i] * (anchorMax[i] - anchorMin[i]);
-			sizeDelta = s;
-		}
+		public void SetSizeWithCurrentAnchors(Axis axis, float size) => sizeDelta.x = size - ParentSize().x * (anchorMax.x - anchorMin.x);
 	}
 }

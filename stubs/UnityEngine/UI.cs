@@ -4,10 +4,9 @@ namespace UnityEngine.UI
 	public abstract class Graphic : MonoBehaviour
 	{
 		internal Color m_Color = Color.white;
-		[System.NonSerialized] internal float fadeAlpha = 1f;
 		public virtual Color color { get => m_Color; set => m_Color = value; }
-		/// Nothing is drawn: the target alpha is kept (Unity fades the rendered alpha, not color).
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => fadeAlpha = alpha;
+		/// Nothing is drawn, so nothing fades (Unity fades the rendered alpha, not color).
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
 	}
 
 	public class Text : Graphic
@@ -21,10 +20,7 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 
-	public class Selectable : MonoBehaviour
-	{
-		public bool interactable = true;
-	}
+	public class Selectable : MonoBehaviour { }
 
 	public class Button : Selectable { }
 }

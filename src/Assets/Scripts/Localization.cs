@@ -12,7 +12,7 @@ public class Localization
 			if (instance == null)
 			{
 				instance = new Localization();
-				instance.loadLangFile(User.Instance.isLangSet ? User.Instance.SupportedLang : Constants.eSupportedLangs.ENG);
+				instance.loadLangFile(User.Instance.SupportedLang);
 			}
 			return instance;
 		}

@@ -36,7 +36,6 @@ public class SoundManager : MonoBehaviour
 		fx_PUBG,
 		fx_SoccerTeam,
 		fx_Music_1,
-		MAX
 	}
 
 	public AudioClip[]	clips;

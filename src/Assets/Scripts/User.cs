@@ -67,14 +67,13 @@ public class UserData
 	public int 			isUserWantToSeeAD = 0;
 	public int 			userEURegionStatus = 0;	// this is set to 1 if user is from EU-region - we need at least passive consent from him
 
-	public List<int>	gameModesPlayed		= new List<int>();	// eGameModes with at least one finished run
 }
 
 // The player's saved state: UserData as JSON in PlayerPrefs, loaded on the first use of Instance.
 // Timers are DateTime.UtcNow ticks.
 public class User
 {
-	public const string SAVE_KEY = "UserData";
+	private const string SAVE_KEY = "UserData";
 
 	private static User instance = null;
 	public static User Instance
@@ -91,7 +90,6 @@ public class User
 	}
 
 	private UserData data;
-	private bool soccerGiftShown = false;
 
 	// forgets the state in memory: the next use of Instance reads the saved one (as a new start of the game does)
 	public static void reload()
@@ -212,8 +210,6 @@ public class User
 	// a run in gm ended with score: true when it beats the hi score
 	public bool setHiScore(int gm, int score)
 	{
-		if (!data.gameModesPlayed.Contains(gm))
-			data.gameModesPlayed.Add(gm);
 		while (data.hiScores.Count <= gm)
 			data.hiScores.Add(0);
 		if (score <= data.hiScores[gm])
@@ -222,7 +218,7 @@ public class User
 		return true;
 	}
 
-	// a mode selectable in the menu was not played yet
+	// a mode selectable in the menu was not played yet (it has no hi score)
 	public bool needGameModeJiggle()
 	{
 		for (int i = 0; i < GameBalance.GAMEMODES.Length; i++)
@@ -233,17 +229,15 @@ public class User
 
 	public bool needGameModeJiggle(eGameModes gm)
 	{
-		return !data.gameModesPlayed.Contains((int)gm);
+		return getHiScore((int)gm) == 0;
 	}
-
-	public float DistanceTaken { get { return data.distanceTaken; } }
 
 	public void addDistance(float dist)
 	{
 		data.distanceTaken += dist;
 	}
 
-	public int getStat(int id)
+	private int getStat(int id)
 	{
 		for (int i = 0; i < data.stats.Count; i++)
 			if (data.stats[i].sID == id)
@@ -308,10 +302,13 @@ public class User
 	{
 		get
 		{
-			return !soccerGiftShown && Sessions >= GameBalance.MIN_SESSION_TO_SOCCER_MODE
-				&& !isTutorialCompleted((int)Constants.eTutorial.SOCCER_GIFT);
+			return Sessions >= GameBalance.MIN_SESSION_TO_SOCCER_MODE && !isTutorialCompleted((int)Constants.eTutorial.SOCCER_GIFT);
 		}
-		set { soccerGiftShown = !value; }
+		set
+		{
+			if (!value)
+				completeTutorial((int)Constants.eTutorial.SOCCER_GIFT);
+		}
 	}
 
 	// ---------------------------------------------------------------- free gift
@@ -331,8 +328,6 @@ public class User
 	}
 
 	// ---------------------------------------------------------------- butterfly
-	public long LastButterFlyTimer { get { return data.lastButterFlyTimer; } set { data.lastButterFlyTimer = value; } }
-
 	public bool canSeeButterFly()
 	{
 		return now - data.lastButterFlyTimer >= GameBalance.NEXT_BUTTER_FLY_TIME_IN_SEC * System.TimeSpan.TicksPerSecond;

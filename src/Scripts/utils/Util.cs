@@ -15,7 +15,7 @@ public static class Util
 	}
 
 	// the first declared name of the value (markers share values with patterns, where ToString() may pick either)
-	public static string getEnumName(System.Enum e)
+	private static string getEnumName(System.Enum e)
 	{
 		System.Reflection.FieldInfo first = null;
 		foreach (System.Reflection.FieldInfo f in e.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))

@@ -6,12 +6,11 @@ using UnityEngine;
 
 public abstract class Popup : WindowGUI
 {
-	protected PopupBgrGUI	popupBgr;
 	protected bool			closeOnBgrTap = false;	// a tap beside the popup (on its background) is its close button
 
 	protected virtual void Start()
 	{
-		popupBgr = GUI2D.Instance.CreatePopupBgrGUI(transform);
+		GUI2D.Instance.CreatePopupBgrGUI(transform);
 	}
 
 	public virtual void close()
@@ -28,7 +27,7 @@ public abstract class Popup : WindowGUI
 		if(GalnoDex.AdManager.Instance.canShowRewardedVideoAd())
 		{
 			GalnoDex.AdManager.Instance.resetVideoAdReward();
-			PlayerPrefs.SetInt("BLSRwrdType", (int)reward);
+			PlayerPrefs.SetInt(GalnoDex.AdManager.REWARD_TYPE_KEY, (int)reward);
 			GalnoDex.AdManager.Instance.showRewardedVideoAd();
 		}
 		else

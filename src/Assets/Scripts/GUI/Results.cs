@@ -32,7 +32,7 @@ public class Results : WindowGUI
 		distanceLbl.text	= loc.getText(Constants.eLocStrings.RESULTS_DISTANCE) + " " + Util.scoreFormatByPoint((long)rData.distance);
 		lengthLbl.text		= loc.getText(Constants.eLocStrings.RESULTS_SNAKELENGHT) + " " + rData.snakeLength;
 		pickupsLbl.text		= loc.getText(Constants.eLocStrings.RESULTS_PICKUPS) + " " + rData.pickups;
-		scoreLbl.text		= loc.getText(Constants.eLocStrings.RESULTS_SCORE) + " " + Util.scoreFormatByPoint(rData.score);
+		scoreLbl.text		= loc.getText(Constants.eLocStrings.RESULTS_SCORE) + " " + Util.scoreFormatByPoint(rData.scoreVals[0]);
 		goalsLbl.text		= loc.getText(Constants.eLocStrings.RESULTS_GOALS) + " " + rData.scoreVals[1];
 		goalsComp.gameObject.SetActive(rData.gameMode == eGameModes.Soccer);
 		newHiScoreLbl.text	= loc.getText(Constants.eLocStrings.RESULTS_NEWHIGHSCORE);

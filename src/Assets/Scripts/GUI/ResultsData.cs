@@ -5,7 +5,6 @@ public class ResultsData
 	public float		distance;
 	public int			snakeLength;
 	public int			pickups;
-	public int			score;
 	public bool			newHiScore;
 	// [0] score, [1] goals (soccer)
 	public int[]		scoreVals	= new int[2];

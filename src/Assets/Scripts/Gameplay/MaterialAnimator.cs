@@ -1,15 +1,6 @@
 using UnityEngine;
 
-// Runs a looping material animation (e.g. the glow of breakable walls) while enabled.
+// The looping material animation of breakable walls: no art here, so being enabled is all it does.
 public class MaterialAnimator : MonoBehaviour
 {
-	public float speed = 1f;	// loops per second
-
-	[HideInInspector]
-	public float phase;			// 0..1 along the loop
-
-	void Update()
-	{
-		phase = Mathf.Repeat(phase + speed * Time.deltaTime, 1f);
-	}
 }

@@ -139,15 +139,9 @@ public class GameMode {
             }
         }
 
-        // a new run in a new world: countdown false starts it at once; snakeIdx > 0 selects that snake first
+        // a new run in a new world (with User.LastSelectedSnake): countdown false starts it at once
         public void restart(bool countdown, int snakeIdx) {
-            if (snakeIdx > 0) {
-                User.Instance.LastSelectedSnake = snakeIdx;
-            }
-            closeRunGUI();
-            clearSnake();
-            runState = eState.Menu;
-            reCreateWorld();
+            leaveRun();
             createSnake();
             GUI2D.Instance.CreateHUD();
             runState = countdown ? eState.Menu : eState.Prepare;
@@ -156,17 +150,19 @@ public class GameMode {
 
         // leaves the run: 1 main menu, 3 snake selection, 4 gambling
         public void exitToMenu(int state = (int)eGameState.MainMenu) {
-            closeRunGUI();
-            clearSnake();
-            runState = eState.Menu;
-            reCreateWorld();
+            leaveRun();
             Game.Instance.changeState(eGameState.Ingame, (eGameState)state);
         }
 
-        private void closeRunGUI() {
+        // the run's windows, snake and road go; what it gave the player (coins, sessions) is saved
+        private void leaveRun() {
             GUI2D.Instance.DestroyHUD();
             GUI2D.Instance.CloseResults();
             GUI2D.Instance.CloseTutorialPopup();
+            clearSnake();
+            runState = eState.Menu;
+            reCreateWorld();
+            User.Instance.saveData();
         }
 
         private void resetRun() {
@@ -410,15 +406,9 @@ public class GameMode {
 
         private void hitObstacle(Collider other) {
             RoadObject ro = other.GetComponentInParent<RoadObject>();
-            if (ro != null) {
-                BoxCollider bc = ro.GetComponent<BoxCollider>();
-                if (ro.isGate() && bc != null && !bc.enabled) {
-                    return;                                     // an open gate
-                }
-                if ((ro.isBreakAble || RoadObject.isBreakable(ro.objectType)) && boostCells > 0) {
-                    breakWall(ro);
-                    return;
-                }
+            if (ro != null && ro.isBreakAble && boostCells > 0) {
+                breakWall(ro);
+                return;
             }
             crash(ro != null && (ro.isTrap() || ro.isDeathFloor()) ? eDeath.Trap : eDeath.Obstacle);
         }
@@ -483,7 +473,6 @@ public class GameMode {
             rData.distance = distance;
             rData.snakeLength = snake.Count;
             rData.pickups = pickups;
-            rData.score = score;
             rData.scoreVals[0] = score;
             rData.newHiScore = User.Instance.setHiScore((int)ID, score);
             User.Instance.addDistance(distance);
@@ -550,9 +539,8 @@ public class GameMode {
             SoundManager.Instance.Play2D(SoundManager.eSoundClip2D.fx_Coin, 1);
         }
 
+        // only soccer (GMSoccer) has goals
         public virtual void goalScored(Vector3 goalPos) {
-            ++goalsScored;
-            addScore(GameBalance.GOAL_SCORE, true);
         }
 
         // the ball goes in front of the head until kicked
