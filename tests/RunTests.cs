@@ -76,6 +76,10 @@ public class RunTests : GameTest
 
 		play("click SnakeSelectionGUI onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeGambling", "wait 2");
 		Assert.Contains("[SnakeGamblingGUI]", screen);
+
+		// runs left before their end are kept all the same
+		start();
+		Assert.Equal(3, user.Sessions);
 	}
 
 	[Fact]
