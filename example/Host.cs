@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -33,7 +32,7 @@ public static class Host
 		{
 			case "click":
 				if (words.Length < 3)
-					throw new ArgumentException("click <Component> <handler> [argument]");
+					throw new ArgumentException("click <Window> <handler> [argument]");
 				Click(words[1], words[2], words.Skip(3).ToArray());
 				EngineHost.Frame();
 				break;
@@ -60,56 +59,24 @@ public static class Host
 		return !EngineHost.QuitRequested;
 	}
 
-	// Calls the handler on the live component, as a button's onClick does.
-	public static void Click(string component, string handler, params string[] args)
+	// Presses the shown button of the open window whose onClick, wired in the prefab, calls that handler (with that argument).
+	public static void Click(string window, string handler, params string[] args)
 	{
-		MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().LastOrDefault(m => m.GetType().Name == component);
+		Transform[] open = GUI2D.Instance == null ? new Transform[0] : GUI2D.Instance.getRootCanvas().transform.Cast<Transform>()
+			.Where(w => w.gameObject.activeInHierarchy).ToArray();
+		Transform target = open.LastOrDefault(w => title(w) == window);
 		if (target == null)
-			throw new ArgumentException("no open " + component);
+			throw new ArgumentException("no open " + window);
 		// a popup's background takes the taps meant for the windows under it
-		Transform window = windowOf(target.transform);
-		if (window != null)
-		{
-			Transform popup = window.parent.Cast<Transform>().Skip(window.GetSiblingIndex() + 1)
-				.LastOrDefault(w => w.gameObject.activeInHierarchy && w.GetComponent<Popup>() != null);
-			if (popup != null)
-				throw new ArgumentException(component + " is behind " + title(popup));
-		}
+		Transform popup = open.Skip(Array.IndexOf(open, target) + 1).LastOrDefault(w => w.GetComponent<Popup>() != null);
+		if (popup != null)
+			throw new ArgumentException(window + " is behind " + title(popup));
 
-		MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.FirstOrDefault(m => m.Name == handler && m.GetParameters().Length == args.Length);
-		if (method == null)
-			throw new ArgumentException(component + " has no handler " + handler + " with " + args.Length + " argument(s)");
-
-		ParameterInfo[] ps = method.GetParameters();
-		object[] values = new object[ps.Length];
-		for (int i = 0; i < ps.Length; i++)
-			values[i] = argument(target, ps[i].ParameterType, args[i]);
-		method.Invoke(target, values);
-	}
-
-	static object argument(MonoBehaviour target, Type type, string text)
-	{
-		if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
-		{
-			// a button passing itself: the child of the window named so
-			Transform t = target.GetComponentsInChildren<Transform>(true).FirstOrDefault(c => c.name.StartsWith(text));
-			if (t == null)
-				throw new ArgumentException(target.GetType().Name + " has no " + text);
-			return type == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(type);
-		}
-		if (type.IsEnum)
-			return Enum.Parse(type, text, true);
-		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-	}
-
-	// the window (a child of the canvas) that holds t
-	static Transform windowOf(Transform t)
-	{
-		Transform canvas = GUI2D.Instance != null ? GUI2D.Instance.getRootCanvas().transform : null;
-		while (t != null && t.parent != canvas)
-			t = t.parent;
-		return canvas != null ? t : null;
+		UnityEngine.UI.Button button = target.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault(b => b.onClick.GetPersistentMethodName() == handler
+			&& (args.Length == 0 ? b.onClick.GetPersistentArgument() == null : b.onClick.GetPersistentArgument() != null && b.onClick.GetPersistentArgument().name == args[0]));
+		if (button == null)
+			throw new ArgumentException(window + " shows no button " + string.Join(" ", new[] { handler }.Concat(args)));
+		button.onClick.Invoke();
 	}
 
 	// a window is named by its script, the name `click` takes

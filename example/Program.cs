@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// Starts the game and plays it from typed lines: click <Component> <handler> [argument], key <KeyCode>,
+// Starts the game and plays it from typed lines: click <Window> <handler> [argument], key <KeyCode>,
 // wait <seconds>, show, quit. The save is kept in the file given as the first argument (default: snake-save.json).
 public static class Program
 {

@@ -6,6 +6,9 @@ using UnityEngine;
 // with the inspector's references set.
 public static class Scenes
 {
+	// THPManager's inspector setting: not Invalid, every road after the start road is this pattern
+	public static eRoadPatternType DebugPattern = eRoadPatternType.Invalid;
+
 	public static void Register()
 	{
 		EngineHost.RegisterScene((int)GameScenes.Splash, buildStart);
@@ -17,7 +20,7 @@ public static class Scenes
 
 	static void buildStart()
 	{
-		new GameObject("THPManager").AddComponent<THPManager>();
+		new GameObject("THPManager").AddComponent<THPManager>().DEBUG_PATTERN = DebugPattern;
 		addSoundManager();
 		addGUI();
 	}

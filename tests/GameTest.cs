@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		File.Delete(save);
+		Scenes.DebugPattern = eRoadPatternType.Invalid;
 	}
 
 	// a new player
@@ -35,27 +36,33 @@ public abstract class GameTest : IDisposable
 		Host.Start(save);
 	}
 
-	// a new player who chose English and accepted the ads, in the main menu with the welcome tutorial read
-	protected void startInMenu()
+	// a new player who chose English and accepted the ads, in the main menu with the welcome tutorial read; with a
+	// state, what earlier runs would have left in the save is set and saved, and the game started again
+	protected void startInMenu(Action<User> state = null)
 	{
 		newSave();
 		start();
 		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
+		if (state != null)
+		{
+			state(user);
+			user.saveData();
+			start();
+		}
 	}
 
 	// a run of that mode from the main menu, every tutorial done; with a pattern, every road after the start one is it
-	protected void startRun(eGameModes mode = eGameModes.Normal, eRoadPatternType pattern = eRoadPatternType.Invalid)
+	protected void startRun(eGameModes mode = eGameModes.Normal, eRoadPatternType pattern = eRoadPatternType.Invalid, Action<User> state = null)
 	{
-		startInMenu();
-		for (int i = 0; i < Constants.TUTORIALS; i++)
-			user.completeTutorial(i);
-		user.setGameMode(mode);
-		play("click MainMenu onPlay", "wait 5");
-		if (pattern != eRoadPatternType.Invalid)
+		Scenes.DebugPattern = pattern;
+		startInMenu(u =>
 		{
-			THPManager.Instance.DEBUG_PATTERN = pattern;
-			gm.restart(false, -1);
-		}
+			for (int i = 0; i < Constants.TUTORIALS; i++)
+				u.completeTutorial(i);
+			u.setGameMode(mode);
+			state?.Invoke(u);
+		});
+		play("click MainMenu onPlay", "wait 5");
 		Assert.True(gm.isIngame());
 	}
 

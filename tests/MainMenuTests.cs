@@ -6,8 +6,13 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void ModeSwitchFollowsWithLabelAndHiScore()
 	{
+		// the mode arrows come with the game modes tutorial
 		startInMenu();
+		Assert.Throws<System.ArgumentException>(() => play("click MainMenu onNextGM"));
+		user.completeTutorial((int)Constants.eTutorial.GAME_MODES);
 		user.setHiScore((int)eGameModes.Soccer, 12345);
+		user.saveData();
+		start();
 		Assert.Contains("SNAKE RUN", screen);
 
 		play("click MainMenu onNextGM");
@@ -30,7 +35,8 @@ public class MainMenuTests : GameTest
 		Assert.False(open<MainMenu>().badgeParent.gameObject.activeSelf);
 
 		user.addCoin(250);
-		play("wait 0.1");
+		user.saveData();
+		start();
 		Assert.True(open<MainMenu>().badgeParent.gameObject.activeSelf);
 		Assert.Equal("2", open<MainMenu>().badgeLbl.text);
 	}

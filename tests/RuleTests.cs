@@ -16,8 +16,7 @@ public class RuleTests : GameTest
 		Assert.InRange(head.z, eWallLineZ - 1.5f, eWallLineZ);
 
 		// with the DPAD, the heading's own button dashes
-		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
-		user.ControlMethod = (int)Constants.eControl.DPAD;
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2, u => u.ControlMethod = (int)Constants.eControl.DPAD);
 		waitUntil(() => head.z > eWallLineZ - 3f);
 		play("click HUD onDPAD_UpPressed");
 		waitUntil(() => head.z > eWallLineZ + 2f);

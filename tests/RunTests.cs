@@ -6,9 +6,11 @@ public class RunTests : GameTest
 	[Fact]
 	public void SnakeRunCountsDownEatsGrowsScoresDiesAndSavesTheHiScore()
 	{
-		startInMenu();
-		for (int i = 0; i < Constants.TUTORIALS; i++)
-			user.completeTutorial(i);
+		startInMenu(u =>
+		{
+			for (int i = 0; i < Constants.TUTORIALS; i++)
+				u.completeTutorial(i);
+		});
 		play("click MainMenu onPlay", "wait 1.5");
 		Assert.Contains("[HUD] 3 |", screen);
 		Assert.False(gm.isIngame());
@@ -35,8 +37,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void CrazySnakeRunsTwiceAsFastAndSteersByDPad()
 	{
-		startRun(eGameModes.Crazy);
-		user.ControlMethod = (int)Constants.eControl.DPAD;
+		startRun(eGameModes.Crazy, state: u => u.ControlMethod = (int)Constants.eControl.DPAD);
 		float z = head.z;
 		play("wait 2");
 		Assert.Equal(2f / (GameBalance.eBasicMoveTimeStamp / 2f), head.z - z, 0);
@@ -67,14 +68,18 @@ public class RunTests : GameTest
 		Assert.True(gm.isIngame());
 		Assert.NotEqual(paused, head);
 
-		play("click HUD onPause", "click HUD onExit", "wait 2");
+		play("click HUD onPause", "click HUD onSnakeSelection", "wait 2");
+		Assert.Contains("[SnakeSelectionGUI]", screen);
+
+		play("click SnakeSelectionGUI onPlay", "wait 5", "click HUD onPause", "click HUD onExit", "wait 2");
 		Assert.Contains("[MainMenu]", screen);
 		Assert.DoesNotContain("[HUD]", screen);
 
-		play("click MainMenu onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeSelection", "wait 2");
-		Assert.Contains("[SnakeSelectionGUI]", screen);
-
-		play("click SnakeSelectionGUI onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeGambling", "wait 2");
+		// with the coins for a gamble, the pause offers the gambling instead of the snakes
+		user.addCoin(GameBalance.GAMBLING_PRICE);
+		user.saveData();
+		start();
+		play("click MainMenu onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeGambling", "wait 2");
 		Assert.Contains("[SnakeGamblingGUI]", screen);
 
 		// runs left before their end are kept all the same

@@ -46,7 +46,7 @@ public class StoreAdsServicesTests : GameTest
 	[Fact]
 	public void SpecialOfferIsRefusedByTheStoreAndPaysWhenPaid()
 	{
-		startInMenu();
+		startInMenu(u => u.completeTutorial((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL));
 		play("click MainMenu onSpecialOffer", "click SpecialOffer onOk", "wait 0.5");
 		Assert.True(printed("purchase refused"));
 		Assert.DoesNotContain("SpecialOffer", screen);

@@ -226,7 +226,7 @@ namespace UnityEngine
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if ((t.IsArray && t.GetArrayRank() == 1) || IsList(t)) { Type e = ElementType(t); return !e.IsArray && !IsList(e) && Serializable(e); }
-			if (t.Assembly == typeof(Engine).Assembly) return t.IsValueType;
+			if (t.Assembly == typeof(Engine).Assembly) return t.IsValueType || typeof(Events.UnityEvent).IsAssignableFrom(t);
 			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.ContainsGenericParameters
 				&& !(t.Namespace ?? "").StartsWith("System") && !typeof(Delegate).IsAssignableFrom(t);
 		}
@@ -246,7 +246,7 @@ namespace UnityEngine
 				for (int i = 0; i < src.Count; i++) { object x = CopyValue(src[i], e, map, depth + 1); if (t.IsArray) r[i] = x; else r.Add(x); }
 				return r;
 			}
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Assembly == typeof(Engine).Assembly) return v;
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || (t.Assembly == typeof(Engine).Assembly && t.IsValueType)) return v;
 			if (depth > 7) return t.IsValueType ? v : null;
 			object copy = CreateInstance(t);
 			if (v != null) CopyFields(v, copy, map, depth + 1);

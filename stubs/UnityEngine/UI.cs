@@ -22,5 +22,33 @@ namespace UnityEngine.UI
 
 	public class Selectable : MonoBehaviour { }
 
-	public class Button : Selectable { }
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : Events.UnityEvent { }
+		/// Wired in the prefab's description; the host invokes it when the player presses the shown button.
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+}
+
+namespace UnityEngine.Events
+{
+	/// A call the inspector wires: a public method of a component by name, with the object it passes when it takes one.
+	/// Cloned with its prefab: the target and the argument point at the clones.
+	public class UnityEvent
+	{
+		internal Component m_Target;
+		internal string m_MethodName;
+		internal Object m_Argument;
+
+		public Object GetPersistentTarget() => m_Target;
+		public string GetPersistentMethodName() => m_MethodName;
+		public Object GetPersistentArgument() => m_Argument;
+
+		public void Invoke()
+		{
+			if (Object.IsNull(m_Target)) return;
+			object[] args = m_Argument != null ? new object[] { m_Argument } : new object[0];
+			m_Target.GetType().GetMethod(m_MethodName, System.Array.ConvertAll(args, a => a.GetType())).Invoke(m_Target, args);
+		}
+	}
 }
