@@ -40,7 +40,6 @@ namespace UnityEngine.Events
 		internal string m_MethodName;
 		internal Object m_Argument;
 
-		public Object GetPersistentTarget() => m_Target;
 		public string GetPersistentMethodName() => m_MethodName;
 		public Object GetPersistentArgument() => m_Argument;
 
