@@ -14,8 +14,9 @@ public static class Host
 	{
 		EngineHost.Reset();
 		EngineHost.PlayerPrefsPath = savePath;
-		// a new process: the game's state is read anew from the save
+		// a new process: the game's state is read anew from the save, the store opened anew with nothing paid
 		User.reload();
+		IAPManager.Instance.deInit();
 		Localization.Instance.loadLangFile(User.Instance.SupportedLang);
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene((int)GameScenes.Splash);

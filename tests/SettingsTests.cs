@@ -19,7 +19,8 @@ public class SettingsTests : GameTest
 		play("click SettingsGUI onCredits");
 		Assert.Contains("[CreditsPopup]", screen);
 		play("click CreditsPopup onClose", "click SettingsGUI onRestore");
-		Assert.Contains("[ConfirmPopUp]", screen);
+		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.RESTORE_PURCHASE_FAILED), screen);
+		Assert.Equal(0, user.Coin);
 		play("click ConfirmPopUp onAccept", "click SettingsGUI onConsent");
 		Assert.Contains("[UserConsentPopup]", screen);
 		play("click UserConsentPopup onDeclineUserConsent", "click ConfirmPopUp onAccept");

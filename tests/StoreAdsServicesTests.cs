@@ -56,6 +56,12 @@ public class StoreAdsServicesTests : GameTest
 		IAPManager.Instance.completePaidPurchase(Constants.IAP_SPECIAL_OFFER_1);
 		Assert.True(user.isSpecialOfferActivated());
 		Assert.Equal(GameBalance.SPECIAL_OFFER_COIN_REWARD, user.Coin);
+
+		play("click ConfirmPopUp onAccept", "click MainMenu onOptions", "wait 0.5", "click SettingsGUI onRestore");
+		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.RESTORE_PURCHASE_OK), screen);
+		startInMenu();
+		play("click MainMenu onOptions", "wait 0.5", "click SettingsGUI onRestore");
+		Assert.False(user.isSpecialOfferActivated());
 	}
 
 	[Fact]

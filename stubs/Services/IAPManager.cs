@@ -54,18 +54,19 @@ public class IAPManager
 		}
 	}
 
-	// gives back every paid item (none unless a test paid)
-	public void restorePurchases()
+	// gives back every paid item (none unless a test paid); false when there was none
+	public bool restorePurchases()
 	{
 		Debug.Log("[store] restoring " + paidItems.Count + " paid purchase(s)");
 		if (Game.Instance == null)
 		{
-			return;
+			return false;
 		}
 		foreach (string item in paidItems.ToArray())
 		{
 			Game.Instance.purchaseSucceeded(item, true);
 		}
+		return paidItems.Count > 0;
 	}
 
 	// closes the store: listeners and paid items are dropped, the next Instance opens it anew

@@ -133,9 +133,8 @@ public class SettingsGUI : WindowGUI
 	public void onRestore()
 	{
 		GUI2D.playTapSound();
-		if(Util.isActivateNetworkConnection())
+		if(Util.isActivateNetworkConnection() && IAPManager.Instance.restorePurchases())
 		{
-			IAPManager.Instance.restorePurchases();
 			GUI2D.Instance.CreateInfoPopup(Localization.Instance.getText(Constants.eLocStrings.SETTINGS_RESTORE), Localization.Instance.getText(Constants.eLocStrings.RESTORE_PURCHASE_OK));
 		}
 		else
