@@ -25,7 +25,12 @@ public class StoreAdsServicesTests : GameTest
 	{
 		startInMenu();
 		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
-		play("wait 0.1", "click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
+		play("wait 0.1");
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		play("click MainMenu onGift");
+		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.VIDEOAD_IS_NOT_AVAILABLE), screen);
+		EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		play("click ConfirmPopUp onAccept", "click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
 		Assert.Equal(0, user.Coin);
 		Assert.True(user.IsBonusTaken);
 	}

@@ -7,7 +7,7 @@ namespace GalnoDex
 {
 	public class AdManager
 	{
-		public const string REWARD_TYPE_KEY = "BLSRwrdType";
+		private const string REWARD_TYPE_KEY = "BLSRwrdType";
 
 		private static AdManager instance;
 
@@ -30,10 +30,10 @@ namespace GalnoDex
 			Debug.Log(interstitial ? "[ads] an interstitial ad would show" : "[ads] a banner ad would show");
 		}
 
-		// the editor's video is always there
+		// the editor's video is there while the device is online
 		public bool canShowRewardedVideoAd()
 		{
-			return true;
+			return Application.internetReachability != NetworkReachability.NotReachable;
 		}
 
 		// forgets the reward the last video was for

@@ -27,7 +27,7 @@ public abstract class Popup : WindowGUI
 		if(GalnoDex.AdManager.Instance.canShowRewardedVideoAd())
 		{
 			GalnoDex.AdManager.Instance.resetVideoAdReward();
-			PlayerPrefs.SetInt(GalnoDex.AdManager.REWARD_TYPE_KEY, (int)reward);
+			PlayerPrefs.SetInt("BLSRwrdType", (int)reward);
 			GalnoDex.AdManager.Instance.showRewardedVideoAd();
 		}
 		else
