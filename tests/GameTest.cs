@@ -40,7 +40,7 @@ public abstract class GameTest : IDisposable
 	{
 		newSave();
 		start();
-		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
+		play("click LocalizationGUI OnLangChanged ENG", "click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
 	}
 
 	// a run of that mode from the main menu, every tutorial done; with a pattern, every road after the start one is it

@@ -7,7 +7,7 @@ public class TutorialTests : GameTest
 	{
 		newSave();
 		start();
-		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4");
+		play("click LocalizationGUI OnLangChanged ENG", "click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4");
 		Assert.Contains("[TutorialPopup] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_WELCOME), screen);
 		play("click TutorialPopup onOk");
 		Assert.True(user.isTutorialCompleted((int)Constants.eTutorial.WELCOME));

@@ -1,6 +1,7 @@
 // A plain stand-in for the Unity engine: Time, Input, Application, Debug, device settings, PlayerPrefs and JsonUtility.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
@@ -43,8 +44,12 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
 		public static NetworkReachability internetReachability => EngineHost.Reachability;
-		/// The device's language: English.
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
+		/// The device's language: the machine's (its UI culture), English where the enum has none.
+		public static SystemLanguage systemLanguage => CultureInfo.CurrentUICulture.TwoLetterISOLanguageName switch
+		{
+			"fr" => SystemLanguage.French, "de" => SystemLanguage.German, "hu" => SystemLanguage.Hungarian, "it" => SystemLanguage.Italian,
+			"pl" => SystemLanguage.Polish, "pt" => SystemLanguage.Portuguese, "es" => SystemLanguage.Spanish, _ => SystemLanguage.English,
+		};
 		internal static void ResetSettings() => targetFrameRate = -1;
 		/// OnApplicationQuit goes to every live behaviour, then the host's loop ends (EngineHost.QuitRequested).
 		public static void Quit()
@@ -64,8 +69,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		/// MB
-		public static int systemMemorySize => 4096;
+		/// The machine's memory in MB
+		public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
 	}
 
 	public static class Screen
