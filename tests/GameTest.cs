@@ -42,7 +42,7 @@ public abstract class GameTest : IDisposable
 	{
 		newSave();
 		start();
-		play("click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
+		play("click LocalizationGUI OnLangChanged ENG", "click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
 		if (state != null)
 		{
 			state(user);

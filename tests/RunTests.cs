@@ -112,8 +112,13 @@ public class RunTests : GameTest
 		Assert.Contains("[FreeGiftPopup]", screen);
 		Assert.Contains("[ButterflyRewardPopup]", screen);
 
+		// offline, the video for more pays nothing
 		int coins = user.Coin;
-		play("click ButterflyRewardPopup onTake", "click FreeGiftPopup onTake");
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		play("click ButterflyRewardPopup onDouble");
+		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.VIDEOAD_IS_NOT_AVAILABLE), screen);
+		EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		play("click ConfirmPopUp onAccept", "click ButterflyRewardPopup onTake", "click FreeGiftPopup onTake");
 		Assert.Equal(coins + GameBalance.FREE_GIFT_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
 		Assert.False(user.IsBonusTaken);
 	}
