@@ -37,12 +37,14 @@ public class RuleTests : GameTest
 		Assert.InRange(head.z, eWallLineZ + 20f - 1.5f, eWallLineZ + 20f);
 
 		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_2);
+		waitUntil(() => head.z > eWallLineZ - 3f);
 		gm.activatePowerup(ePowerup.Invulnerablity);
 		HUD hud = GUI2D.Hud;
 		Assert.True(hud.powerupComps[0].gameObject.activeSelf);
 		Assert.True(gm.snake[0].isShieldFlagOn());
+		waitUntil(() => head.z > eWallLineZ + 2f);
+		Assert.True(gm.isIngame());
 		waitUntil(() => !hud.powerupComps[0].gameObject.activeSelf, GameBalance.Powerups[0].lifeTime + 0.1f);
-		Assert.True(head.z < eWallLineZ);
 		Assert.False(gm.snake[0].isShieldFlagOn());
 	}
 

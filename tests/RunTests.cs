@@ -28,6 +28,7 @@ public class RunTests : GameTest
 		play("wait 3");
 		Assert.Contains("[Results]", screen);
 		Assert.Contains("NEW HIGH SCORE", screen);
+		Assert.True(printed("would post " + gm.Score + " to " + Constants.getLeadBoardsID((int)eGameModes.Normal)));
 		Assert.Equal(gm.Score, user.getHiScore((int)eGameModes.Normal));
 		Assert.True(gm.Score > 0);
 	}
@@ -88,12 +89,13 @@ public class RunTests : GameTest
 		startRun();
 		play("click HUD onLeftPressed", "wait 5");
 		Assert.Contains("[Results]", screen);
+		// gambling only with the coins for one: the new player's gift pays them
+		Assert.DoesNotContain("SNAKE GAMBLING", screen);
+		play("click FreeGiftPopup onTake", "wait 0.1");
+		Assert.Contains("SNAKE GAMBLING", screen);
 		play("click Results onPlayAgain", "wait 5");
 		Assert.True(gm.isIngame());
 		Assert.DoesNotContain("[Results]", screen);
-
-		play("click HUD onLeftPressed", "wait 5", "click Results onSnakeGambling", "wait 2");
-		Assert.Contains("[SnakeGamblingGUI]", screen);
 	}
 
 	[Fact]
@@ -101,7 +103,6 @@ public class RunTests : GameTest
 	{
 		startRun();
 		gm.butterFlyTaken();
-		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
 		play("click HUD onLeftPressed", "wait 5");
 		Assert.Contains("[Results]", screen);
 		Assert.Contains("[FreeGiftPopup]", screen);

@@ -35,7 +35,7 @@ public class SettingsTests : GameTest
 		Assert.False(user.SoundEnabled);
 		Assert.False(user.MusicEnabled);
 		Assert.Equal((int)Constants.eControl.DPAD, user.ControlMethod);
-		Assert.NotEqual(2, user.GraphicsQuality);
+		Assert.Equal((int)Constants.eGraphicsQuality.Ultra, user.GraphicsQuality);
 		Assert.True(user.BatterySaveMode);
 		Assert.Equal(2, user.UserWantToSeeAD);
 		Assert.Equal(Constants.eSupportedLangs.FRA, user.SupportedLang);

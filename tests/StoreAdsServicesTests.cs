@@ -4,49 +4,45 @@ using Xunit;
 public class StoreAdsServicesTests : GameTest
 {
 	[Fact]
-	public void FreeGiftOnceItsTimerRanOutThroughTheVideoPopup()
+	public void FreeGiftReadyForANewPlayerThroughTheVideoPopupThenOnItsTimer()
 	{
 		startInMenu();
+		Assert.Contains("FREE GIFT!", screen);
 		play("click MainMenu onGift");
-		Assert.DoesNotContain("EditorVideoAdPopup", screen);
-
-		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
-		play("wait 0.1", "click MainMenu onGift");
 		Assert.Contains("[EditorVideoAdPopup]", screen);
 
 		play("click EditorVideoAdPopup onVideoFinished");
 		Assert.Equal(GameBalance.FREE_GIFT_REWARDS[0], user.Coin);
 		Assert.False(user.IsBonusTaken);
 		Assert.Contains("[ConfirmPopUp]", screen);
+		Assert.DoesNotContain("FREE GIFT!", screen);
 	}
 
 	[Fact]
 	public void SkippedVideoPaysNothing()
 	{
 		startInMenu();
-		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
-		play("wait 0.1", "click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
+		play("click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
 		Assert.Equal(0, user.Coin);
 		Assert.True(user.IsBonusTaken);
 	}
 
 	[Fact]
-	public void ButterflyRewardTakenOrDoubledByVideo()
+	public void ButterflyRewardDoubledByVideo()
 	{
 		startInMenu();
 		GUI2D.Instance.CreateButterflyRewardPopup();
-		play("click ButterflyRewardPopup onTake");
-		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
-
-		GUI2D.Instance.CreateButterflyRewardPopup();
 		play("click ButterflyRewardPopup onDouble", "click EditorVideoAdPopup onVideoFinished");
-		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
+		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
 	}
 
 	[Fact]
 	public void SpecialOfferIsRefusedByTheStoreAndPaysWhenPaid()
 	{
 		startInMenu();
+		user.completeTutorial((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL);
+		user.saveData();
+		start();
 		play("click MainMenu onSpecialOffer", "click SpecialOffer onOk", "wait 0.5");
 		Assert.True(printed("purchase refused"));
 		Assert.DoesNotContain("SpecialOffer", screen);

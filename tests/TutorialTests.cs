@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class TutorialTests : GameTest
@@ -16,7 +17,6 @@ public class TutorialTests : GameTest
 		play("click MainMenu onPlay", "wait 5");
 		waitUntil(() => open<TutorialPopup>() != null);
 		Assert.InRange(head.z, 22f, 24f);
-		Assert.NotNull(open<TutorialPopup>());
 		Assert.False(gm.isIngame());
 		Assert.Contains("[TutorialPopup] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_FRUITS), screen);
 
@@ -25,5 +25,19 @@ public class TutorialTests : GameTest
 		Assert.False(gm.isIngame());
 		play("wait 3");
 		Assert.True(gm.isIngame());
+	}
+
+	[Fact]
+	public void CoinsForAGambleBringTheGoldTutorialAndLeavingTheSnakesTheSpecialOffer()
+	{
+		// the new player's first gift pays a gamble
+		startInMenu();
+		Assert.DoesNotContain("SPECIAL OFFER", screen);
+		play("click MainMenu onGift", "click EditorVideoAdPopup onVideoFinished", "wait 0.1");
+		Assert.Contains("[TutorialPopup] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_CRANE), screen);
+		Assert.True(open<MainMenu>().snakeSelectionParent.GetComponent<Animator>().enabled);
+
+		play("click TutorialPopup onOk", "click ConfirmPopUp onAccept", "click MainMenu onSnakeSelection", "wait 2", "click SnakeSelectionGUI onBack", "wait 2");
+		Assert.Contains("SPECIAL OFFER", screen);
 	}
 }

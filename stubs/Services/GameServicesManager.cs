@@ -40,6 +40,11 @@ public class GameServicesManager
 		log("would show the leaderboards");
 	}
 
+	public void submitScore(string leaderboardId, long score)
+	{
+		log("would post " + score + " to " + leaderboardId);
+	}
+
 	public void increaseAchievement(string id, int steps)
 	{
 		log("would increase " + id + " by " + steps);

@@ -446,6 +446,10 @@ public class Game : MonoBehaviour
 	public	void	leaveSnakeSelectionGUI()
 	{
 		menuCamera.gameObject.SetActive(false);
+		if(User.Instance.isTutorialCompleted((int)Constants.eTutorial.GOLD_IS_SEXY))
+		{
+			User.Instance.completeTutorial((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL);
+		}
 	}
 
     private IEnumerator changeToSnakeGambling(eGameState state)

@@ -23,12 +23,6 @@ public class Localization
 	public void loadLangFile(Constants.eSupportedLangs l)
 	{
 		TextAsset ta = Resources.Load("TextResources/" + Constants.LANG_NAME[(int)l - 1]) as TextAsset;
-		if (ta == null && l != Constants.eSupportedLangs.ENG)
-		{
-			Debug.Log("Localization: no texts for " + l + ", English is used");
-			loadLangFile(Constants.eSupportedLangs.ENG);
-			return;
-		}
 		texts = (ta != null) ? JSON.Parse(ta.text) : null;
 	}
 

@@ -161,6 +161,11 @@ public class MainMenu : WindowGUI {
             updateSnakeGamblingBadge();
             lastCoin = User.Instance.Coin;
         }
+        if(!User.Instance.isTutorialCompleted(2) && User.Instance.Coin >= GameBalance.GAMBLING_PRICE && GUI2D.Instance.TutorialPopup == null){
+            GUI2D.Instance.CreateTutorialPopup(2);
+            GUI2D.Instance.TutorialPopup.tutorialComponents[2].GetComponentInChildren<Text>().text = Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_CRANE);
+            snakeSelectionParent.GetComponentInChildren<Animator>().enabled = true;
+        }
 
         // android back button
         if(Input.GetKeyUp(KeyCode.Escape)){

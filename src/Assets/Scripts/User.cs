@@ -104,10 +104,7 @@ public class User
 		string json = PlayerPrefs.GetString(SAVE_KEY, string.Empty);
 		data = null;
 		if (!string.IsNullOrEmpty(json))
-		{
-			try { data = JsonUtility.FromJson<UserData>(json); }
-			catch (System.Exception e) { Debug.Log("User: saved data unreadable, new player (" + e.Message + ")"); }
-		}
+			data = JsonUtility.FromJson<UserData>(json);
 
 		if (data == null)
 		{
@@ -118,7 +115,6 @@ public class User
 			data.supportedLang		= (int)Constants.eSupportedLangs.ENG;
 			data.snakes.Add((int)eSnakeType.GreenSnake);
 			data.lastSelectedSnake	= (int)eSnakeType.GreenSnake;
-			data.bonusTimer			= now;	// the first free gift comes GIFT_TIME_LIMIT_IN_MIN after the first start
 		}
 	}
 
@@ -139,7 +135,7 @@ public class User
 
 	public Constants.eSupportedLangs SupportedLang
 	{
-		get { return data.supportedLang < (int)Constants.eSupportedLangs.ENG ? Constants.eSupportedLangs.ENG : (Constants.eSupportedLangs)data.supportedLang; }
+		get { return (Constants.eSupportedLangs)data.supportedLang; }
 		set { data.supportedLang = (int)value; }
 	}
 

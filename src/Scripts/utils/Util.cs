@@ -55,18 +55,10 @@ public static class Util
 		return score.ToString("#,0", pointGroups);
 	}
 
-	// time left of a timer started at the ticks "timer" (DateTime.UtcNow) that lasts amount units
+	// time left of a timer started at the ticks "timer" (DateTime.UtcNow) that lasts amount minutes
 	public static sTimeInfo getRemainigTime(long timer, eTimeOffSet off, int amount)
 	{
-		System.TimeSpan len;
-		switch (off)
-		{
-			case eTimeOffSet.Second:	len = System.TimeSpan.FromSeconds(amount); break;
-			case eTimeOffSet.Hour:		len = System.TimeSpan.FromHours(amount); break;
-			case eTimeOffSet.Day:		len = System.TimeSpan.FromDays(amount); break;
-			default:					len = System.TimeSpan.FromMinutes(amount); break;
-		}
-		return new sTimeInfo(timer + len.Ticks - System.DateTime.UtcNow.Ticks);
+		return new sTimeInfo(timer + System.TimeSpan.FromMinutes(amount).Ticks - System.DateTime.UtcNow.Ticks);
 	}
 
 	public static Constants.eSupportedLangs getLangIDBySystemLang()

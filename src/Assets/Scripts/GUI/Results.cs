@@ -20,6 +20,7 @@ public class Results : WindowGUI
 	public Text				goalsLbl;
 	public Text				newHiScoreLbl;
 	public Text				nextFreeGiftLbl;
+	public Button			snakeGamblingBtn;
 
 	private static float	lastPlayTime = 0f;		// Time.time when the play time was last counted for the rating
 
@@ -63,6 +64,7 @@ public class Results : WindowGUI
 	void Update()
 	{
 		updateGiftTimer();
+		snakeGamblingBtn.gameObject.SetActive(User.Instance.Snakes.Count < GameBalance.getSnakes().Length && User.Instance.Coin >= GameBalance.GAMBLING_PRICE);
 	}
 
 	private static sTimeInfo giftTimer()

@@ -93,11 +93,11 @@ public class SettingsGUI : WindowGUI
 		saveAndUpdate();
 	}
 
-	// Low -> Med -> High -> Low
+	// Low -> Med -> High -> Ultra -> Low
 	public void onGraphics()
 	{
 		GUI2D.playTapSound();
-		int q = (User.Instance.GraphicsQuality + 1) % ((int)Constants.eGraphicsQuality.High + 1);
+		int q = (User.Instance.GraphicsQuality + 1) % ((int)Constants.eGraphicsQuality.Ultra + 1);
 		User.Instance.GraphicsQuality = q;
 		Util.setGraphicsQuality((Constants.eGraphicsQuality)q);
 		saveAndUpdate();

@@ -3,10 +3,7 @@ namespace GalnoDexCore
 	// unit of a timer's length (Util.getRemainigTime)
 	public enum eTimeOffSet
 	{
-		Second = 0,
 		Minute,
-		Hour,
-		Day,
 	}
 
 	// time left until a timer ends

@@ -479,6 +479,9 @@ public class GameMode {
             User.Instance.saveData();
 
             GameServicesManager gs = GameServicesManager.Instance;
+            if (rData.newHiScore) {
+                gs.submitScore(Constants.getLeadBoardsID((int)ID), score);
+            }
             string[] scoreAchs = { Constants.ACH_ROOKIE_SNEK, Constants.ACH_PRO_SNEK, Constants.ACH_PROSNEKMASTER64 };
             for (int i = 0; i < scoreAchs.Length; ++i) {
                 if (Constants.isAchievementUnlocked(scoreAchs[i], score)) {
