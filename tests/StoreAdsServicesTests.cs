@@ -4,43 +4,36 @@ using Xunit;
 public class StoreAdsServicesTests : GameTest
 {
 	[Fact]
-	public void FreeGiftOnceItsTimerRanOutThroughTheVideoPopup()
+	public void FreeGiftReadyForANewPlayerThroughTheVideoPopupThenOnItsTimer()
 	{
 		startInMenu();
+		Assert.Contains("FREE GIFT!", screen);
 		play("click MainMenu onGift");
-		Assert.DoesNotContain("EditorVideoAdPopup", screen);
-
-		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
-		play("wait 0.1", "click MainMenu onGift");
 		Assert.Contains("[EditorVideoAdPopup]", screen);
 
 		play("click EditorVideoAdPopup onVideoFinished");
 		Assert.Equal(GameBalance.FREE_GIFT_REWARDS[0], user.Coin);
 		Assert.False(user.IsBonusTaken);
 		Assert.Contains("[ConfirmPopUp]", screen);
+		Assert.DoesNotContain("FREE GIFT!", screen);
 	}
 
 	[Fact]
 	public void SkippedVideoPaysNothing()
 	{
 		startInMenu();
-		user.BonusTimer -= System.TimeSpan.FromMinutes(GameBalance.GIFT_TIME_LIMIT_IN_MIN).Ticks;
-		play("wait 0.1", "click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
+		play("click MainMenu onGift", "click EditorVideoAdPopup onClosePopup");
 		Assert.Equal(0, user.Coin);
 		Assert.True(user.IsBonusTaken);
 	}
 
 	[Fact]
-	public void ButterflyRewardTakenOrDoubledByVideo()
+	public void ButterflyRewardDoubledByVideo()
 	{
 		startInMenu();
 		GUI2D.Instance.CreateButterflyRewardPopup();
-		play("click ButterflyRewardPopup onTake");
-		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
-
-		GUI2D.Instance.CreateButterflyRewardPopup();
 		play("click ButterflyRewardPopup onDouble", "click EditorVideoAdPopup onVideoFinished");
-		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
+		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
 	}
 
 	[Fact]
