@@ -3,10 +3,14 @@ using Xunit;
 
 public class GamblingTests : GameTest
 {
-	// the snake selection offers the gambling while the coins pay a gamble
+	// the snake selection offers the gambling while the coins pay a gamble (the gold tutorial read when they first did)
 	void openGambling(Action<User> state)
 	{
-		startInMenu(state);
+		startInMenu(u =>
+		{
+			u.completeTutorial((int)Constants.eTutorial.GOLD_IS_SEXY);
+			state(u);
+		});
 		play("click MainMenu onSnakeSelection", "wait 2", "click SnakeSelectionGUI onGambleSnake", "wait 1");
 		Assert.Contains("[SnakeGamblingGUI]", screen);
 	}

@@ -106,9 +106,23 @@ public class RunTests : GameTest
 	[Fact]
 	public void ACaughtButterflyAndAReadyGiftComeWithTheResults()
 	{
-		startRun();
-		gm.butterFlyTaken();
-		play("click HUD onLeftPressed", "wait 5");
+		// a fruit spawner of the fruit tutorial's road lets out a butterfly, and the player steers onto it
+		startRun(eGameModes.Normal, eRoadPatternType.Tutorial_1, u => u.ControlMethod = (int)Constants.eControl.DPAD);
+		Random.InitState(4);
+		string heading = "Up";
+		bool seen = false;
+		for (float t = 0f; t < 40f && !(seen && gm.ButterFly == null); t += 0.1f)
+		{
+			play("wait 0.1");
+			if (gm.ButterFly == null)
+				continue;
+			seen = true;
+			float dx = gm.ButterFly.transform.position.x - head.x;
+			string to = dx > 0.5f ? "Right" : dx < -0.5f ? "Left" : "Up";
+			if (to != heading)
+				play("click HUD onDPAD_" + (heading = to) + "Pressed");
+		}
+		play("click HUD onDPAD_LeftPressed", "wait 5");
 		Assert.Contains("[Results]", screen);
 		Assert.Contains("[FreeGiftPopup]", screen);
 		Assert.Contains("[ButterflyRewardPopup]", screen);
@@ -119,8 +133,8 @@ public class RunTests : GameTest
 		play("click ButterflyRewardPopup onDouble");
 		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.VIDEOAD_IS_NOT_AVAILABLE), screen);
 		EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		play("click ConfirmPopUp onAccept", "click ButterflyRewardPopup onTake", "click FreeGiftPopup onTake");
-		Assert.Equal(coins + GameBalance.FREE_GIFT_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[0], user.Coin);
+		play("click ConfirmPopUp onAccept", "click ButterflyRewardPopup onDouble", "click EditorVideoAdPopup onVideoFinished", "click FreeGiftPopup onTake");
+		Assert.Equal(coins + GameBalance.FREE_GIFT_REWARDS[0] + GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
 		Assert.False(user.IsBonusTaken);
 	}
 }

@@ -28,18 +28,13 @@ public class StoreAdsServicesTests : GameTest
 	}
 
 	[Fact]
-	public void ButterflyRewardDoubledByVideo()
-	{
-		startInMenu();
-		GUI2D.Instance.CreateButterflyRewardPopup();
-		play("click ButterflyRewardPopup onDouble", "click EditorVideoAdPopup onVideoFinished");
-		Assert.Equal(GameBalance.BUTTERFLY_REWARDS[1], user.Coin);
-	}
-
-	[Fact]
 	public void SpecialOfferIsRefusedByTheStoreAndPaysWhenPaid()
 	{
-		startInMenu(u => u.completeTutorial((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL));
+		startInMenu(u =>
+		{
+			u.completeTutorial((int)Constants.eTutorial.GOLD_IS_SEXY);
+			u.completeTutorial((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL);
+		});
 		play("click MainMenu onSpecialOffer", "click SpecialOffer onOk", "wait 0.5");
 		Assert.True(printed("purchase refused"));
 		Assert.DoesNotContain("SpecialOffer", screen);

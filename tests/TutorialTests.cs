@@ -37,7 +37,9 @@ public class TutorialTests : GameTest
 		Assert.Contains("[TutorialPopup] " + Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_CRANE), screen);
 		Assert.True(open<MainMenu>().snakeSelectionParent.GetComponent<Animator>().enabled);
 
-		play("click TutorialPopup onOk", "click ConfirmPopUp onAccept", "click MainMenu onSnakeSelection", "wait 2", "click SnakeSelectionGUI onBack", "wait 2");
+		play("click TutorialPopup onOk", "click ConfirmPopUp onAccept", "click MainMenu onSnakeSelection", "wait 2");
+		Assert.True(open<SnakeSelectionGUI>().snakeGamblingParent.GetComponent<Animator>().enabled);
+		play("click SnakeSelectionGUI onBack", "wait 2");
 		Assert.Contains("SPECIAL OFFER", screen);
 	}
 }
