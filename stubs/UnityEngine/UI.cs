@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine's UI (UnityEngine.UI): state only, nothing is drawn.
+// A plain stand-in for the Unity engine's UI (UnityEngine.UI) and its wired events (UnityEngine.Events): state only, nothing is drawn.
 namespace UnityEngine.UI
 {
 	public abstract class Graphic : MonoBehaviour
