@@ -73,8 +73,9 @@ public static class Host
 		if (popup != null)
 			throw new ArgumentException(window + " is behind " + title(popup));
 
+		// a button passing an object is named by it
 		UnityEngine.UI.Button button = target.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault(b => b.onClick.GetPersistentMethodName() == handler
-			&& (args.Length == 0 ? b.onClick.GetPersistentArgument() == null : b.onClick.GetPersistentArgument() != null && b.onClick.GetPersistentArgument().name == args[0]));
+			&& b.onClick.GetPersistentArgument()?.name == args.FirstOrDefault());
 		if (button == null)
 			throw new ArgumentException(window + " shows no button " + string.Join(" ", new[] { handler }.Concat(args)));
 		button.onClick.Invoke();

@@ -37,18 +37,22 @@ public abstract class GameTest : IDisposable
 	}
 
 	// a new player who chose English and accepted the ads, in the main menu with the welcome tutorial read; with a
-	// state, what earlier runs would have left in the save is set and saved, and the game started again
+	// state, started again with it (restartWith)
 	protected void startInMenu(Action<User> state = null)
 	{
 		newSave();
 		start();
 		play("click LocalizationGUI OnLangChanged ENG", "click LocalizationGUI OnConfirmLang", "click UserConsentPopup onAcceptUserConsent", "wait 4", "click TutorialPopup onOk");
 		if (state != null)
-		{
-			state(user);
-			user.saveData();
-			start();
-		}
+			restartWith(state);
+	}
+
+	// what the game would have left in the save is set and saved, and the game started again
+	protected void restartWith(Action<User> state)
+	{
+		state(user);
+		user.saveData();
+		start();
 	}
 
 	// a run of that mode from the main menu, every tutorial done; with a pattern, every road after the start one is it

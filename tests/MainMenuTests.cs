@@ -9,10 +9,11 @@ public class MainMenuTests : GameTest
 		// the mode arrows come with the game modes tutorial
 		startInMenu();
 		Assert.Throws<System.ArgumentException>(() => play("click MainMenu onNextGM"));
-		user.completeTutorial((int)Constants.eTutorial.GAME_MODES);
-		user.setHiScore((int)eGameModes.Soccer, 12345);
-		user.saveData();
-		start();
+		restartWith(u =>
+		{
+			u.completeTutorial((int)Constants.eTutorial.GAME_MODES);
+			u.setHiScore((int)eGameModes.Soccer, 12345);
+		});
 		Assert.Contains("SNAKE RUN", screen);
 
 		play("click MainMenu onNextGM");
@@ -34,9 +35,7 @@ public class MainMenuTests : GameTest
 		startInMenu();
 		Assert.False(open<MainMenu>().badgeParent.gameObject.activeSelf);
 
-		user.addCoin(250);
-		user.saveData();
-		start();
+		restartWith(u => u.addCoin(250));
 		Assert.True(open<MainMenu>().badgeParent.gameObject.activeSelf);
 		Assert.Equal("2", open<MainMenu>().badgeLbl.text);
 	}

@@ -77,9 +77,7 @@ public class RunTests : GameTest
 		Assert.DoesNotContain("[HUD]", screen);
 
 		// with the coins for a gamble, the pause offers the gambling instead of the snakes
-		user.addCoin(GameBalance.GAMBLING_PRICE);
-		user.saveData();
-		start();
+		restartWith(u => u.addCoin(GameBalance.GAMBLING_PRICE));
 		play("click MainMenu onPlay", "wait 5", "click HUD onPause", "click HUD onSnakeGambling", "wait 2");
 		Assert.Contains("[SnakeGamblingGUI]", screen);
 
