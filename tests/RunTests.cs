@@ -87,6 +87,15 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void LeavingARunOnAPickupsCellPaysNothingMore()
+	{
+		startRun();
+		waitUntil(() => head.z >= 12f);		// on the start road's apple, eaten
+		play("click HUD onPause", "click HUD onExit", "wait 2", "click MainMenu onPlay", "wait 5");
+		Assert.Contains("Fruit_Apple(4,12)", screen);
+	}
+
+	[Fact]
 	public void ResultsLeadToAnotherRunOrTheMenus()
 	{
 		startRun();

@@ -468,8 +468,8 @@ namespace UnityEngine
 			RunCoroutines(false);
 			Animator.Tick();
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.started && Runnable(mb)) Send(mb, "LateUpdate");
+			ProcessDestroys();		// gone before the next physics step: what is destroyed this frame touches nothing more
 			Triggers();
-			ProcessDestroys();
 			RunCoroutines(true);
 			coroutines.RemoveAll(c => c.done);
 			behaviours.RemoveAll(b => b.destroyed);
