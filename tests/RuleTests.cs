@@ -108,5 +108,11 @@ public class RuleTests : GameTest
 		play("click HUD onLeftPressed");
 		waitUntil(() => open<Results>() != null, 10f);
 		Assert.Contains(Localization.Instance.getText(Constants.eLocStrings.RESULTS_GOALS) + " 1", screen);
+
+		// with the DPAD, a ball taken before any pad press is kicked by the heading's button; every arrow stays
+		startRun(eGameModes.Soccer, eRoadPatternType.Soccer_Goal, u => u.ControlMethod = (int)Constants.eControl.DPAD);
+		waitUntil(() => gm.isBallTaken());
+		play("click HUD onDPAD_UpPressed", "click HUD onDPAD_LeftPressed", "wait 0.3", "click HUD onDPAD_DownPressed");
+		Assert.False(gm.isBallTaken());
 	}
 }

@@ -148,6 +148,7 @@ namespace UnityEngine
 			}
 			return Engine.StartCoroutine(this, routine);
 		}
+		public void StopCoroutine(Coroutine routine) => Engine.StopWhere(c => c == routine);
 		public void StopAllCoroutines() => Engine.StopWhere(c => c.owner == this);
 	}
 

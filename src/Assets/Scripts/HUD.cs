@@ -38,6 +38,7 @@ public class HUD : WindowGUI {
     private static readonly Color eInactiveButtonColor = new Color(1f, 1f, 1f, 0.588f);
     private static readonly Color eActiveButtonColor = new Color(1f, 1f, 1f, 0.862f);
     private Vector3 snakeGoodMeterStartPos;
+    private Coroutine snakeGoodMeterRoutine;
     private const float eSnakeGoodMeterAnimTime = 8f; 
 
 	private void Start () {
@@ -325,7 +326,7 @@ public class HUD : WindowGUI {
 		public void setKickButton(bool vis){
 	        if(User.Instance.ControlMethod == 0){
 	          setDashBtnVis(vis);
-	        } else {
+	        } else if(lastDPADButtonPressed != -1){
 	          DPAD_Buttons[lastDPADButtonPressed+4].gameObject.SetActive(vis);
 	        }
 		}
@@ -369,9 +370,14 @@ public class HUD : WindowGUI {
     // powerup hud components
 
         public void updateSnakeGoodMeter(string text) {
-            snakeGoodMeterStartPos = snakeGoodMeter.transform.position;
+            if(!snakeGoodMeter.gameObject.activeSelf){
+                snakeGoodMeterStartPos = snakeGoodMeter.transform.position;
+            }
             snakeGoodMeter.text = text;
-            StartCoroutine(_updateSnakeGoodMeter(text));
+            if(snakeGoodMeterRoutine != null){
+                StopCoroutine(snakeGoodMeterRoutine);
+            }
+            snakeGoodMeterRoutine = StartCoroutine(_updateSnakeGoodMeter(text));
         }
 
         IEnumerator _updateSnakeGoodMeter(string text) {

@@ -9,7 +9,7 @@ public class Gate : Obstacle
     float startY;
 
     public void open() {
-        startY = state[1].transform.localPosition.y;
+        startY = state[0].transform.localPosition.y;
         BoxCollider bc = GetComponent<BoxCollider>();
         if ((bool)bc) { bc.enabled = false; }
         StartCoroutine(_openGate());

@@ -251,6 +251,7 @@ public class SnakeSelectionGUI : WindowGUI{
     {
       return;
     }
+    inputEnabled = false;
     GUI2D.playTapSound();
     updateActualSnake();
     GUI2D.Instance.CreateFadeGUI(true, 0.75f);
@@ -270,6 +271,7 @@ public class SnakeSelectionGUI : WindowGUI{
     {
       return;
     }
+    inputEnabled = false;
     GUI2D.playTapSound();
     updateActualSnake();
     GUI2D.Instance.CreateFadeGUI(true, 0.75f);

@@ -38,7 +38,7 @@ public class TutorialPopup : Popup
     {
       tutorialComponents[_tutIdx - 2].gameObject.SetActive(true);
     }
-    else if (tutIdx >= 0)
+    else if (tutIdx >= 0 && tutIdx < (int)Constants.eTutorial.ENEMY)
     {
       tutorialComponents[tutIdx].gameObject.SetActive(true);
     }

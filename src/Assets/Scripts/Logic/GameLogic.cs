@@ -57,7 +57,7 @@ public class Gamelogic : MonoBehaviour {
             if (idx == this.lastSelectedCamera) { return; }
 
             actGameCamera.gameObject.SetActive(false);          
-            actGameCamera = gameCameras[idx];
+            actGameCamera = idx < 0 ? mainCamera : gameCameras[idx];
             actGameCamera.gameObject.SetActive(true);
             lastSelectedCamera = idx;
         }

@@ -40,8 +40,8 @@ public class Road : MonoBehaviour
         if (rPattern != null)
         {
             rPattern.clearRoadObjects();
+            Destroy(rPattern.gameObject);
         }
-        Destroy(rPattern.gameObject);
     }
 
     public void deactivate()

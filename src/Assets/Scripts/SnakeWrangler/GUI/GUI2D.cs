@@ -229,7 +229,7 @@ public class GUI2D : MonoBehaviour
 	public void FadeOut( float fTime = 0.75f )
 	{
 		if(fadeGUI != null)
-			fadeGUI.fadeOut( 0.75f );
+			fadeGUI.fadeOut( fTime );
 	}
 	
 	public FadeGUI CreateFadeGUI(bool isLoadingMode, float fadeTime = 0.75f)
