@@ -74,7 +74,7 @@ public static class SnakeGambling
 			if(User.Instance.isSpecialOfferActivated())
 			{
 				wasOfferSnake = true;
-				if(User.Instance.GamblingRound <= 8)
+				if(User.Instance.GamblingRound <= GameBalance.GAMBLING_FIRST_RARE_SNAKE_ROUND)
 				{
 					rSnakeType = GameBalance.getNextSnakeReward(User.Instance.Snakes, eSnakeCategory.Rare);
 					wasNewSnake = true;
@@ -85,11 +85,11 @@ public static class SnakeGambling
 				if(User.Instance.GamblingRound <= 2)
 				{
 					rSnakeType = GameBalance.getNextSnakeReward(User.Instance.Snakes, eSnakeCategory.Common);
-					User.Instance.NextFixedRewardRound = (User.Instance.GamblingRound == 2) ? 8 : 2;
+					User.Instance.NextFixedRewardRound = (User.Instance.GamblingRound == 2) ? GameBalance.GAMBLING_FIRST_RARE_SNAKE_ROUND : 2;
 					wasNewSnake = true;
 
 				} else
-				if(User.Instance.GamblingRound == 8)
+				if(User.Instance.GamblingRound == GameBalance.GAMBLING_FIRST_RARE_SNAKE_ROUND)
 				{
 					rSnakeType = GameBalance.getNextSnakeReward(User.Instance.Snakes, eSnakeCategory.Rare);
 					wasNewSnake = true;
@@ -97,7 +97,7 @@ public static class SnakeGambling
 			}
 		}
 
-		int iw0 = wasOfferSnake ? 1 : Random.Range(0, 100);
+		int newSnakeRoll = wasOfferSnake ? 1 : Random.Range(0, 100);
 
 		if(!User.Instance.isSpecialOfferActivated() && (lastWonSnakes >= 2))
 		{
@@ -135,27 +135,27 @@ public static class SnakeGambling
 
 		if(rSnakeType == eSnakeType.Invalid)
 		{
-			if(iw0 <= GameBalance.SNAKE_GAMBLING_CHANCES[(int)eSnakeCategory.Common])
+			if(newSnakeRoll <= GameBalance.SNAKE_GAMBLING_CHANCES[(int)eSnakeCategory.Common])
 			{
-				int 	iw1		= Random.Range(0, 100);
+				int 	categoryRoll	= Random.Range(0, 100);
 
 				int[] 	arr     = GameBalance.getSnakeGamblingChances(  User.Instance.Snakes, 
 																		( User.Instance.GamblingRound-User.Instance.LastUniqueSnakeRewarded),
-																		(User.Instance.GamblingRound >= 5));
+																		(User.Instance.GamblingRound >= GameBalance.MIN_ROUND_TO_GET_FIRST_UNIQUE_SNAKE));
 			
 				int		cuRange	= arr[(int)eSnakeCategory.Common] 	+ arr[(int)eSnakeCategory.Rare];
 				
-				if(iw1 > cuRange)
+				if(categoryRoll > cuRange)
 				{
 					rSnakeType	   	= GameBalance.getNextSnakeReward(User.Instance.Snakes, eSnakeCategory.Common);
 				
 				} else 
-				if((iw1 > arr[(int)eSnakeCategory.Rare]) && (iw1 <= cuRange))
+				if((categoryRoll > arr[(int)eSnakeCategory.Rare]) && (categoryRoll <= cuRange))
 				{
 					rSnakeType	   	= GameBalance.getNextSnakeReward(User.Instance.Snakes, eSnakeCategory.Rare);
 
 
-					if(!User.Instance.isSpecialOfferActivated() && User.Instance.GamblingRound < 8)
+					if(!User.Instance.isSpecialOfferActivated() && User.Instance.GamblingRound < GameBalance.GAMBLING_FIRST_RARE_SNAKE_ROUND)
 					{
 						User.Instance.NextFixedRewardRound = User.Instance.GamblingRound;
 					}
