@@ -148,7 +148,7 @@ public static class GameBalance
 	{
 		hardPatternsCache.Clear();
 		
-		for (eRoadPatternType obsType = eRoadPatternType.HardRoad_1; obsType < (eRoadPatternType)MAX_SNAKE_LEN; obsType ++)
+		for (eRoadPatternType obsType = eRoadPatternType.HardRoad_1; obsType < eRoadPatternType.Hard_End; obsType ++)
 			hardPatternsCache.Add(obsType);
 	}
 	
@@ -311,7 +311,7 @@ public static class GameBalance
 	
 	public static eObstacleType getRandomObstacle(eRoadObjectType obsType)
 	{		
-		int pattern = (int)obsType - 1 - 1;
+		int pattern = (int)obsType - (int)eRoadObjectType.DObstacle_1x1;
 		
 		if (pattern >= 0 && pattern < OBSTACLES.Length)
 		{
@@ -351,8 +351,7 @@ public static class GameBalance
 	
 	public static int getBasicGameScore(int dist, int sLen)
 	{
-		int score = (int)(dist * 10 * ((float)sLen * 0.5f) * ((float)sLen * 0.5f));
-		return score;
+		return (int)(dist * 10 * (sLen * 0.5f) * (sLen * 0.5f));
 	}
 	
 	/* ===================================================================== END SCORES  =================================================================== */
@@ -461,7 +460,7 @@ public static class GameBalance
 	{
 		int[] res	= { SNAKE_GAMBLING_CHANCES[(int)eSnakeCategory.Rare], _canUnique && roundDiff >= MIN_ROUND_TO_GAMBLING_UNIQUE_SNAKE ? SNAKE_GAMBLING_CHANCES[(int)eSnakeCategory.Unique] : 0 };
 		
-		bool needRawrn	= false;
+		bool needRare	= false;
 		bool hasThis	= false;
 		for (int i = 0; i < SNAKES.Length; i ++)
 		{
@@ -478,13 +477,13 @@ public static class GameBalance
 			
 			if (!hasThis)
 			{
-				needRawrn = true;
+				needRare = true;
 				break;
 			}
 		}
 		
-		// Will remove Rawr snakes chance if player has collected every card
-		if (!needRawrn)
+		// Will remove rare snakes chance if player has collected every card
+		if (!needRare)
 			res[0] = 0;
 		
 		
@@ -518,7 +517,6 @@ public static class GameBalance
 	
 	public static eSnakeType getNextSnakeReward(List<int> collectedSnakes, eSnakeCategory sCat)
 	{
-		eSnakeType res		= eSnakeType.Invalid;
 		List<eSnakeType>	curArr	= new List<eSnakeType>();
 		
 		switch (sCat)
@@ -591,8 +589,7 @@ public static class GameBalance
 		}
 		
 		
-		res = curArr.Count > 0 ? curArr[UnityEngine.Random.Range(0, curArr.Count)] : eSnakeType.Invalid;
-		return res;
+		return curArr.Count > 0 ? curArr[UnityEngine.Random.Range(0, curArr.Count)] : eSnakeType.Invalid;
 	}
 	/* ===================================================================== END SNAKES ============================================ */
 
@@ -679,7 +676,7 @@ public static class GameBalance
 	
 	/* ===================================================================== MORE GAMES ============================================ */
 	public static readonly	MoreGameData[]	MORE_GAMES	= {
-		new MoreGameData(Constants.eGalnoDexGames.HTRP, "market://details?id=com.pelrinia.highwaytrafficracer", 90),
+		new MoreGameData(Constants.eGalnoDexGames.HTRP, Constants.MORE_GAMES_HTRP_URL, 90),
 	};
 	/* ===================================================================== END MORE GAMES ============================================ */
 }

@@ -229,7 +229,7 @@ public class Game : MonoBehaviour
             }
             else
             {
-                User.Instance.LastSelectedSnake = 21;
+                User.Instance.LastSelectedSnake = (int)eSnakeType.Soccer_Team;
                 return true;
             }
         }
@@ -314,7 +314,7 @@ public class Game : MonoBehaviour
 	{
 		switch(scene.buildIndex)
 		{
-		case 1:
+		case (int)GameScenes.Game:
 			{
 				nextGMState = eGameState.Invalid;
 			}
@@ -536,7 +536,7 @@ public class Game : MonoBehaviour
         User.Instance.specialOfferActivated();
         if( !User.Instance.PremiumUser )
         {
-            User.Instance.addCoin(300);            
+            User.Instance.addCoin(GameBalance.SPECIAL_OFFER_COIN_REWARD);            
             User.Instance.NextFixedRewardRound = User.Instance.GamblingRound;
         }
         User.Instance.PremiumUser = true;

@@ -149,7 +149,7 @@ public enum eObstacleType
 }
 
 // GameBalance fills its caches with every value from EasyRoad_1 to MedRoad_1, MedRoad_1 to HardRoad_1 and
-// HardRoad_1 to 50 (MAX_SNAKE_LEN), and SoccerRoad_1 to Soccer_Goal; each marker stands just outside its patterns,
+// HardRoad_1 to Hard_End, and SoccerRoad_1 to Soccer_Goal; each marker stands just outside its patterns,
 // so some markers share a pattern's value: a pattern's name is its first declared name (Util), not ToString().
 public enum eRoadPatternType
 {
