@@ -65,13 +65,13 @@ public static class Host
 	{
 		Transform[] open = GUI2D.Instance == null ? new Transform[0] : GUI2D.Instance.getRootCanvas().transform.Cast<Transform>()
 			.Where(w => w.gameObject.activeInHierarchy).ToArray();
-		Transform target = open.LastOrDefault(w => title(w) == window);
+		Transform target = open.LastOrDefault(w => windowName(w) == window);
 		if (target == null)
 			throw new ArgumentException("no open " + window);
 		// a popup's background takes the taps meant for the windows under it
 		Transform popup = open.Skip(Array.IndexOf(open, target) + 1).LastOrDefault(w => w.GetComponent<Popup>() != null);
 		if (popup != null)
-			throw new ArgumentException(window + " is behind " + title(popup));
+			throw new ArgumentException(window + " is behind " + windowName(popup));
 
 		// a button passing an object is named by it
 		UnityEngine.UI.Button button = target.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault(b => b.onClick.GetPersistentMethodName() == handler
@@ -82,7 +82,7 @@ public static class Host
 	}
 
 	// a window is named by its script, the name `click` takes
-	static string title(Transform window)
+	static string windowName(Transform window)
 	{
 		MonoBehaviour script = window.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().Assembly != typeof(MonoBehaviour).Assembly);
 		return script != null ? script.GetType().Name : window.name.Replace("(Clone)", "");
@@ -100,7 +100,7 @@ public static class Host
 					continue;
 				IEnumerable<string> labels = window.GetComponentsInChildren<UnityEngine.UI.Text>()
 					.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t));
-				sb.AppendLine("[" + title(window) + "] " + string.Join(" | ", labels));
+				sb.AppendLine("[" + windowName(window) + "] " + string.Join(" | ", labels));
 			}
 		}
 

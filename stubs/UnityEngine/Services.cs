@@ -95,7 +95,7 @@ namespace UnityEngine
 		static string loadedFrom;
 
 		internal static void Forget() { values = null; loadedFrom = null; }
-		static Dictionary<string, object> V
+		static Dictionary<string, object> Values
 		{
 			get
 			{
@@ -117,17 +117,17 @@ namespace UnityEngine
 		{
 			if (EngineHost.PlayerPrefsPath == null) return;
 			var root = new JsonObject { ["int"] = new JsonObject(), ["string"] = new JsonObject() };
-			foreach (var kv in V)
+			foreach (var kv in Values)
 				if (kv.Value is int i) root["int"][kv.Key] = i;
 				else root["string"][kv.Key] = (string)kv.Value;
 			string dir = Path.GetDirectoryName(Path.GetFullPath(EngineHost.PlayerPrefsPath));
 			Directory.CreateDirectory(dir);
 			File.WriteAllText(EngineHost.PlayerPrefsPath, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
-		static void Set(string key, object v) { V[key] = v; Write(); }
+		static void Set(string key, object v) { Values[key] = v; Write(); }
 
-		public static int GetInt(string key, int defaultValue = 0) => V.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => V.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 	}
