@@ -25,12 +25,12 @@ public class LocalizationGUI : WindowGUI {
     updateLang(User.Instance.SupportedLang);
   }
 
-  private void updateLang(Constants.eSupportedLangs lastLang){
+  private void updateLang(Constants.eSupportedLangs newLang){
     int idx = (int)selectedLang - 1;
     langLbls[idx].color = new Color(1f,1f,1f);
 
-    idx = (int)lastLang - 1;
-    selectedLang = lastLang;
+    idx = (int)newLang - 1;
+    selectedLang = newLang;
     langLbls[idx].color = new Color(1f,0.847f,0f,1f);
 
     selectFrame.transform.SetParent(langBtns[idx].transform, true);

@@ -18,8 +18,7 @@ public class TopInfoPanel : MonoBehaviour{
   {
     if (lastCoin != User.Instance.Coin)
     {
-      int set = Mathf.Clamp(User.Instance.Coin, 0, 9999999);
-      coinLbl.text = "" + set;
+      coinLbl.text = "" + Mathf.Clamp(User.Instance.Coin, 0, 9999999);
       lastCoin = User.Instance.Coin;
     }
 	}

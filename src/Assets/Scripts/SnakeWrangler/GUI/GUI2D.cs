@@ -218,7 +218,7 @@ public class GUI2D : MonoBehaviour
 	
 	public PopupBgrGUI CreatePopupBgrGUI(Transform parent)
 	{
-		PopupBgrGUI popupBgrGUI = Instantiate(p_PopupBgrGUI) as PopupBgrGUI;
+		PopupBgrGUI popupBgrGUI = Instantiate(p_PopupBgrGUI);
 		popupBgrGUI.transform.SetParent(parent, false);
 		popupBgrGUI.transform.localPosition = Vector3.zero;
 		popupBgrGUI.transform.localScale = Vector3.one;
