@@ -47,7 +47,7 @@ public class HUD : WindowGUI {
         setControlMethods(User.Instance.ControlMethod);
         lastDPADButtonPressed = -1;
 
-        if(!User.Instance.isTutorialCompleted(1) && User.Instance.ControlMethod == 0){
+        if(!User.Instance.isTutorialCompleted((int)Constants.eTutorial.FRUIT) && User.Instance.ControlMethod == (int)Constants.eControl.Pro){
             setTutorialTexts(true);
         }
 
@@ -82,7 +82,7 @@ public class HUD : WindowGUI {
 
 
 			private void setButtonState(int idx, bool isActive = true){
-				if(User.Instance.ControlMethod == 0){
+				if(User.Instance.ControlMethod == (int)Constants.eControl.Pro){
 					proBtnImgs[idx].color = isActive ? eActiveButtonColor : eInactiveButtonColor;
 					} else {
 						DPAD_Buttons[idx].color = isActive ? eActiveButtonColor : eInactiveButtonColor;
@@ -126,13 +126,13 @@ public class HUD : WindowGUI {
     }
 
     public void onRestartWithGreenSnake() {
-        Gamelogic.restartWithSnake(1);
+        Gamelogic.restartWithSnake((int)eSnakeType.GreenSnake);
     }
     public void onRestartWithBlueSnakee() {
-        Gamelogic.restartWithSnake(2);
+        Gamelogic.restartWithSnake((int)eSnakeType.BlueRacer);
     }
     public void onRestartWithTrainSnake() {
-        Gamelogic.restartWithSnake(8);
+        Gamelogic.restartWithSnake((int)eSnakeType.Train);
     }
 
 	// pause
@@ -145,10 +145,10 @@ public class HUD : WindowGUI {
         setControlMethods(User.Instance.ControlMethod, false);
         pausePanel.gameObject.SetActive(true);
 
-				int freeSnakes = GameBalance.getSnakes().Length - User.Instance.Snakes.Count;
-				int loose = User.Instance.Coin / 100;
-				if(freeSnakes > 0 && loose > 0) {
-						setSnakeGamblingComp(loose, true);
+				int collectableSnakes = GameBalance.getSnakes().Length - User.Instance.Snakes.Count;
+				int affordableGambles = User.Instance.Coin / GameBalance.GAMBLING_PRICE;
+				if(collectableSnakes > 0 && affordableGambles > 0) {
+						setSnakeGamblingComp(affordableGambles, true);
 						setSnakeSelectionComp(false);
 				} else {
 						setSnakeGamblingComp(0, false);
@@ -221,10 +221,10 @@ public class HUD : WindowGUI {
     }
 
 		public void onSnakeGambling() {
-			Gamelogic.GM().exitToMenu(4);
+			Gamelogic.GM().exitToMenu((int)eGameState.SnakeGambling);
 		}
 		public void onSnakeSelection() {
-			Gamelogic.GM().exitToMenu(3);
+			Gamelogic.GM().exitToMenu((int)eGameState.SnakeSelection);
 		}
 
 		public void onDPAD_UpPressed () {
@@ -297,7 +297,7 @@ public class HUD : WindowGUI {
 		public void setControlMethods(int ct, bool vis = true){
 			controlSet[ct].gameObject.SetActive(vis);
 		    if(Gamelogic.GM().isSoccerMode()){
-		      if(ct == 0){
+		      if(ct == (int)Constants.eControl.Pro){
 		        proBtnImgs[4].gameObject.SetActive(false);
 		        proBtnImgs[3].gameObject.SetActive(true);
 		      }
@@ -324,7 +324,7 @@ public class HUD : WindowGUI {
 		}
 
 		public void setKickButton(bool vis){
-	        if(User.Instance.ControlMethod == 0){
+	        if(User.Instance.ControlMethod == (int)Constants.eControl.Pro){
 	          setDashBtnVis(vis);
 	        } else if(lastDPADButtonPressed != -1){
 	          DPAD_Buttons[lastDPADButtonPressed+4].gameObject.SetActive(vis);
@@ -339,7 +339,7 @@ public class HUD : WindowGUI {
         /// </summary>
         public void updateDashBtnAnim(bool e){
             int idx = 0;
-            if(User.Instance.ControlMethod == 0){
+            if(User.Instance.ControlMethod == (int)Constants.eControl.Pro){
                 idx = 0;
             } else {
                 idx = lastDPADButtonPressed == -1 ? 3 : lastDPADButtonPressed + 1;
@@ -414,7 +414,7 @@ public class HUD : WindowGUI {
           float startZ=1.5f;
           pos.z += startZ;
 
-            RectTransform ingameTextTr = Instantiate(GUI2D.Instance.ingameText) as RectTransform;
+            RectTransform ingameTextTr = Instantiate(GUI2D.Instance.ingameText);
             Text ingameText = ingameTextTr.GetComponentInChildren<Text>();
 
             ingameTextTr.transform.SetParent(transform, false);

@@ -42,27 +42,27 @@ public class MainMenu : WindowGUI {
 		gameModeLbl.text = GameBalance.getGameModeData(actGMIdx).name;
 		updateHiScore();
 
-        if(!User.Instance.isTutorialCompleted(0)){
-            User.Instance.addSnake(21);
+        if(!User.Instance.isTutorialCompleted((int)Constants.eTutorial.WELCOME)){
+            User.Instance.addSnake((int)eSnakeType.Soccer_Team);
             User.Instance.saveData();
-            GUI2D.Instance.CreateTutorialPopup(0);
+            GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.WELCOME);
         }
-        if(!User.Instance.isTutorialCompleted(1)){
+        if(!User.Instance.isTutorialCompleted((int)Constants.eTutorial.FRUIT)){
             Animator anim = playButtonParent.GetComponentInChildren<Animator>();
             if(anim != null){
                 anim.enabled = true;
             }
         }
 
-        if(User.Instance.isTutorialCompleted(2) 
-          && !User.Instance.isTutorialCompleted(7) 
+        if(User.Instance.isTutorialCompleted((int)Constants.eTutorial.GOLD_IS_SEXY) 
+          && !User.Instance.isTutorialCompleted((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL) 
         ){
             Animator anim = snakeSelectionParent.GetComponentInChildren<Animator>();
             if(anim != null){
                 anim.enabled = true;
             }
         }
-				if(!User.Instance.isTutorialCompleted(11)){
+				if(!User.Instance.isTutorialCompleted((int)Constants.eTutorial.GAME_MODES)){
 					gameModeSelection[0].gameObject.SetActive(false);
 					gameModeSelection[1].gameObject.SetActive(false);
 				} else {
@@ -71,16 +71,16 @@ public class MainMenu : WindowGUI {
 					updateGameModeSelectionAnim();
 				}
 
-        if(User.Instance.isSpecialOfferActivated() || !User.Instance.isTutorialCompleted(7)){
+        if(User.Instance.isSpecialOfferActivated() || !User.Instance.isTutorialCompleted((int)Constants.eTutorial.CLOSE_SNAKE_SELECTION_AFTER_GOLD_TUTORIAL)){
           hideSpecialOfferBtn();
         }
 
         if(User.Instance.NeedToShowSoccerModeTutorial){
-          GUI2D.Instance.CreateInfoPopup(Localization.Instance.getText(Constants.eLocStrings.SNAKE_IAP_TITLE), string.Format(Localization.Instance.getText(Constants.eLocStrings.PURCHASE_NEW_SNAKE), GameBalance.getSnakeInfo(21).name));
+          GUI2D.Instance.CreateInfoPopup(Localization.Instance.getText(Constants.eLocStrings.SNAKE_IAP_TITLE), string.Format(Localization.Instance.getText(Constants.eLocStrings.PURCHASE_NEW_SNAKE), GameBalance.getSnakeInfo(eSnakeType.Soccer_Team).name));
           GUI2D.Instance.ConfirmPopUp.acceptDelegate += onAcceptSnakeGift;
           User.Instance.NeedToShowSoccerModeTutorial = false;
-          User.Instance.addSnake(21);
-          User.Instance.completeTutorial(10);
+          User.Instance.addSnake((int)eSnakeType.Soccer_Team);
+          User.Instance.completeTutorial((int)Constants.eTutorial.SOCCER_GIFT);
           User.Instance.saveData();     
         }
 
@@ -116,7 +116,7 @@ public class MainMenu : WindowGUI {
 
   public void onAcceptSnakeGift(){
     GUI2D.Instance.ConfirmPopUp.acceptDelegate -= onAcceptSnakeGift;
-      GUI2D.Instance.CreateTutorialPopup(11);
+      GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.GAME_MODES);
   }
   public void hideSpecialOfferBtn(){
   	noAdsBtn.gameObject.SetActive(false);
@@ -126,15 +126,14 @@ public class MainMenu : WindowGUI {
     int highScore = User.Instance.getHiScore(actualGameMode);
     string hiScoreTxt = Localization.Instance.getText(Constants.eLocStrings.MAINMENU_HIGHSCORE);
 
-    string _hiScoreTxt = highScore > 0 ? string.Format(hiScoreTxt, Constants.COLORCODES[0] + Util.scoreFormatByPoint(highScore) + "</color>") : string.Format(hiScoreTxt, Constants.COLORCODES[0] + "N/A</color>");
-    HiScoreLbl.text = _hiScoreTxt;
+    HiScoreLbl.text = highScore > 0 ? string.Format(hiScoreTxt, Constants.COLORCODES[0] + Util.scoreFormatByPoint(highScore) + "</color>") : string.Format(hiScoreTxt, Constants.COLORCODES[0] + "N/A</color>");
 	}
 
 	public void init(){
 	}
 
 	void Update() {
-		giftTimer = Util.getRemainigTime(User.Instance.BonusTimer, eTimeOffSet.Minute, 5);
+		giftTimer = Util.getRemainigTime(User.Instance.BonusTimer, eTimeOffSet.Minute, (int)GameBalance.GIFT_TIME_LIMIT_IN_MIN);
 
         if(Util.isActivateNetworkConnection()){
             giftComponent.gameObject.SetActive(true);
@@ -161,8 +160,8 @@ public class MainMenu : WindowGUI {
             updateSnakeGamblingBadge();
             lastCoin = User.Instance.Coin;
         }
-        if(!User.Instance.isTutorialCompleted(2) && User.Instance.Coin >= GameBalance.GAMBLING_PRICE && GUI2D.Instance.TutorialPopup == null){
-            GUI2D.Instance.CreateTutorialPopup(2);
+        if(!User.Instance.isTutorialCompleted((int)Constants.eTutorial.GOLD_IS_SEXY) && User.Instance.Coin >= GameBalance.GAMBLING_PRICE && GUI2D.Instance.TutorialPopup == null){
+            GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.GOLD_IS_SEXY);
             GUI2D.Instance.TutorialPopup.tutorialComponents[2].GetComponentInChildren<Text>().text = Localization.Instance.getText(Constants.eLocStrings.TUTORIAL_CRANE);
             snakeSelectionParent.GetComponentInChildren<Animator>().enabled = true;
         }
@@ -174,12 +173,12 @@ public class MainMenu : WindowGUI {
 	}
 
     private void updateSnakeGamblingBadge(){
-        int freeSnakes = GameBalance.getSnakes().Length - User.Instance.Snakes.Count;
+        int collectableSnakes = GameBalance.getSnakes().Length - User.Instance.Snakes.Count;
 
-        int loose = User.Instance.Coin / 100;
-        if(freeSnakes > 0 && loose > 0) {
+        int affordableGambles = User.Instance.Coin / GameBalance.GAMBLING_PRICE;
+        if(collectableSnakes > 0 && affordableGambles > 0) {
             badgeParent.gameObject.SetActive(true);
-            badgeLbl.text = string.Empty + loose;
+            badgeLbl.text = string.Empty + affordableGambles;
         } else {
             badgeParent.gameObject.SetActive(false);
         }
@@ -190,18 +189,18 @@ public class MainMenu : WindowGUI {
     	GUI2D.Instance.ConfirmPopUp.setTitle(Localization.Instance.getText(Constants.eLocStrings.EXIT));
 
 		GUI2D.Instance.ConfirmPopUp.setDesc(Localization.Instance.getText(Constants.eLocStrings.EXIT_FROM_GAME));
-		GUI2D.Instance.ConfirmPopUp.declineDelegate += onExitDefused;
+		GUI2D.Instance.ConfirmPopUp.declineDelegate += onExitDeclined;
     	GUI2D.Instance.ConfirmPopUp.acceptDelegate += onExitOk;
     }
 
-    public void onExitDefused() {
+    public void onExitDeclined() {
 				if(GUI2D.Instance.ConfirmPopUp != null){
-      		GUI2D.Instance.ConfirmPopUp.declineDelegate -= onExitDefused;
+      		GUI2D.Instance.ConfirmPopUp.declineDelegate -= onExitDeclined;
       		GUI2D.Instance.ConfirmPopUp.acceptDelegate -= onExitOk;
 				}
     }
     public void onExitOk() {
-			onExitDefused();
+			onExitDeclined();
       Application.Quit();
     }
 
@@ -267,7 +266,7 @@ public class MainMenu : WindowGUI {
 	      GUI2D.playTapSound();
         if(GalnoDex.AdManager.Instance.canShowRewardedVideoAd()){
           GalnoDex.AdManager.Instance.resetVideoAdReward();
-          PlayerPrefs.SetInt("BLSRwrdType", 1);
+          PlayerPrefs.SetInt("BLSRwrdType", (int)Constants.eVideoRewards.FreeCoinDoubled);
           GalnoDex.AdManager.Instance.showRewardedVideoAd();
         } else {
           GUI2D.Instance.CreateInfoPopup(Localization.Instance.getText(Constants.eLocStrings.WARNING), Localization.Instance.getText(Constants.eLocStrings.VIDEOAD_IS_NOT_AVAILABLE));

@@ -118,12 +118,12 @@ public class Results : WindowGUI
 	public void onSnakeSelection()
 	{
 		GUI2D.playTapSound();
-		Gamelogic.GM().exitToMenu(3);
+		Gamelogic.GM().exitToMenu((int)eGameState.SnakeSelection);
 	}
 
 	public void onSnakeGambling()
 	{
 		GUI2D.playTapSound();
-		Gamelogic.GM().exitToMenu(4);
+		Gamelogic.GM().exitToMenu((int)eGameState.SnakeGambling);
 	}
 }

@@ -56,11 +56,11 @@ public class SnakeSelectionGUI : WindowGUI{
     collectedSnakesLbl.text = Constants.COLORCODES[0] + User.Instance.Snakes.Count + "</color>/" + snakeInfos.Length;
 
     int collectableSnakes = GameBalance.getSnakes().Length-User.Instance.Snakes.Count;
-    int moneyEnough = User.Instance.Coin/100;
+    int affordableGambles = User.Instance.Coin/GameBalance.GAMBLING_PRICE;
     
-    if (collectableSnakes > 0 && moneyEnough > 0)
+    if (collectableSnakes > 0 && affordableGambles > 0)
     {
-      snakeBadgeLbl.text = "" + moneyEnough;
+      snakeBadgeLbl.text = "" + affordableGambles;
       buttons[0].gameObject.SetActive(true);
     }
     else
@@ -80,11 +80,10 @@ public class SnakeSelectionGUI : WindowGUI{
       }
       GameObject pfb = Instantiate(Resources.Load("SnakeSelection/" + snakeInfos[i].sType.ToString() + "_Menu")) as GameObject;
       pfb.transform.parent = Game.Instance.menuWorlds[(int)Game.eMenuWorld.MainMenu];
-      pfb.transform.position += new Vector3((float)(i * eMovementX + 400), 0.0f, 0.0f);
-      MenuSnake snake = pfb.GetComponent<MenuSnake>();
-      snakes[i] = snake;
+      pfb.transform.position += new Vector3(i * eMovementX + Game.eMenuCamOffsetX, 0.0f, 0.0f);
+      snakes[i] = pfb.GetComponent<MenuSnake>();
 
-      GameObject snakeSelectionCell = (GameObject)GUI2D.Instance.CreateSnakeSelectionEmptyMark(snakeSelectionParent.transform);
+      GameObject snakeSelectionCell = GUI2D.Instance.CreateSnakeSelectionEmptyMark(snakeSelectionParent.transform);
       snakeSelectionCell.transform.localPosition = new Vector3(i * 50, 0.0f, 0.0f);
       snakeSelectionEmptyMarks[i] = snakeSelectionCell.GetComponent<RectTransform>();
     }
@@ -331,10 +330,10 @@ public class SnakeSelectionGUI : WindowGUI{
     buttons[2].gameObject.SetActive(false);
 
     int collectableSnakes = GameBalance.getSnakes().Length-User.Instance.Snakes.Count;
-    int moneyEnough = User.Instance.Coin/100;
-    if (collectableSnakes > 0 && moneyEnough > 0)
+    int affordableGambles = User.Instance.Coin/GameBalance.GAMBLING_PRICE;
+    if (collectableSnakes > 0 && affordableGambles > 0)
     {
-      snakeBadgeLbl.text = "" + moneyEnough;
+      snakeBadgeLbl.text = "" + affordableGambles;
       buttons[0].gameObject.SetActive(true);
     }
     else
@@ -356,7 +355,7 @@ public class SnakeSelectionGUI : WindowGUI{
   {
     float t = 0.0f;
     Vector3 sPos = Game.Instance.menuCamera.transform.position;
-    camTargetX = lastSelectedSnakeIdx * eMovementX + 400 + 2.0f;
+    camTargetX = lastSelectedSnakeIdx * eMovementX + Game.eMenuCamOffsetX + 2.0f;
     if (isFirst == true)
     {
       Game.Instance.menuCamera.transform.position = new Vector3(camTargetX, sPos.y, sPos.z);
