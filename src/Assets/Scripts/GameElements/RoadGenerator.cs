@@ -50,7 +50,7 @@ public class RoadGenerator : MonoBehaviour
             for (eRoadTheme e = eRoadTheme.Forest; (int)e < 6; ++e) {
                 i = (int)e;
                 
-                Object r = Resources.Load(Util.getRoadResourceName(getRoadTheme(i)));
+                Object r = Resources.Load(Util.getRoadResourceName(getRoadType(i)));
                 
                 roadPool.Add(i, new List<Road>());
 
@@ -156,7 +156,7 @@ public class RoadGenerator : MonoBehaviour
         int[] remOp = new int[actualRoads.Count];
         float rrSpace = eMinRemoveRoadDistance;
         for (int i = 0; i < actualRoads.Count; ++i) {
-            float actPos = actualRoads[i].RoadTrans.position.z + 20f;
+            float actPos = actualRoads[i].RoadTrans.position.z + GameBalance.ROAD_LENGTH;
 
             if (dist > actPos + eMinRemoveRoadDistance) {
                 actualRoads[i].deactivate();
@@ -175,30 +175,28 @@ public class RoadGenerator : MonoBehaviour
             }
         }
 
-        int toRem = actualRoads.Count;
-        for (int i = toRem - 1; i >= 0; --i) {
+        for (int i = actualRoads.Count - 1; i >= 0; --i) {
             if (remOp[i] == 1) {
                 actualRoads.RemoveAt(i);
             }
         }
         #endregion
 
-        toRem = actualRoads.Count;
         int roadIterationProcess = 1000;
         levelTheme = User.Instance.getRoadTheme();
-        for (; rrSpace > 0f && roadIterationProcess > 0; rrSpace -= 20f, --roadIterationProcess) {
-            Road r = getNextRoadType(levelTheme);
+        for (; rrSpace > 0f && roadIterationProcess > 0; rrSpace -= GameBalance.ROAD_LENGTH, --roadIterationProcess) {
+            Road r = getNextRoad(levelTheme);
             r.transform.parent = Gamelogic.Instance.gameWorld;
             r.transform.position = new Vector3(0f, 0f, actZ[0]);
             eRoadPatternType p = generateRoadPatterns(r, actZ[0]);
             r.createGroundRoadPattern(p, levelTheme);
 
-            actZ[0] += 20f;
+            actZ[0] += GameBalance.ROAD_LENGTH;
             actualRoads.Add(r);
         }
 
         if (actZ[1] < dist + 25f) {
-            actZ[1] += 50f;
+            actZ[1] += GameBalance.NEXT_DISTANCE_TAG_DIST;
             Object r = Resources.Load("GUI/DistanceTag");
             GameObject go = (GameObject)Instantiate(r);
             go.transform.parent = Gamelogic.Instance.gameWorld;
@@ -230,31 +228,30 @@ public class RoadGenerator : MonoBehaviour
         return rpt;
     }
 
-    public Road getRoadFromPool(int type) {
-        int actRoadType = type;
-        Road r = roadPool[actRoadType].Count > 0 ? roadPool[actRoadType][0] : null;
+    public Road getRoadFromPool(int theme) {
+        Road r = roadPool[theme].Count > 0 ? roadPool[theme][0] : null;
         if (r == null) {
-            Object roadResource = Resources.Load(Util.getRoadResourceName(getRoadTheme(actRoadType)));
+            Object roadResource = Resources.Load(Util.getRoadResourceName(getRoadType(theme)));
             GameObject g = (GameObject)Instantiate(roadResource);
             r = g.GetComponent<Road>();
             r.transform.parent = poolGO.transform;
-            r.rTheme = type;
+            r.rTheme = theme;
         }
         else {
-            roadPool[actRoadType].RemoveAt(0);
+            roadPool[theme].RemoveAt(0);
         }
         return r;
     }
 
-    public void addRoadToPool(int roadType, Road r) {
+    public void addRoadToPool(int theme, Road r) {
         if (poolGO == null) { return; } 
 
         r.transform.parent = poolGO.transform;
         r.transform.localPosition = Vector3.zero;
-        roadPool[roadType].Add(r);
+        roadPool[theme].Add(r);
     }
 
-    public static eRoadType getRoadTheme(int theme) {
+    public static eRoadType getRoadType(int theme) {
         switch ((eRoadTheme)theme) {
             case eRoadTheme.Forest: { return eRoadType.Forest_1; } 
             case eRoadTheme.Desert: { return eRoadType.Desert_1; }
@@ -272,10 +269,8 @@ public class RoadGenerator : MonoBehaviour
         eRoadObjectType._breakable_wall
     };
 
-    public Road getNextRoadType(int theme) {
-        Road r = this.getRoadFromPool(theme);
-        
-        return r;
+    public Road getNextRoad(int theme) {
+        return getRoadFromPool(theme);
     }
 
     public void reset() {
