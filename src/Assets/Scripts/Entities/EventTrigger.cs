@@ -15,9 +15,9 @@ public class EventTrigger : MonoBehaviour
         switch (eventParam) {
             #region TUTORIAL
                 case Constants.eEventTrigger.TutorialFruit: {
-                        if (!User.Instance.isTutorialCompleted(1)) {
+                        if (!User.Instance.isTutorialCompleted((int)Constants.eTutorial.FRUIT)) {
                             Gamelogic.GM().pause();
-                            GUI2D.Instance.CreateTutorialPopup(1, 0f);
+                            GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.FRUIT, 0f);
 
                             RoadPattern rp = this.transform.parent.GetComponent<RoadPattern>();
                             if (rp != null) {
@@ -42,20 +42,20 @@ public class EventTrigger : MonoBehaviour
                         if (eventParam == Constants.eEventTrigger.TutorialTrap) {
                             GUI2D.Hud.updateDashBtnAnim(false);
 
-                            if (!User.Instance.isTutorialCompleted(8)) {
-                                User.Instance.completeTutorial(4);
+                            if (!User.Instance.isTutorialCompleted((int)Constants.eTutorial.COMMON)) {
+                                User.Instance.completeTutorial((int)Constants.eTutorial.ENEMY);
                                 User.Instance.saveData();
                                 Gamelogic.GM().pause();
-                                GUI2D.Instance.CreateTutorialPopup(8, 0f);
+                                GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.COMMON, 0f);
                                 arrow = true;
                             }
                         }
                         else {
-                            if (!User.Instance.isTutorialCompleted(4)) {
-                                User.Instance.completeTutorial(1);
+                            if (!User.Instance.isTutorialCompleted((int)Constants.eTutorial.ENEMY)) {
+                                User.Instance.completeTutorial((int)Constants.eTutorial.FRUIT);
                                 User.Instance.saveData();
                                 Gamelogic.GM().pause();
-                                GUI2D.Instance.CreateTutorialPopup(4, 0f);
+                                GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.ENEMY, 0f);
                                 arrow = true;
                                 GUI2D.Hud.updateDashBtnAnim(true);
                             }
@@ -80,11 +80,11 @@ public class EventTrigger : MonoBehaviour
                     } break;
 
                 case Constants.eEventTrigger.TutorialPowerup: {
-                        if (!User.Instance.isTutorialCompleted(9)) {
-                            User.Instance.completeTutorial(8);
+                        if (!User.Instance.isTutorialCompleted((int)Constants.eTutorial.POWERUPS)) {
+                            User.Instance.completeTutorial((int)Constants.eTutorial.COMMON);
                             User.Instance.saveData();
                             Gamelogic.GM().pause();
-                            GUI2D.Instance.CreateTutorialPopup(9, 0f);
+                            GUI2D.Instance.CreateTutorialPopup((int)Constants.eTutorial.POWERUPS, 0f);
                             RoadPattern rp = this.transform.parent.GetComponent<RoadPattern>();
                             if (rp != null) {
                                 int c = rp.roadObjects.Count;
@@ -105,7 +105,7 @@ public class EventTrigger : MonoBehaviour
 
                 case Constants.eEventTrigger.DirectControlOff: {
                         Gamelogic.GM().directMovementOff();
-                        User.Instance.completeTutorial(9);
+                        User.Instance.completeTutorial((int)Constants.eTutorial.POWERUPS);
                         User.Instance.saveData();
                     } break;
                 #endregion

@@ -16,7 +16,7 @@ public class Obstacle : RoadObject
     }
 
     protected override void awaken() {
-        if (objectType == eRoadObjectType.SoccerGoal && !User.Instance.isTutorialCompleted(13)) {
+        if (objectType == eRoadObjectType.SoccerGoal && !User.Instance.isTutorialCompleted((int)Constants.eTutorial.SOCCER)) {
             setTutorialObject(true);
         }
     }

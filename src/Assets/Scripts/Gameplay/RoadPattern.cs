@@ -63,7 +63,7 @@ public class RoadPattern : MonoBehaviour
 
         bool isFrenzyMode = Gamelogic.GM() != null && Gamelogic.GM().isFrenzyMode();
         int obstacleShadowCount = 0;
-        eRoadTheme road = (eRoadTheme)User.Instance.getRoadTheme();
+        eRoadTheme theme = (eRoadTheme)User.Instance.getRoadTheme();
 
 		for (int i = 0; i < roadObjectElements.Length; i++)
 		{
@@ -85,7 +85,7 @@ public class RoadPattern : MonoBehaviour
             }
             else
             {
-                ro = RoadGenerator.Instance.getRoadObjectFromPool(roadObjectElements[i].objectType, (int)road);
+                ro = RoadGenerator.Instance.getRoadObjectFromPool(roadObjectElements[i].objectType, (int)theme);
             }
 			
 			ro.ID					= roadObjectElements[i].ID;
@@ -98,7 +98,7 @@ public class RoadPattern : MonoBehaviour
                 Gamelogic.GM().ButterFly = ro;
             }
             // if is obstacle 1x1 , setup obstacle shadow visiblity
-            if (User.Instance.GraphicsQuality > 1 && road == eRoadTheme.Unknown && ro.objectType == eRoadObjectType.DObstacle_1x1 && ((Obstacle)ro).obsParticle != null && obstacleShadowCount < 2)
+            if (User.Instance.GraphicsQuality > (int)Constants.eGraphicsQuality.Med && theme == eRoadTheme.Unknown && ro.objectType == eRoadObjectType.DObstacle_1x1 && ((Obstacle)ro).obsParticle != null && obstacleShadowCount < 2)
             {
                 if (obstacleShadowCount == 0 || (obstacleShadowCount == 1 && UnityEngine.Random.Range(0, 100) <= 33))
                 {

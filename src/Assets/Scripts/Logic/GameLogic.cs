@@ -44,7 +44,7 @@ public class Gamelogic : MonoBehaviour {
         }
 
         public void setActGameCamera(int idx = -1) {
-            if (User.Instance.GraphicsQuality < 3) {
+            if (User.Instance.GraphicsQuality < (int)Constants.eGraphicsQuality.Ultra) {
                 if (idx == -2 ) {
                     actGameCamera.gameObject.SetActive(false);
                     mainCamera.gameObject.SetActive(true);
@@ -93,9 +93,9 @@ public class Gamelogic : MonoBehaviour {
         public void startGameMode() {
             if (gameMode != null) {
                 switch (gameMode.ID) {
-                    case eGameModes.Crazy: { gameMode.MoveBasicTimeStamp = 0.25f; } break;
-                    case eGameModes.Soccer: { gameMode.MoveBasicTimeStamp = 0.30f; } break;
-                    default: { gameMode.MoveBasicTimeStamp = 0.50f; } break;
+                    case eGameModes.Crazy: { gameMode.MoveBasicTimeStamp = GameBalance.eFrenzyMoveTimeStamp; } break;
+                    case eGameModes.Soccer: { gameMode.MoveBasicTimeStamp = GameBalance.eSoccerMoveTimeStamp; } break;
+                    default: { gameMode.MoveBasicTimeStamp = GameBalance.eBasicMoveTimeStamp; } break;
                 }
                 gameMode.start();
             }

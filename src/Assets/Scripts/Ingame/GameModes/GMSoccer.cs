@@ -24,12 +24,12 @@ public class GMSoccer : GameMode
 
   protected override bool updateNormalSnakeMode()
   {
-    bool breaking = base.updateNormalSnakeMode();
-    if (breaking && soccerBall != null)
+    bool moving = base.updateNormalSnakeMode();
+    if (moving && soccerBall != null)
     {
       soccerBall.rotateBall();
     }
-    return breaking;
+    return moving;
   }
 
   protected override bool canFeedTheSnake()
@@ -43,10 +43,10 @@ public class GMSoccer : GameMode
 
     ++goalsScored;
     GUI2D.Hud.setGoal(goalsScored);
-    GUI2D.Hud.updateSnakeGoodMeter("GOAL!!! +" + 10000);
-    addScore(10000.0f, false);
+    GUI2D.Hud.updateSnakeGoodMeter("GOAL!!! +" + GameBalance.GOAL_SCORE);
+    addScore(GameBalance.GOAL_SCORE, false);
 
-    GUI2D.Hud.setIngameText(goalPos, "+" + 3 + "@");
+    GUI2D.Hud.setIngameText(goalPos, "+" + GameBalance.GOAL_COIN_VAL + "@");
     
     if (User.Instance.isTutorialCompleted((int)Constants.eTutorial.SOCCER) == false)
     {
@@ -57,7 +57,7 @@ public class GMSoccer : GameMode
         goals[i].setTutorialObject(false);
       }
     }
-    User.Instance.addCoin(3);
+    User.Instance.addCoin(GameBalance.GOAL_COIN_VAL);
     User.Instance.saveData();
   }
 
