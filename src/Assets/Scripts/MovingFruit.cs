@@ -41,7 +41,7 @@ public class MovingFruit : RoadObject
 	{
 		switch(other.gameObject.layer)
 		{
-		case 10:
+		case (int)Constants.eLayers.SnakeHead:
 			patternParent.updateCell(transform.localPosition, 0);
 			Gamelogic.GM().feedTheSnake();
 			Gamelogic.GM().playParticleEffect(Constants.eParticelType.FruitEat, transform, objectType);
@@ -69,7 +69,7 @@ public class MovingFruit : RoadObject
 
 		break;
 
-		case 11:
+		case (int)Constants.eLayers.SnakeElem:
 			RoadObject rObj = gameObject.GetComponent<RoadObject>();
 			if(rObj.isFrog())
 			{
@@ -153,7 +153,7 @@ public class MovingFruit : RoadObject
 			System.Collections.Generic.List<int> vMove = new System.Collections.Generic.List<int>();
 
 			enabledDir = patternParent.getEnabledMoveTarget(transform.localPosition);
-			bool[]	sameWay = {moveDir[0] == 0 ? true : Random.Range(0, 100) <= 20,
+			bool[]	changeWay = {moveDir[0] == 0 ? true : Random.Range(0, 100) <= 20,
 							   moveDir[1] == 0 ? true : Random.Range(0, 100) <= 20};
 
 			if(enabledDir[2] != 0)
@@ -189,7 +189,7 @@ public class MovingFruit : RoadObject
 						}
 					}
 
-					moveDir[0] = sameWay[0] ? hMove[arrIndex] : lastMove;
+					moveDir[0] = changeWay[0] ? hMove[arrIndex] : lastMove;
 					moveDir[1] = 0;
 				}
 
@@ -218,7 +218,7 @@ public class MovingFruit : RoadObject
 						}
 					}
 
-					moveDir[1] = sameWay[1] ? vMove[arrIndex] : lastMove;
+					moveDir[1] = changeWay[1] ? vMove[arrIndex] : lastMove;
 					moveDir[0] = 0;
 				}
 			} else
@@ -226,7 +226,7 @@ public class MovingFruit : RoadObject
 				moveDir[1] = 0;
 			}
 
-			movingTarget = startPos + new Vector3((float)moveDir[0], 0.0f, (float)moveDir[1]) * eMoveMagnitude;
+			movingTarget = startPos + new Vector3(moveDir[0], 0.0f, moveDir[1]) * eMoveMagnitude;
 			needToTurn = true;
 			changeToIdleState();
 		} else // if(actionTimer == 0.0f)

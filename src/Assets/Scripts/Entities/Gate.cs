@@ -11,7 +11,7 @@ public class Gate : Obstacle
     public void open() {
         startY = state[0].transform.localPosition.y;
         BoxCollider bc = GetComponent<BoxCollider>();
-        if ((bool)bc) { bc.enabled = false; }
+        if (bc) { bc.enabled = false; }
         StartCoroutine(_openGate());
     }
 
@@ -21,8 +21,7 @@ public class Gate : Obstacle
             t += Time.deltaTime * animSpeed;
 
             if (t < eDuration) {
-                float tt = t;
-                float smoothT = Mathf.SmoothStep(startY, -2f, tt);
+                float smoothT = Mathf.SmoothStep(startY, -2f, t);
                 state[0].transform.localPosition = new Vector3(state[0].transform.localPosition.x, smoothT, state[0].transform.localPosition.z);
             }
 

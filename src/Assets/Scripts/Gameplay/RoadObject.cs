@@ -257,7 +257,7 @@ public class RoadObject : MonoBehaviour
 
 	public bool isDeathFloor()
     {
-		return (int)objectType > (int)eRoadObjectType.StartDeathFloor && (int)objectType < (int)eRoadObjectType.EndDeathFloor;
+		return objectType > eRoadObjectType.StartDeathFloor && objectType < eRoadObjectType.EndDeathFloor;
     }
 
     public bool isEgg()

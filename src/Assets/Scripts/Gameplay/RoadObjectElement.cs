@@ -34,22 +34,18 @@ public class RoadObjectElement : MonoBehaviour
         if (RoadObject.isDynamicObstacle(objectType))		// dynamic obstacle
         {
             eObstacleType ot = GameBalance.getRandomObstacle(objectType);
-            UnityEngine.Object go = Storage.Instance.getDynamicRoadObject(ot);
-            return go;
+            return Storage.Instance.getDynamicRoadObject(ot);
         }
         else if (RoadObject.isStaticObstacle(objectType) || RoadObject.isDeathFloor(objectType))	// static obstacle
         {
-            UnityEngine.Object go = Storage.Instance.getStaticRoadObject(objectType);
-            return go;
+            return Storage.Instance.getStaticRoadObject(objectType);
         } else if(RoadObject.isFruit(objectType))
         {
-            UnityEngine.Object go = Storage.Instance.getFixGameObject(objectType);
-            return go;
+            return Storage.Instance.getFixGameObject(objectType);
         }
         else if (RoadObject.isFrog(objectType))
         {
-            UnityEngine.Object go = Storage.Instance.getStaticRoadObject(RoadObject.getFrogType(ct));
-            return go;
+            return Storage.Instance.getStaticRoadObject(RoadObject.getFrogType(ct));
         }
         else
         {
@@ -57,7 +53,7 @@ public class RoadObjectElement : MonoBehaviour
             switch (objectType)
             {
                 case eRoadObjectType.FruitSpawner:
-                    bool canSpawnButterFly = UnityEngine.Random.Range(0, 100) < 5 && User.Instance.canSeeButterFly() && Gamelogic.GM() != null && Gamelogic.GM().CanGenerateButterFly;
+                    bool canSpawnButterFly = UnityEngine.Random.Range(0, 100) < GameBalance.BUTTERFLY_CHANCE && User.Instance.canSeeButterFly() && Gamelogic.GM() != null && Gamelogic.GM().CanGenerateButterFly;
                     if (canSpawnButterFly)
                     {
                         go = Storage.Instance.getFixGameObject(eRoadObjectType.ButterFly);
@@ -69,7 +65,7 @@ public class RoadObjectElement : MonoBehaviour
                     }
                     else
                     {
-                        bool spawnFrog = UnityEngine.Random.Range(0, 100) <= 35;
+                        bool spawnFrog = UnityEngine.Random.Range(0, 100) <= GameBalance.MOVING_FRUIT_CHANCE;
                         if (spawnFrog)
                         {
                             go = Storage.Instance.getStaticRoadObject(RoadObject.getFrogType(ct));

@@ -26,7 +26,7 @@ public class SoccerBall : Fruit
     {
         switch (other.gameObject.layer)
         {
-            case 10:     // hero: it is soccer ball takeable?
+            case (int)Constants.eLayers.SnakeHead:     // hero: it is soccer ball takeable?
                 RoadObject t = base.gameObject.GetComponent<RoadObject>();
                 if (t.objectType == eRoadObjectType.SoccerBall)
                 {
@@ -34,7 +34,7 @@ public class SoccerBall : Fruit
                 }
                 break;
 
-            case 8: // obstacle: hit to soccer goal ?
+            case (int)Constants.eLayers.Obstacle: // obstacle: hit to soccer goal ?
                 Obstacle ob = other.gameObject.GetComponentInParent<Obstacle>();
                 if (ob != null)
                 {
@@ -46,21 +46,21 @@ public class SoccerBall : Fruit
                 }
                 break;
 
-            case 11:     // fruit magnet: its not catchable by magnet
+            case (int)Constants.eLayers.SnakeElem:     // fruit magnet: its not catchable by magnet
                 if (!Gamelogic.GM().isBallTaken())
                 {       // destroy only if ball is still not taken
                     destroyBall();
                 }
                 break;
 
-            case 0:
+            case (int)Constants.eLayers.Default:
                 if (isKicked)
                 {
                     destroyBall();
                 }
                 break;
 
-            case 9: destroyBall(); break;
+            case (int)Constants.eLayers.Fruit: destroyBall(); break;
         }
     }
 

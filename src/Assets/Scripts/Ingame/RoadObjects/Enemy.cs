@@ -43,7 +43,7 @@ public class Enemy : RoadObject
       startPos = this.transform.position;
 
       int[] values = new int[]{-1,1,-1};
-      if (this.transform.position.x > 0.0f && this.transform.position.x < 9.0f)
+      if (this.transform.position.x > Constants.STAGE_MIN_X && this.transform.position.x < Constants.STAGE_MAX_X)
       {
         int r = Random.Range(0, 3);
         bool[] random = new bool[2]{ moveDir[0] == 0 || !(Random.Range(0, 100) > 40), moveDir[1] == 0 || !(Random.Range(0, 100) > 40)};
@@ -55,7 +55,7 @@ public class Enemy : RoadObject
           moveDir[1] = 0;
         }
       }
-      else if (this.transform.position.x <= 0.0f)
+      else if (this.transform.position.x <= Constants.STAGE_MIN_X)
       {
         int r = Random.Range(0, 2);
         moveDir[0] = r < 1 ? 1 : 0;

@@ -8,8 +8,7 @@ public class Fruit : RoadObject
 
 	protected virtual void onTriggerEnter(Collider other)
   {
-    int layer = other.gameObject.layer;
-    switch (layer)
+    switch (other.gameObject.layer)
     {
     case (int)Constants.eLayers.SnakeHead:
       RoadObject gObj = base.gameObject.GetComponent<RoadObject>();
@@ -46,10 +45,10 @@ public class Fruit : RoadObject
         {
           anim.enabled = true;
 
-          BasicAnimator anim1 = GetComponentInChildren<BasicAnimator>();
-          if (anim1 != null)
+          BasicAnimator basicAnim = GetComponentInChildren<BasicAnimator>();
+          if (basicAnim != null)
           {
-            anim1.enabled = false;
+            basicAnim.enabled = false;
           }
 
           BoxCollider col = GetComponent<BoxCollider>();
